@@ -1,0 +1,136 @@
+using System.Windows.Forms;
+
+namespace ZallaRo
+{
+    public class LANRALOR_Spectrum : ISpectrum
+    {
+        LANRALOR wifi;
+
+        /// <summary>
+        /// Wraps a LANRALOR device behind ISpectrum; every setter forwards straight to the device.
+        /// </summary>
+        public LANRALOR_Spectrum(LANRALOR lanralor)
+        {
+            wifi = lanralor;
+        }
+
+        void lte_OnSpectrumData(object sender, SpectrumData sd)
+        {
+            MessageBox.Show("Got it!");
+        }
+
+        #region ISpectrum Members
+
+        /// <summary>
+        /// The Get* range values come from Settings, not from the device, so they reflect a setter
+        /// only once Settings has been updated.
+        /// </summary>
+        public int GetSpan()
+        {
+            return (int)Settings.SpanHz;
+        }
+
+        public int GetCenter()
+        {
+            return (int)Settings.CenterHz;
+        }
+
+        public int GetStart()
+        {
+            return (int)Settings.StartHz;
+        }
+
+        public int GetStop()
+        {
+            return (int)Settings.StopHz;
+        }
+
+        public void SetSpan(double mhz)
+        {
+            wifi.SetSpan(mhz);
+        }
+
+        public void SetCenter(double mhz)
+        {
+            wifi.SetCenterFrequency(mhz);
+        }
+
+        public void SetStart(double mhz)
+        {
+            wifi.SetStart(mhz);
+        }
+
+        public void SetStop(double mhz)
+        {
+            wifi.SetStop(mhz);
+        }
+
+        /// <summary>
+        /// Returns a fixed value whatever SetResBW last sent.
+        /// </summary>
+        public int GetResBW()
+        {
+            return 50000;
+        }
+
+        /// <summary>
+        /// Returns a fixed value whatever SetRefLvl last sent.
+        /// </summary>
+        public short GetRefLvl()
+        {
+            return -30;
+        }
+
+        public void SetResBW(ushort khz)
+        {
+            wifi.SetResBW(khz);
+        }
+
+        public void SetRefLvl(short dbm)
+        {
+            wifi.SetRefLvl(dbm);
+        }
+
+        public void SetTriggerOn(short level, ushort delay)
+        {
+            // Level and delay are sent before the trigger is switched on, so it arms with these
+            // values.
+            wifi.SetTriggerLevel(level);
+            wifi.SetTriggerDelay(delay);
+            wifi.SetTriggerOn();
+        }
+
+        public void SetTriggerOff()
+        {
+            wifi.SetTriggerOff();
+        }
+
+        public void InitScanData()
+        {
+            wifi.InitializeScanData();
+        }
+
+        public void Attach(SpectrumDataHandler sdh)
+        {
+            // Wrapping sdh.Invoke makes a new delegate on each call, so attaching twice delivers
+            // each packet twice.
+            wifi.OnSpectrumData += new SpectrumDataHandler(sdh.Invoke);
+        }
+
+        public void Start()
+        {
+            // Mode 3 is sent only when the device is not already in it, so repeated Start calls do
+            // not resend it.
+            if( wifi.CurrentMode != 3)
+            {
+                wifi.SetMode(3);
+            }
+        }
+
+        public void Detach(SpectrumDataHandler sdh)
+        {
+        }
+
+        #endregion
+    }
+}
