@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Runtime.Serialization.Formatters.Binary;
 using Evrafen;
 using System.Threading;
-using CarInfo;
 
 namespace ZallaRo
 {

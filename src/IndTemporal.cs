@@ -41,7 +41,7 @@ namespace ZallaRo
 
         void btnReturn_Click(object sender, EventArgs e)
         {
-            OnReturn(new ReturnEventArgs((int)GUI_Panels.ReturnCode.RETURN_CODE_RETURN));
+            OnReturn(new ReturnEventArgs(-2));
         }
 
         public void Hibernate()
@@ -58,7 +58,7 @@ namespace ZallaRo
             this.Visible = true;
             this.Enabled = true;
         }
-        public event Evrafen.ReturnEventHandler Return;
+        public event ReturnEventHandler Return;
         protected virtual void OnReturn(ReturnEventArgs e)
         {
             // Raised with no null check, so subscribe to Return before showing the panel.
@@ -80,7 +80,7 @@ namespace ZallaRo
                 // Only button 4 raises anything, and it raises RETURN_CODE_HOME.
                 case PAGE_MAIN * 100 + 4:
                 {
-                    OnReturn(new ReturnEventArgs((int)GUI_Panels.ReturnCode.RETURN_CODE_HOME));
+                    OnReturn(new ReturnEventArgs(State.MAIN_MENU));
                     break;
                 }
                 case PAGE_MAIN * 100 + 0:

@@ -150,7 +150,7 @@ namespace ZallaRo
                 //Firmware Version  16 bytes
                 //Frequency List	2 + CBands * 8 bytes
 
-                uint BytesInHeader = 34 + wifi.Rf.CBands * 8;
+                uint BytesInHeader = (uint)(34 + wifi.Rf.CBands * 8);
 
                 // With 3 bands this is 34 + 24 = 58 bytes: 10 ID bytes, 6 MAC, 16 firmware, 2 band
                 // count, then 8 per band.

@@ -26,7 +26,7 @@ namespace ZallaRo
             this.Visible = true;
             this.Enabled = true;
         }
-        public event Evrafen.ReturnEventHandler Return;
+        public event ReturnEventHandler Return;
         protected virtual void OnReturn(ReturnEventArgs e)
         {
             // Needs a subscriber to Return; there is no null check.
@@ -39,7 +39,7 @@ namespace ZallaRo
         }
         private void btnReturn_Click(object sender, EventArgs e)
         {
-            OnReturn(new ReturnEventArgs((int)GUI_Panels.ReturnCode.RETURN_CODE_RETURN));
+            OnReturn(new ReturnEventArgs(-2));
         }
 
         private void SignalSearch_Resize(object sender, EventArgs e)

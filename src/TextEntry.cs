@@ -167,7 +167,7 @@ namespace ZallaRo
             // Written before Return is raised, so the receiver can read the new text in its
             // handler.
             Settings.NewString = lValue.Text;
-            OnReturn(new ReturnEventArgs((int)GUI_Panels.ReturnCode.RETURN_CODE_TEXT_ENTERED));
+            OnReturn(new ReturnEventArgs(-2));
         }
 
         bool Loaded = false;
@@ -209,7 +209,7 @@ namespace ZallaRo
             // Focus lets typing go straight into the box.
             lValue.Focus();
         }
-        public event Evrafen.ReturnEventHandler Return;
+        public event ReturnEventHandler Return;
         protected virtual void OnReturn(ReturnEventArgs e)
         {
             // Needs a subscriber; there is no null check.

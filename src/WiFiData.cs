@@ -82,13 +82,13 @@ namespace ZallaRo
 					switch(sub)
 					{
 						case 8:
-							PacketType = WiFiPacketInfo.TYPE_BEACON;
+							PacketType = WiFiPacketType.Beacon;
 							break;
 						case 4:
-							PacketType = WiFiPacketInfo.TYPE_PROBE_REQ;
+							PacketType = WiFiPacketType.ProbeRequest;
 							break;
 						case 5:
-							PacketType = WiFiPacketInfo.TYPE_PROBE_RESP;
+							PacketType = WiFiPacketType.ProbeResponse;
 							break;
 					}					
 				}
@@ -225,8 +225,8 @@ namespace ZallaRo
 				byte len = 0;
 				switch(PacketType)
 				{
-					case WiFiPacketInfo.TYPE_BEACON:
-					case WiFiPacketInfo.TYPE_PROBE_RESP:
+					case WiFiPacketType.Beacon:
+					case WiFiPacketType.ProbeResponse:
 
 						// Capabilities
 						Capabilities = System.BitConverter.ToUInt16(data,pos);
@@ -279,7 +279,7 @@ namespace ZallaRo
 
 						break;
 
-					case WiFiPacketInfo.TYPE_PROBE_REQ:
+					case WiFiPacketType.ProbeRequest:
 						// Read single SSID
 						id = data[pos++];
 						len = data[pos++];

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using YellowJacket;
 
 namespace ZallaRo
 {

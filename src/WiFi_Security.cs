@@ -56,7 +56,7 @@ namespace ZallaRo
             // meanwhile.
             Thread.Sleep(1500);
         }
-        public event Evrafen.ReturnEventHandler Return;
+        public event ReturnEventHandler Return;
         protected virtual void OnReturn(ReturnEventArgs e)
         {
             // Raised without a null check, so a subscriber to Return must exist before any button
@@ -96,12 +96,12 @@ namespace ZallaRo
                 }
                 case PAGE_MAIN * 100 + 3:
                 {
-                    OnReturn(new ReturnEventArgs((int)GUI_Panels.ReturnCode.RETURN_CODE_HOME));
+                    OnReturn(new ReturnEventArgs(State.MAIN_MENU));
                     break;
                 }
                 case PAGE_MAIN * 100 + 4:
                 {
-                    OnReturn(new ReturnEventArgs((int)GUI_Panels.ReturnCode.RETURN_CODE_RETURN));
+                    OnReturn(new ReturnEventArgs(-2));
                     break;
                 }
                 
