@@ -112,9 +112,7 @@ namespace ZallaRo
 
         public void Attach(SpectrumDataHandler sdh)
         {
-            // Wrapping sdh.Invoke makes a new delegate on each call, so attaching twice delivers
-            // each packet twice.
-            wifi.OnSpectrumData += new SpectrumDataHandler(sdh.Invoke);
+            wifi.OnSpectrumData += sdh;
         }
 
         public void Start()
@@ -129,6 +127,7 @@ namespace ZallaRo
 
         public void Detach(SpectrumDataHandler sdh)
         {
+            wifi.OnSpectrumData -= sdh;
         }
 
         #endregion

@@ -132,6 +132,10 @@ namespace ZallaRo
 	    public const int MS_CENTER = 2;
 	    public const int MS_PEAK = 3;
 	    public const int MS_TRACK = 4;
+        /// <summary>
+        /// The marker states MS_OFF to MS_TRACK by name.
+        /// </summary>
+        public enum MarkerRange { Off = MS_OFF, On = MS_ON, Center = MS_CENTER, Peak = MS_PEAK, Track = MS_TRACK }
         #endregion
 
         public static double CenterHz
@@ -679,9 +683,7 @@ namespace ZallaRo
                     MarkerBin = Math.Max(MarkerBin - stepLarge, minBin);
                     break;
                 case MC_DELTA:
-                    // For the delta case, MarkerState is the one changed and DeltaState is left as
-                    // it was.
-                    MarkerState = MS_ON;	//Convert screen to ON if tracking periodic max
+                    DeltaState = MS_ON;	//Convert screen to ON if tracking periodic max
                     DeltaBin = Math.Max(DeltaBin - stepLarge, minBin);
                     break;
                 default:
@@ -701,7 +703,7 @@ namespace ZallaRo
                     MarkerBin = Math.Min(MarkerBin + largeStep, maxBin);
                     break;
                 case MC_DELTA:
-                    MarkerState = MS_ON;	//Convert screen to ON if tracking periodic max
+                    DeltaState = MS_ON;	//Convert screen to ON if tracking periodic max
                     DeltaBin = Math.Min(DeltaBin + largeStep, maxBin);
                     break;
                 default:
@@ -722,7 +724,7 @@ namespace ZallaRo
                     MarkerBin = Math.Max(MarkerBin - OneBin, minBin);
                     break;
                 case MC_DELTA:
-                    MarkerState = MS_ON;	//Convert screen to ON if tracking periodic max
+                    DeltaState = MS_ON;	//Convert screen to ON if tracking periodic max
                     DeltaBin = Math.Max(DeltaBin - OneBin, minBin);
                     break;
                 default:
@@ -741,7 +743,7 @@ namespace ZallaRo
                     MarkerBin = Math.Min(MarkerBin + oneBin, maxBin);
                     break;
                 case MC_DELTA:
-                    MarkerState = MS_ON;	//Convert screen to ON if tracking periodic max
+                    DeltaState = MS_ON;	//Convert screen to ON if tracking periodic max
                     DeltaBin = Math.Min(DeltaBin + oneBin, maxBin);
                     break;
                 default:

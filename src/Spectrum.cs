@@ -802,6 +802,7 @@ namespace ZallaRo
 
         public void Restore()
         {
+            SpecPortal.Attach(new SpectrumDataHandler(NewSpectrumData));
             SpecPortal.Start();
 
             Dock = DockStyle.Fill;
@@ -884,6 +885,10 @@ namespace ZallaRo
 
         private void Spectrum_Resize(object sender, EventArgs e)
         {
+            // Under Mono the font scaling in InitializeComponent resizes the control before Load
+            // has created the grid and buttons.
+            if (g == null) return;
+
             g.Left = 30;
             g.Width = 83 * Width / 100 - 30;
             g.Top = 30;

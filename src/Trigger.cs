@@ -184,7 +184,7 @@ namespace ZallaRo
 			// casts hold because the ranges are -80..-40 and 0..10.
 			Settings.TriggerLevel = (short)TriggerLevel.Value;
 			Settings.TriggerDelay = (ushort)TriggerDelay.Value;
-			OnReturn(new ReturnEventArgs(Program.Screens.Trigger));
+			OnReturn(new ReturnEventArgs(-2));
 		}
 
 		private void Trigger_Resize(object sender, System.EventArgs e)

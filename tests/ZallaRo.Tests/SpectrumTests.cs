@@ -1,0 +1,207 @@
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+using static ZallaRo.Tests.Records;
+using static ZallaRo.Tests.Screens;
+
+namespace ZallaRo.Tests
+{
+	public class SpectrumTests
+	{
+		Panel screen = Host();
+		LANRALOR l = Link();
+		Spectrum sp;
+		int returned = int.MinValue;
+
+		public SpectrumTests()
+		{
+			sp = new Spectrum(screen, new LANRALOR_Spectrum(l));
+			sp.Return += Returned;
+			sp.Hibernate();
+			sp.Restore();
+			Pump(50);
+		}
+
+		void Returned(object sender, ReturnEventArgs e)
+		{
+			returned = e.Mode;
+		}
+
+		/// <summary>A full sweep of the first band (2400-2484 MHz) with one signal at bin.</summary>
+		void Sweep(uint bin, short dbm, short floor = -100)
+		{
+			short[] levels = Enumerable.Repeat(floor, 1680).ToArray();
+			levels[bin - 48000] = dbm;
+			Feed(l, LANRALOR.rspSpectrumData, Records.Sweep(48000, 1680, levels));
+		}
+
+		void Menu(params int[] buttons)
+		{
+			ButtonMenu bm = Find<ButtonMenu>(sp);
+			foreach (int b in buttons) Press(bm, b);
+		}
+
+		[Fact]
+		public void SweepsSetTheBoxesAndFollowThePeakOnlyWhileShown()
+		{
+			Settings.MarkerControl = 1;
+			Settings.PeakMarker();
+			Sweep(48240, -45);
+			Sweep(48240, -45);
+			Assert.Equal(48240u, Settings.MarkerBin);
+			Assert.Equal(-45, Settings.MarkerRSSI);
+			Assert.Equal(2442.0, Settings.CenterHz / 1e6, 3);
+			Assert.Equal(84.0, Settings.SpanHz / 1e6, 3);
+			Assert.Equal(-40, Settings.ReferenceLevel);
+			Pump(1100);
+			Assert.Contains("CENTER: 2442.0000 MHz", Find<ListBox>(sp, x => x.Name == "lbSpectrumInfo1").Items.Cast<string>());
+
+			sp.Hibernate();
+			Sweep(48500, -30);
+			Sweep(48500, -30);
+			Assert.Equal(48240u, Settings.MarkerBin);
+			sp.Restore();
+			Sweep(48500, -30);
+			Sweep(48500, -30);
+			Assert.Equal(48500u, Settings.MarkerBin);
+		}
+
+		[Fact]
+		public void CentreFromTheKeypadReachesTheInstrumentAndExitCancels()
+		{
+			NumericEntry ne = new NumericEntry(screen);
+			ne.Return += Returned;
+			Menu(0, 0);
+			Assert.Equal(9, returned);
+			sp.Hibernate();
+			ne.Restore();
+			Pump(50);
+			foreach (int key in new[] { 12, 1, 1, 13, 31 }) Press(ne, key);  // 2 4 4 0 MHz
+			ne.Hibernate();
+			sp.Restore();
+			byte[] c = LastCommand();
+			Assert.Equal(6, c[0]);
+			Assert.Equal(2440.0, (BE(c, 10, 4) + BE(c, 14, 4) / 2) * 0.05, 1);
+			Assert.Equal(BE(c, 10, 4), Restore.Read("ScanData_StartBin", 0));
+
+			Menu(0);
+			sp.Hibernate();
+			ne.Restore();
+			Press(ne, 12);
+			Press(ne, 23);   // EXIT
+			l.CurrentMode = 3;
+			Parser.Format(new byte[] { 0 }, 1);
+			sp.Restore();
+			Assert.Equal(0, LastCommand()[0]);
+		}
+
+		[Fact]
+		public void SpanZoomHalvesAndLastSpanReturns()
+		{
+			l.SetCenterFrequency(2442);
+			Sweep(48240, -45);
+			Menu(1, 1);
+			Assert.Equal(42e6, Settings.SpanHz);
+			Assert.Equal(840, BE(LastCommand(), 14, 4));
+			Menu(3);
+			Assert.Equal(84.0, Settings.SpanHz / 1e6, 3);
+			Assert.Equal(1680, BE(LastCommand(), 14, 4));
+		}
+
+		[Fact]
+		public void ReferenceLevelAndScreenAverageComeFromTheList()
+		{
+			RangeEntry re = new RangeEntry(screen);
+			re.Return += Returned;
+			Menu(2, 0);
+			Assert.Equal(10, returned);
+			sp.Hibernate();
+			re.Restore();
+			Pump(50);
+			Press(re, "DOWN");
+			Press(re, "OK");
+			re.Hibernate();
+			sp.Restore();
+			Assert.Equal(6, LastCommand()[0]);
+			Assert.Equal(-60, BE(LastCommand(), 7, 2));
+
+			Menu(4, 3, 2);
+			sp.Hibernate();
+			Settings.Range.EntryIndex = 18;   // "2"
+			re.Restore();
+			Press(re, "OK");
+			re.Hibernate();
+			sp.Restore();
+			Assert.Equal(2, Settings.ScreenAverage);
+			Settings.SetTrace(0, Settings.TT_AVG);
+			Settings.MarkerBin = 48240;
+			Sweep(48240, -40);
+			Sweep(48240, -60);
+			Assert.Equal(-50, Settings.MarkerRSSI);
+		}
+
+		[Fact]
+		public void PeakTraceHoldsTheStrongestLevel()
+		{
+			Traces tr = new Traces(screen);
+			tr.Return += Returned;
+			Menu(3, 3, 0);
+			Assert.Equal(11, returned);
+			sp.Hibernate();
+			tr.Restore();
+			Pump(50);
+			Press(tr, 11);   // trace 2: PEAK
+			Assert.Equal(1, Settings.Trace[1]);
+			tr.Hibernate();
+			sp.Restore();
+			Pump(50);
+			Sweep(48240, -45);
+			Sweep(48240, -80);
+			Point[][] pts = (Point[][])Field(Find<Grid>(sp), "pts");
+			Assert.True(pts[1][240].Y < pts[0][240].Y);
+		}
+
+		[Fact]
+		public void TriggerOnSendsLevelAndDelay()
+		{
+			Trigger t = new Trigger(screen);
+			t.Return += Returned;
+			Menu(3, 3, 3, 0);
+			Assert.Equal(40, returned);
+			sp.Hibernate();
+			t.Restore();
+			Pump(50);
+			Press(t, "ON");
+			Press(Find<NumericUpDownTouch>(t), "+");
+			Press(t, "RETURN");
+			Assert.Equal(-2, returned);
+			t.Hibernate();
+			sp.Restore();
+			byte[] c = LastCommand();
+			Assert.Equal(3, BE(c, 1, 2) & 3);
+			Assert.Equal(Settings.TriggerLevel, BE(c, 3, 2));
+			Assert.Equal(-45, Settings.TriggerLevel);
+		}
+
+		[Fact]
+		public void MovingTheDeltaMarkerLeavesTheMarkerAndStopsFollowingThePeak()
+		{
+			Sweep(48240, -45);
+			Sweep(48240, -45);
+			Menu(3, 3, 1, 0, 3, 0);          // MARKER: ON, MORE, CENTER
+			Assert.Equal(Settings.MS_CENTER, Settings.MarkerState);
+			Assert.Equal(48840u, Settings.MarkerBin);
+			Menu(4, 4, 2, 3, 1);             // BACK, BACK, DELTA: MORE, PEAK
+			Assert.Equal(Settings.MS_PEAK, Settings.DeltaState);
+			Assert.Equal(48240u, Settings.DeltaBin);
+			Menu(4, 2, 2, 1);                // BACK, ADJUST: DIV RIGHT, STEP LEFT
+			Assert.Equal(Settings.MS_ON, Settings.DeltaState);
+			Assert.Equal(Settings.MS_CENTER, Settings.MarkerState);
+			Assert.Equal(48240u + 168 - 1, Settings.DeltaBin);
+			Sweep(48240, -45);
+			Assert.Equal(48240u + 168 - 1, Settings.DeltaBin);
+			Assert.Equal(-100, Settings.DeltaRSSI);
+		}
+	}
+}
