@@ -156,6 +156,9 @@ namespace ZallaRo
         }
         private void Fields_Resize(object sender, EventArgs e)
         {
+            // Under Mono the font scaling in InitializeComponent resizes the screen before Load.
+            if (bm == null) return;
+
             int ULeft = 0;
             int URight = 0;
             int UTop = 0;

@@ -228,6 +228,9 @@ namespace ZallaRo
 		/// </summary>
 		private void FrequencyList_Resize(object sender, EventArgs e)
 		{
+			// Under Mono the font scaling in InitializeComponent resizes the screen before Load.
+			if (bm == null) return;
+
 			this.bm.Left = 62 * this.Width / 100;
 			this.bm.Top = this.Height / 10;
 			this.bm.Width = 34 * this.Width / 100;

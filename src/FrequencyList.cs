@@ -216,6 +216,9 @@ namespace ZallaRo {
         }
 
         private void FrequencyList_Resize(object sender, EventArgs e) {
+            // Under Mono the font scaling in InitializeComponent resizes the screen before Load.
+            if (bm == null) return;
+
             bm.Left = (83 * this.Width) / 100;
             bm.Top = 30;
             bm.Width = (15 * this.Width) / 100;

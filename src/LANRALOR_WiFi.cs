@@ -35,6 +35,7 @@ namespace ZallaRo
         }
         public void Detach(WiFiDataHandler wdh)
         {
+            this.wifi.OnWiFiData -= wdh;
         }
 
         #endregion

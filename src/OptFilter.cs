@@ -337,6 +337,9 @@ namespace ZallaRo
         /// </summary>
         private void OptFilter_Resize(object sender, EventArgs e)
         {
+            // Under Mono the font scaling in InitializeComponent resizes the screen before Load.
+            if (bm == null) return;
+
 
             bm.Left                 =  83 * Width / 100;
             bm.Top                  = 25;

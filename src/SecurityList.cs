@@ -147,6 +147,9 @@ namespace ZallaRo
 
         private void SecurityList_Resize(object sender, EventArgs e)
         {
+            // Under Mono the font scaling in InitializeComponent resizes the screen before Load.
+            if (bm == null) return;
+
             int L1R, L1T, L2R, L2T, L2B;
             // These locals hide the control's Width and Height, so the control's own size is
             // written as this.Width and this.Height.

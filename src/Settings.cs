@@ -444,6 +444,10 @@ namespace ZallaRo
             msg = "SSID Filter Retrieved. (" + _SsidFilter + ")";
             Data.NewStatus(msg, Color.White);
 
+            _SortType = Restore.Read("SortType", ST_APPEAR);
+            msg = "Sort Type Retrieved. (" + _SortType + ")";
+            Data.NewStatus(msg, Color.White);
+
             // The u suffix picks the uint overload, since 2.49e9 is beyond the int range.
             _CenterHz = Restore.Read("CenterHz", 2490000000u);
             msg = "Center Hz Retrieved. (" + _CenterHz + ")";

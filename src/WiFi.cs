@@ -58,7 +58,7 @@ namespace ZallaRo
         {            
             // Remove closed delegates.
             this.WiFiPortal.Detach(new WiFiDataHandler(this.NewWiFiData));
-            State.LastMacState = (int)State.STATE_WIFI;
+            State.LastMacState = (int)State.WIFI;
 
 
             // Formatting.
@@ -82,7 +82,8 @@ namespace ZallaRo
         public void Restore()
         {
 
-            this.WiFiPortal.SetMode((int)State.STATE_WIFI);
+            this.WiFiPortal.Attach(new WiFiDataHandler(this.NewWiFiData));
+            this.WiFiPortal.SetMode((int)State.WIFI);
             
             // Formatting.
             this.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -303,7 +304,7 @@ namespace ZallaRo
             Settings.SingleFrequency = e.MHz;
 
             // track the one we are analyzing.
-            OnReturn(new ReturnEventArgs((int)State.SINGLE_MAC_SCAN));
+            OnReturn(new ReturnEventArgs((int)State.WIFI_SINGLE_MAC));
         }
 
         private void bm_Return(object sender, ReturnEventArgs e)
@@ -325,19 +326,19 @@ namespace ZallaRo
             switch (ExitState)
             {
                 case 0:
-                    this.OnReturn(new ReturnEventArgs((int)State.BACKGROUND_ALL));
+                    this.OnReturn(new ReturnEventArgs((int)State.FREQUENCY_LIST));
                     break;
                 case 1:
-                    OnReturn(new ReturnEventArgs((int)State.WIFI_TOP10));
+                    OnReturn(new ReturnEventArgs((int)State.OPTIONS_SORT));
                     break;
                 case 2:
-                    OnReturn(new ReturnEventArgs((int)State.WIFI_FILTER_LIST));
+                    OnReturn(new ReturnEventArgs((int)State.OPTIONS_FILTER));
                     break;
                 case 3:
                     this.ClearList();
                     break;
                 case 4:
-                    OnReturn(new ReturnEventArgs((int)State.MAIN));
+                    OnReturn(new ReturnEventArgs((int)State.MAIN_MENU));
                     break;
             }
         }
@@ -350,7 +351,7 @@ namespace ZallaRo
             FlStorage.CurrentMHz = Settings.SingleFrequency;
 
             // track the one we are analyzing.
-            OnReturn(new ReturnEventArgs((int)State.SINGLE_FREQ_SCAN));
+            OnReturn(new ReturnEventArgs((int)State.WIFI_SINGLE_FREQUENCY));
         }
 
 
@@ -408,6 +409,10 @@ namespace ZallaRo
         }
         private void WiFi_Resize(object sender, System.EventArgs e)
         {
+            // Under Mono the font scaling in InitializeComponent resizes the control before Load
+            // has created the menus and the list.
+            if (this.cm == null) return;
+
             // Channel button formatting.
             this.cm.Left = 30;
             this.cm.Top = 30;

@@ -63,6 +63,7 @@ namespace ZallaRo
 		public void Restore()
 		{
 			WiFiPortal.Attach(new WiFiDataHandler(NewWiFiData));
+			WiFiPortal.SetMode(State.WIFI);
 			WiFiPortal.SetFrequency(Settings.SingleFrequency);
 
 			// The single cm button shows the tuned frequency with two decimals, so 2437 becomes
@@ -231,6 +232,9 @@ namespace ZallaRo
 
 		private void WiFi_CHANNEL_Resize(object sender, System.EventArgs e)
 		{
+			// Under Mono the font scaling in InitializeComponent resizes the screen before Load.
+			if (cm == null) return;
+
 			// Expects cm, bm and maclist from Load to exist. The list fills the space between the
 			// two menus.
 			cm.Left = 30;		

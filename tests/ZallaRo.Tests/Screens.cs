@@ -1,9 +1,12 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
+using Xunit;
 
 namespace ZallaRo.Tests
 {
@@ -43,18 +46,60 @@ namespace ZallaRo.Tests
 			} while (w.ElapsedMilliseconds < ms);
 		}
 
-		/// <summary>The last command written: id and payload, unescaped.</summary>
-		public static byte[] LastCommand()
+		/// <summary>The commands written since the last call, each as id and payload, unescaped.</summary>
+		public static List<byte[]> Sent(LANRALOR l)
 		{
-			byte[] f = Parser.RecordOut.Take((int)Parser.RecordOutLength).ToArray();
-			byte[] body = new byte[f.Length];
-			int n = 0;
-			for (int i = 2; i < f.Length - 2; i++)
+			Queue q = (Queue)Field(l.Port, "WriteQ");
+			List<byte[]> sent = new List<byte[]>();
+			while (q.Count > 0)
 			{
-				body[n++] = f[i];
-				if (f[i] == 0x11) i++;
+				byte[] f = (byte[])q.Dequeue();
+				List<byte> body = new List<byte>();
+				for (int i = 2; i < f.Length - 2; i++)
+				{
+					body.Add(f[i]);
+					if (f[i] == 0x11) i++;
+				}
+				sent.Add(body.ToArray());
 			}
-			return body.Take(n).ToArray();
+			return sent;
+		}
+
+		/// <summary>Runs act while a timer answers the modal dialogs it opens, in turn.</summary>
+		public static void Answer(Action act, params Action<Form>[] answers)
+		{
+			HashSet<Form> seen = new HashSet<Form>();
+			Timer t = new Timer { Interval = 200 };
+			t.Tick += (s, e) =>
+			{
+				Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal && x.Visible && !seen.Contains(x));
+				if (f != null && seen.Count < answers.Length)
+				{
+					seen.Add(f);
+					answers[seen.Count - 1](f);
+				}
+			};
+			t.Start();
+			act();
+			t.Stop();
+			Assert.Equal(answers.Length, seen.Count);
+		}
+
+		/// <summary>Closes a message box.</summary>
+		public static void Ok(Form f)
+		{
+			f.Close();
+		}
+
+		/// <summary>Answers a file dialog with this file name.</summary>
+		public static Action<Form> FileName(string name)
+		{
+			return f =>
+			{
+				ComboBox box = Find<ComboBox>(f, c => c.DropDownStyle == ComboBoxStyle.DropDown && c.GetType() == typeof(ComboBox));
+				box.Text = name;
+				Press(f, f.AcceptButton as Button ?? Find<Button>(f, b => b.Text.Replace("&", "") == "Save" || b.Text.Replace("&", "") == "Open"));
+			};
 		}
 
 		public static int BE(byte[] b, int pos, int count)
@@ -76,11 +121,11 @@ namespace ZallaRo.Tests
 			return null;
 		}
 
-		/// <summary>Clicks the button whose Tag (or, for a null tag, Text) is key.</summary>
+		/// <summary>Clicks key, or the button whose Tag (or, for a string, Text) is key.</summary>
 		public static void Press(Control screen, object key)
 		{
-			Button b = Find<Button>(screen, x => key is string ? x.Text == (string)key : key.Equals(x.Tag));
-			typeof(Button).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(b, new object[] { EventArgs.Empty });
+			Control b = key as Control ?? Find<Button>(screen, x => key is string ? x.Text == (string)key : key.Equals(x.Tag));
+			typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(b, new object[] { EventArgs.Empty });
 			Pump(10);
 		}
 

@@ -80,7 +80,7 @@ namespace ZallaRo.Tests
 			foreach (int key in new[] { 12, 1, 1, 13, 31 }) Press(ne, key);  // 2 4 4 0 MHz
 			ne.Hibernate();
 			sp.Restore();
-			byte[] c = LastCommand();
+			byte[] c = Sent(l).Last();
 			Assert.Equal(6, c[0]);
 			Assert.Equal(2440.0, (BE(c, 10, 4) + BE(c, 14, 4) / 2) * 0.05, 1);
 			Assert.Equal(BE(c, 10, 4), Restore.Read("ScanData_StartBin", 0));
@@ -90,10 +90,8 @@ namespace ZallaRo.Tests
 			ne.Restore();
 			Press(ne, 12);
 			Press(ne, 23);   // EXIT
-			l.CurrentMode = 3;
-			Parser.Format(new byte[] { 0 }, 1);
 			sp.Restore();
-			Assert.Equal(0, LastCommand()[0]);
+			Assert.DoesNotContain(Sent(l), x => x[0] == 6);
 		}
 
 		[Fact]
@@ -103,10 +101,10 @@ namespace ZallaRo.Tests
 			Sweep(48240, -45);
 			Menu(1, 1);
 			Assert.Equal(42e6, Settings.SpanHz);
-			Assert.Equal(840, BE(LastCommand(), 14, 4));
+			Assert.Equal(840, BE(Sent(l).Last(), 14, 4));
 			Menu(3);
 			Assert.Equal(84.0, Settings.SpanHz / 1e6, 3);
-			Assert.Equal(1680, BE(LastCommand(), 14, 4));
+			Assert.Equal(1680, BE(Sent(l).Last(), 14, 4));
 		}
 
 		[Fact]
@@ -114,6 +112,7 @@ namespace ZallaRo.Tests
 		{
 			RangeEntry re = new RangeEntry(screen);
 			re.Return += Returned;
+			byte[] c;
 			Menu(2, 0);
 			Assert.Equal(10, returned);
 			sp.Hibernate();
@@ -123,8 +122,9 @@ namespace ZallaRo.Tests
 			Press(re, "OK");
 			re.Hibernate();
 			sp.Restore();
-			Assert.Equal(6, LastCommand()[0]);
-			Assert.Equal(-60, BE(LastCommand(), 7, 2));
+			c = Sent(l).Last();
+			Assert.Equal(6, c[0]);
+			Assert.Equal(-60, BE(c, 7, 2));
 
 			Menu(4, 3, 2);
 			sp.Hibernate();
@@ -178,7 +178,7 @@ namespace ZallaRo.Tests
 			Assert.Equal(-2, returned);
 			t.Hibernate();
 			sp.Restore();
-			byte[] c = LastCommand();
+			byte[] c = Sent(l).Last();
 			Assert.Equal(3, BE(c, 1, 2) & 3);
 			Assert.Equal(Settings.TriggerLevel, BE(c, 3, 2));
 			Assert.Equal(-45, Settings.TriggerLevel);

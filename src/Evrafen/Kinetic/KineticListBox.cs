@@ -367,6 +367,8 @@ namespace Evrafen.Kinetic
 
         private void pnlStat_Resize(object sender, EventArgs e)
         {
+            // Under Mono, joining the parent resizes the list before the header row exists.
+            if (ki_header == null) return;
             ki_header.Left = 0;
             ki_header.Top = 0;
             ki_header.Width = pnlStat.Width;
