@@ -39,9 +39,9 @@ namespace ZallaRo {
         }
 
         public void Restore() {
-            WiFiPortal.SetMode(Evrafen.Mode.SINGLE_MAC);
+            WiFiPortal.SetMode(LANRALOR.SINGLE_MAC_MODE);
             WiFiPortal.SetFrequency(Settings.SingleFrequency);
-            WiFiPortal.SetSingleMacParms(Settings.SingleMAC, Evrafen.Detect.MULTIPATH);
+            WiFiPortal.SetSingleMacParms(Settings.SingleMAC, SingleParms.FLAG_MULTIPATH);
             WiFiPortal.Attach(NewWiFiData);
 
             this.Dock = DockStyle.Fill;
@@ -187,6 +187,9 @@ namespace ZallaRo {
         }
 
         private void WiFi_CFR_Resize(object sender, EventArgs e) {
+            // Under Mono the font scaling in InitializeComponent resizes the screen before Load.
+            if (bm == null) return;
+
             bm.Left = 83 * Width / 100; bm.Top = 30; bm.Width = 15 * Width / 100; bm.Height = Height - 60;
             cg.Left = 5 * Width / 100; cg.Top = 30; cg.Width = 75 * Width / 100; cg.Height = Height - 60;
         }

@@ -169,6 +169,9 @@ namespace ZallaRo
         /// </summary>
         void WiFi_HT_Resize(object sender, EventArgs e)
         {
+            // Under Mono the font scaling in InitializeComponent resizes the screen before Load.
+            if (bm == null) return;
+
             bm.Left                 =  83 * Width / 100;
             bm.Top                  = 30;
             bm.Width                = 15 * Width / 100;

@@ -150,6 +150,9 @@ namespace ZallaRo
         }
         private void WiFi_MAC_Resize(object sender, EventArgs e)
         {
+            // Under Mono the font scaling in InitializeComponent resizes the screen before Load.
+            if (bm == null) return;
+
             // Menu takes the right 15 percent and graph the left 75 percent, with 30-pixel margins
             // above and below. At width 649 the menu sits at left 538 with width 97, and the graph
             // at left 32 with width 486.

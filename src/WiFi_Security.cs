@@ -45,7 +45,7 @@ namespace ZallaRo
         {
             // The portal is set up before the handler is attached, so data only arrives once mode,
             // frequency and MAC are in place.
-            WiFiPortal.SetMode((int)IWiFi.Modes.MODE_MONITOR);
+            WiFiPortal.SetMode(LANRALOR.SINGLE_MAC_MODE);
             WiFiPortal.SetFrequency(Settings.SingleFrequency);
             WiFiPortal.SetSingleMacParms(Settings.SingleMAC, 1);
             WiFiPortal.Attach(new WiFiDataHandler(NewWiFiData));
@@ -96,12 +96,12 @@ namespace ZallaRo
                 }
                 case PAGE_MAIN * 100 + 3:
                 {
-                    OnReturn(new ReturnEventArgs(State.MAIN_MENU));
+                    OnReturn(new ReturnEventArgs(State.WIFI_SINGLE_MAC));
                     break;
                 }
                 case PAGE_MAIN * 100 + 4:
                 {
-                    OnReturn(new ReturnEventArgs(-2));
+                    OnReturn(new ReturnEventArgs(State.MAIN_MENU));
                     break;
                 }
                 
@@ -145,6 +145,9 @@ namespace ZallaRo
         /// </summary>
         private void WiFi_Security_Resize(object sender, EventArgs e)
         {
+            // Under Mono the font scaling in InitializeComponent resizes the screen before Load.
+            if (bm == null) return;
+
             // Multiply before dividing so integer maths keeps the percentage, e.g. width 649 gives
             // Left 538 and Width 97.
             bm.Left = 83 * this.Width / 100;
