@@ -146,6 +146,9 @@ namespace ZallaRo
         /* Resizing relative to one particular point */
         private void DataLog_Resize(object sender, EventArgs e)
         {
+            // Under Mono the font scaling in InitializeComponent resizes the screen before Load.
+            if (bm == null) return;
+
             // Our button stack
             bm.Left = 83 * this.Width / 100;
             bm.Top = 25;

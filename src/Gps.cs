@@ -232,6 +232,9 @@ namespace ZallaRo
 
 		private void Gps_Resize(object sender, System.EventArgs e)
 		{
+			// Under Mono the font scaling in InitializeComponent resizes the screen before Load.
+			if (bm == null) return;
+
 			// bm is created in Gps_Load, so this relies on Load having run first.
 			bm.Left = 83 * this.Width / 100;
 			bm.Top = 25 ;

@@ -17,13 +17,9 @@ namespace ZallaRo
         {
         }
 
-        /// <summary>
-        /// The handler is wrapped in a new delegate. Detach removes gdh itself, which will not
-        /// match this wrapper.
-        /// </summary>
         public void Attach(GpsDataHandler gdh)
         {
-            gps.OnGpsData += new GpsDataHandler(gdh.Invoke);
+            gps.OnGpsData += gdh;
         }
 
         public void Detach(GpsDataHandler gdh)

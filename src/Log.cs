@@ -173,13 +173,13 @@ namespace ZallaRo
                 for (int j1 = 0; j1 < 6; j1++)
                 {
                     // Each char is cast to a byte, so only the low 8 bits of each character are
-                    // kept.
-                    buffer[10 + j1] = (byte)wifi.chSerialNumber[j1];
+                    // kept; a shorter string is padded with zeros.
+                    buffer[10 + j1] = (byte)(j1 < wifi.SerialNumber.Length ? wifi.SerialNumber[j1] : 0);
                 }
 
                 for (int j1 = 0; j1 < 16; j1++)
                 {
-                    buffer[16 + j1] = (byte)wifi.chFirmwareVersion[j1];
+                    buffer[16 + j1] = (byte)(j1 < wifi.FirmwareVersion.Length ? wifi.FirmwareVersion[j1] : 0);
                 }
 
                 // The band count fills bytes 32-33, and the band list starts at 34.
