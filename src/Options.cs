@@ -414,13 +414,16 @@ namespace ZallaRo
                     // The settings are stored before Return is raised, so they are in place when
                     // the caller switches pages.
                     SaveFieldSettings();
-                    OnReturn(new ReturnEventArgs(ref_code.BACK));
+                    OnReturn(new ReturnEventArgs(-2));
                     break;
             }
         }
 
         private void Options_Resize(object sender, EventArgs e)
         {
+            // Under Mono the font scaling in InitializeComponent resizes the screen before Load.
+            if (bm == null) return;
+
             // The menu takes the strip from 83% of the width. The content sits between x = 30 and
             // that strip minus 30. At 943 x 556 this gives bm.Left 782, content width 722, height
             // 496 and title height 62.

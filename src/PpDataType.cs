@@ -144,6 +144,9 @@ namespace ZallaRo
         /// </summary>
         private void Fields_Resize(object sender, EventArgs e)
         {
+            // Under Mono the font scaling in InitializeComponent resizes the screen before Load.
+            if (bm == null) return;
+
             const int WHITE_SPACE = 30;          // approx 30 pixels all around
             const int CTL_AREA_END_X = 83;       // the control area at right starts at 83%
 

@@ -97,6 +97,9 @@ namespace ZallaRo {
         }
 
         private void PpRtcFields_Resize(object sender, EventArgs e) {
+            // Under Mono the font scaling in InitializeComponent resizes the screen before Load.
+            if (bm == null) return;
+
             bm.Left = 83 * Width / 100; bm.Top = 25; bm.Width = 15 * Width / 100; bm.Height = Height - 50;
             int L = 30;
             int R = 83 * Width / 100 - 30;

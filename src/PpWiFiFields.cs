@@ -386,6 +386,9 @@ private void InitializeComponent()
     /// </summary>
     private void Fields_Resize(object sender, EventArgs e)
     {
+        // Under Mono the font scaling in InitializeComponent resizes the screen before Load.
+        if (bm == null) return;
+
         bm.Left = 83 * Width / 100;
         bm.Top = 25;
         bm.Width = 15 * Width / 100;
