@@ -131,6 +131,10 @@ namespace ZallaRo
 
     private void Main_Load(object sender, EventArgs e)
     {
+      // Under Mono the font scaling in InitializeComponent scales pScreen again after Main_Resize
+      // has fitted it, so it is fitted once more before the screens are placed in it.
+      Main_Resize(this, EventArgs.Empty);
+
       // Initialize Status Menu
       st = new Status(pScreen);
       st.Return += new ReturnEventHandler(ModeReturn);
@@ -1081,6 +1085,9 @@ namespace ZallaRo
         // Escape
         case Keys.Escape:
 
+          // Ends the program the way Exit does: the link's threads stop with the disconnect.
+          lanralor.Disconnect();
+
           Close();
 
           break;
@@ -1179,6 +1186,9 @@ namespace ZallaRo
 
     private void pLights_Resize(object sender, EventArgs e)
     {
+      // Under Mono the font scaling in InitializeComponent resizes the screen before Load.
+      if (ledConnect == null) return;
+
       // Calculate Positions
       ledConnect.Top = pLights.Height / 20;
       ledConnect.Left = 5;
