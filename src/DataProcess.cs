@@ -15,7 +15,7 @@ namespace ZallaRo
         private Label TitleLabel = new Label();
         private Label[] Lines = new Label[4];
         private ProgressBarPlus Progress;
-        private string InputFile;
+        private string ChosenFile;
         private string OutputFile = "";
 
         public DataProcess(Control c)
@@ -47,8 +47,14 @@ namespace ZallaRo
             Paint += new PaintEventHandler(DataProcess_Paint);
             Resize += new EventHandler(DataProcess_Resize);
             Parent = c;
-            // The log to read starts as the data log's file.
-            InputFile = Log.FileName;
+        }
+
+        /// <summary>
+        /// The log to read: the data log's file until FILE chooses another.
+        /// </summary>
+        private string InputFile
+        {
+            get { return ChosenFile ?? Log.FileName; }
         }
 
         public void Hibernate()
@@ -78,7 +84,7 @@ namespace ZallaRo
             {
                 case 0:
                     if (Utilities.RestoreFile("Data Log", "SeldaFen Dormenex Files", "lanralor", out name))
-                        InputFile = name;
+                        ChosenFile = name;
                     break;
                 case 1:
                     OnReturn(new ReturnEventArgs(State.PP_DATA_TYPE));
@@ -118,8 +124,8 @@ namespace ZallaRo
 
             int Left = 60;
             int Width = bm.Left - 30 - Left;
-            int Spacing = Height / 7;
-            int Top = 55;
+            int Spacing = (Height - 100) / 6;
+            int Top = 45;
             TitleLabel.SetBounds(Left, Top, Width, Spacing - 10);
             for (int i = 0; i < Lines.Length; i++)
             {

@@ -48,12 +48,8 @@ namespace ZallaRo
                 cb[ch].TextAlign = ContentAlignment.MiddleCenter;
                 cb[ch].Resize += new EventHandler(b_Resize);
             }
-            foreach (Button b in new[] { btnSelectAll, btnClearAll })
-            {
-                b.Parent = this;
-                b.ForeColor = Color.White;
-                b.FlatStyle = FlatStyle.Flat;
-            }
+            btnSelectAll.Parent = this;
+            btnClearAll.Parent = this;
             btnSelectAll.Text = "Select All";
             btnSelectAll.Click += (s, e) => SetAll(true);
             btnClearAll.Text = "Clear All";

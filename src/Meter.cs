@@ -62,7 +62,7 @@ namespace ZallaRo
 			{
 				return;
 			}
-			Font f = new Font(FontFamily.GenericSansSerif, Math.Max(6, Height / 12), FontStyle.Bold, GraphicsUnit.Pixel);
+			Font f = new Font(FontFamily.GenericSansSerif, Math.Max(6, Math.Min(Height / 12, Width / 45)), FontStyle.Bold, GraphicsUnit.Pixel);
 			StringFormat sf = new StringFormat();
 			sf.Alignment = StringAlignment.Center;
 			sf.LineAlignment = StringAlignment.Center;

@@ -7,25 +7,21 @@ namespace ZallaRo
 {
 	/// <summary>
 	/// The start-up terminal: coloured status lines, those given to NewStatus and those queued
-	/// with Data.NewStatus, which a UI timer moves here. Shown from creation until hibernated.
+	/// with Data.NewStatus, which a UI timer moves here. Shown from creation until hibernated; the
+	/// newest lines that fit are drawn.
 	/// </summary>
 	public class Status : UserControl
 	{
-		private ListBox Lines = new ListBox();
+		private List<string> Lines = new List<string>();
 		private List<Color> LineColors = new List<Color>();
 		private Timer StatusTimer = new Timer();
+		private Font LineFont = new Font(FontFamily.GenericMonospace, 14, FontStyle.Bold);
 
 		public Status(Control c)
 		{
 			BackColor = Color.Black;
-			Lines.Parent = this;
-			Lines.Dock = DockStyle.Fill;
-			Lines.BackColor = Color.Black;
-			Lines.BorderStyle = BorderStyle.None;
-			Lines.Font = new Font(FontFamily.GenericMonospace, 14, FontStyle.Bold);
-			Lines.DrawMode = DrawMode.OwnerDrawFixed;
-			Lines.ItemHeight = Lines.Font.Height + 2;
-			Lines.DrawItem += new DrawItemEventHandler(Lines_DrawItem);
+			DoubleBuffered = true;
+			Paint += new PaintEventHandler(Status_Paint);
 
 			StatusTimer.Interval = 100;
 			StatusTimer.Tick += new EventHandler(StatusTimer_Tick);
@@ -53,15 +49,16 @@ namespace ZallaRo
 
 		public void ClearStatus()
 		{
-			Lines.Items.Clear();
+			Lines.Clear();
 			LineColors.Clear();
+			Invalidate();
 		}
 
 		public void NewStatus(string s, Color c)
 		{
+			Lines.Add(s);
 			LineColors.Add(c);
-			Lines.Items.Add(s);
-			Lines.TopIndex = Lines.Items.Count - 1;
+			Invalidate();
 		}
 
 		public void Hibernate()
@@ -83,14 +80,15 @@ namespace ZallaRo
 			}
 		}
 
-		private void Lines_DrawItem(object sender, DrawItemEventArgs e)
+		private void Status_Paint(object sender, PaintEventArgs e)
 		{
-			e.Graphics.FillRectangle(Brushes.Black, e.Bounds);
-			if (e.Index >= 0 && e.Index < LineColors.Count)
+			int h = LineFont.Height + 2;
+			int first = Math.Max(0, Lines.Count - Height / h);
+			for (int i = first; i < Lines.Count; i++)
 			{
-				using (SolidBrush b = new SolidBrush(LineColors[e.Index]))
+				using (SolidBrush b = new SolidBrush(LineColors[i]))
 				{
-					e.Graphics.DrawString((string)Lines.Items[e.Index], e.Font, b, e.Bounds.Location);
+					e.Graphics.DrawString(Lines[i], LineFont, b, 10, (i - first) * h);
 				}
 			}
 		}

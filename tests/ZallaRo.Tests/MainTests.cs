@@ -47,7 +47,7 @@ namespace ZallaRo.Tests
 			try
 			{
 				Status st = (Status)Private("st");
-				string[] lines = Find<ListBox>(st).Items.Cast<string>().ToArray();
+				var lines = (System.Collections.Generic.List<string>)Field(st, "Lines");
 				Assert.Contains("Initializing Engine...", lines);
 				Assert.Contains("Connected to device...", lines);
 				Assert.Contains("Serial Number: SN0001 ...", lines);
