@@ -78,6 +78,7 @@ namespace ZallaRo
 			}
 			g.DrawString(Value.ToString() + " dBm     Peak: " + Peak.ToString() + " dBm", f, WhiteBrush,
 				new RectangleF(0, r.Bottom + Height / 20 + f.Height, Width, Height - r.Bottom - Height / 20 - f.Height), sf);
+			f.Dispose();
 		}
 	}
 }

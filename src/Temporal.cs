@@ -168,6 +168,7 @@ namespace ZallaRo
 					}
 				}
 			}
+			f.Dispose();
 		}
 	}
 }

@@ -21,7 +21,7 @@ namespace ZallaRo.Tests
 
 		string[] GpsLines(Gps gps)
 		{
-			typeof(Gps).GetMethod("timer1_Tick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(gps, new object[] { null, EventArgs.Empty });
+			Call(gps, "timer1_Tick", null, EventArgs.Empty);
 			return Find<ListBox>(gps).Items.Cast<string>().ToArray();
 		}
 
@@ -115,7 +115,6 @@ namespace ZallaRo.Tests
 			dl.Restore();
 			Pump(50);
 			ButtonMenu bm = Find<ButtonMenu>(dl);
-			MethodInfo arrive = typeof(LANRALOR).GetMethod("Port_NewRecord", BindingFlags.Instance | BindingFlags.NonPublic);
 			byte[] battery = Checked(LANRALOR.rspGetBatteryLevel, Join(new byte[] { 4 }, U16(80), U16(3900), U16(180)));
 
 			Answer(() => Press(bm, 0), FileName(file));       // FILE
@@ -127,7 +126,7 @@ namespace ZallaRo.Tests
 			Assert.Equal("LOG ON", Find<Label>(dl, x => x.Name == "Status").Text);
 			l.TimeChanged();
 			System.Threading.Thread.Sleep(1000);
-			arrive.Invoke(l, new object[] { null, new RecordEventArgs(LANRALOR.rspGetBatteryLevel, battery, (uint)battery.Length) });
+			Call(l, "Port_NewRecord", null, new RecordEventArgs(LANRALOR.rspGetBatteryLevel, battery, (uint)battery.Length));
 			Press(bm, 2);                                     // STOP
 
 			var p = Packets(file);
@@ -146,7 +145,7 @@ namespace ZallaRo.Tests
 			Press(bm, 0);                                     // APPEND
 			Press(bm, 4);
 			Press(bm, 1);
-			arrive.Invoke(l, new object[] { null, new RecordEventArgs(LANRALOR.rspGetBatteryLevel, battery, (uint)battery.Length) });
+			Call(l, "Port_NewRecord", null, new RecordEventArgs(LANRALOR.rspGetBatteryLevel, battery, (uint)battery.Length));
 			Press(bm, 2);
 			Assert.Equal(new byte[] { 0, 5, 10, 160, 5, 10 }, Packets(file).Select(x => x.id).Take(6));
 			Assert.Equal(Log.LS_CLOSED, Log.LogStatus);

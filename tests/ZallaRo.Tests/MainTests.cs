@@ -37,7 +37,7 @@ namespace ZallaRo.Tests
 
 		void Go(int mode)
 		{
-			typeof(ZallaRo.Main).GetMethod("ProcessReturn", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { mode });
+			Call(main, "ProcessReturn", mode);
 			Pump(50);
 		}
 
@@ -88,8 +88,7 @@ namespace ZallaRo.Tests
 			Answer(() => main.Show(), f => { Find<CheckBox>(f).Checked = true; Press(f, "OK"); });
 			Assert.Equal(0, Restore.Read("ShowInstructions", 1));
 			Assert.True(link.Port.Connected);
-			typeof(ZallaRo.Main).GetMethod("Main_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic)
-				.Invoke(main, new object[] { main, new KeyEventArgs(Keys.Escape) });
+			Call(main, "Main_KeyDown", main, new KeyEventArgs(Keys.Escape));
 			Assert.True(link.Port.ShuttingDown);
 			Assert.False(link.Port.Connected);
 		}

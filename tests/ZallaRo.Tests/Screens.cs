@@ -129,6 +129,12 @@ namespace ZallaRo.Tests
 			Pump(10);
 		}
 
+		/// <summary>Calls o's method of that name, public or not.</summary>
+		public static object Call(object o, string method, params object[] args)
+		{
+			return o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
+		}
+
 		public static object Field(object o, string name)
 		{
 			return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);

@@ -40,7 +40,7 @@ namespace ZallaRo.Tests
 		void AssertAsked(int mode, int flags)
 		{
 			Assert.Equal(new[] { "3 0" + mode, "4 00002F99", "8 000" + flags + "00146C102002" },
-				Sent(l).Select(x => x[0] + " " + BitConverter.ToString(x.Skip(1).ToArray()).Replace("-", "")));
+				Sent(l).Select(x => x[0] + " " + LinkTests.Hex(x.Skip(1).ToArray())));
 		}
 
 		/// <summary>A single-MAC packet from mac; with multipath, an impulse at sample 0 of 80.</summary>
@@ -134,7 +134,7 @@ namespace ZallaRo.Tests
 			Hear(Station, -55, true);
 			Grid g = Find<Grid>(cfr);
 			Point[][] pts = (Point[][])Field(g, "pts");
-			short flat = (short)typeof(Grid).GetMethod("DataToGridY", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(g, new object[] { -19 });
+			short flat = (short)Call(g, "DataToGridY", -19);
 			Assert.All(pts[0].Take(22), p => Assert.Equal(flat, p.Y));
 			Assert.Equal("Packets for = 00-14-6C-10-20-02", g.TopLegendStr);
 		}
@@ -149,7 +149,7 @@ namespace ZallaRo.Tests
 			byte[] info = new byte[22];
 			info[0] = 6;
 			Hear(Station, -55, false, Ssid("Office-HT"), Element(45, cap), Element(61, info));
-			typeof(WiFi_HT).GetMethod("timer1_Tick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(ht, new object[] { null, EventArgs.Empty });
+			Call(ht, "timer1_Tick", null, EventArgs.Empty);
 			string[] items = Find<ListBox>(ht).Items.Cast<string>().ToArray();
 			Assert.Contains("Short GI 20 MHz = YES", items);
 			Assert.Contains("Short GI 40 MHz = NO", items);
@@ -164,7 +164,7 @@ namespace ZallaRo.Tests
 			WiFi_Security sec = Open(new WiFi_Security(screen, portal));
 			AssertAsked(2, 1);
 			Hear(Station, -55, false, Ssid("Office-WPA2"), RsnCcmpPsk());
-			typeof(WiFi_Security).GetMethod("timer1_Tick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(sec, new object[] { null, EventArgs.Empty });
+			Call(sec, "timer1_Tick", null, EventArgs.Empty);
 			string[] items = Find<ListBox>(sec).Items.Cast<string>().ToArray();
 			Assert.Contains("Privacy: Enabled ", items);
 			Assert.Contains("Version: 1", items);

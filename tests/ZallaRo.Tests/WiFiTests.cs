@@ -109,18 +109,13 @@ namespace ZallaRo.Tests
 			l.SetMode(LANRALOR.SINGLE_MAC_MODE);
 			Sent(l);
 			Go(wifi, wific);
-			Assert.Equal(new[] { "3 01", "4 00002F1C" }, Sent(l).Select(x => x[0] + " " + Hex(x.Skip(1).ToArray())));
+			Assert.Equal(new[] { "3 01", "4 00002F1C" }, Sent(l).Select(x => x[0] + " " + LinkTests.Hex(x.Skip(1).ToArray())));
 			Hear(1, -60, "Office", 1);
 			Hear(2, -70, "Cafe", 1);
 			Assert.Equal(2, WiFiList.MacList.Count);
 			wific.Hibernate();
 			Hear(3, -70, "Hall", 1);
 			Assert.Equal(2, WiFiList.MacList.Count);
-		}
-
-		static string Hex(byte[] b)
-		{
-			return BitConverter.ToString(b).Replace("-", "");
 		}
 
 		[Fact]
