@@ -71,7 +71,10 @@ namespace ZallaRo
             LoadFromRegistry();
         }
 
-        private static System.Reflection.FieldInfo Flag(string name)
+        /// <summary>
+        /// The SK_ flag of that name, as the field screens bind their buttons to it.
+        /// </summary>
+        internal static System.Reflection.FieldInfo Flag(string name)
         {
             return typeof(PostProcess).GetField("SK_" + name);
         }

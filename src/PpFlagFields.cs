@@ -74,7 +74,7 @@ namespace ZallaRo {
         }
 
         private System.Reflection.FieldInfo Flag(int i) {
-            return typeof(PostProcess).GetField("SK_" + FlagNames[i]);
+            return PostProcess.Flag(FlagNames[i]);
         }
 
         private void bm_Return(object sender, ReturnEventArgs e) {
