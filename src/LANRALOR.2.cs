@@ -880,7 +880,8 @@ namespace ZallaRo
 		///
 		private void StoreFirmwareVersion(byte[] data, uint length)
 		{
-			FirmwareVersion = System.Text.Encoding.ASCII.GetString(data,0,(int)length);
+			// length counts the record's checksum byte, which is not part of the text.
+			FirmwareVersion = System.Text.Encoding.ASCII.GetString(data,0,(int)length - 1);
 		}
 
 		

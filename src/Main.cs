@@ -322,6 +322,8 @@ namespace ZallaRo
       {
         Instructions Instr = new Instructions();
         Instr.ShowDialog();
+        // Under Mono the dialog leaves no window with the focus, so keys such as Escape reach nothing.
+        Focus();
       }
 
       // Enable Status Timer

@@ -133,7 +133,7 @@ namespace ZallaRo.Tests
 			Assert.Equal(new byte[] { 0, 5, 10, 160 }, p.Select(x => x.id));
 			Assert.Equal("BVSYJTBK", Encoding.ASCII.GetString(p[0].body, 0, 8));
 			Assert.Equal("SN0001", Encoding.ASCII.GetString(p[0].body, 10, 6));
-			Assert.Equal("2.14", Encoding.ASCII.GetString(p[0].body, 16, 4));
+			Assert.Equal("2.14", Encoding.ASCII.GetString(p[0].body, 16, 16).TrimEnd('\0'));
 			Assert.Equal(new byte[] { 0, 2, 0, 0, 0xBB, 0x80 }, p[0].body.Skip(32).Take(6));
 			Assert.Equal(50, p[0].body.Length);
 			Assert.Equal(65, p[1].body.Length);

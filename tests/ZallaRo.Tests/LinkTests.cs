@@ -40,7 +40,7 @@ namespace ZallaRo.Tests
 		[Fact]
 		public void StartUpChainStoresFirmwareSerialAndBandsThenPowersGps()
 		{
-			string log = UseScenario("reply 1 " + Hex(System.Text.Encoding.ASCII.GetBytes("2.14")),
+			string log = UseScenario("reply 1 " + Hex(System.Text.Encoding.ASCII.GetBytes("7.1.0b")),
 				"reply 2 " + Hex(System.Text.Encoding.ASCII.GetBytes("SN0001")),
 				"reply 7 " + Hex(Bands()), "reply 9 01");
 			LANRALOR l = new LANRALOR();
@@ -49,7 +49,7 @@ namespace ZallaRo.Tests
 				Assert.True(l.Connect());
 				l.GetFirmwareVersion();
 				Assert.True(WaitFor(() => File.Exists(log) && File.ReadAllLines(log).Contains("9 01")));
-				Assert.StartsWith("2.14", l.FirmwareVersion);
+				Assert.Equal("7.1.0b", l.FirmwareVersion);
 				Assert.Equal("SN0001", l.SerialNumber);
 				Assert.Equal(2, l.Rf.CBands);
 				Assert.Equal(new[] { "1 ", "2 ", "7 ", "9 01" }, File.ReadAllLines(log));

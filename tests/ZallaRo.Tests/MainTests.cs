@@ -88,7 +88,11 @@ namespace ZallaRo.Tests
 			Answer(() => main.Show(), f => { Find<CheckBox>(f).Checked = true; Press(f, "OK"); });
 			Assert.Equal(0, Restore.Read("ShowInstructions", 1));
 			Assert.True(link.Port.Connected);
-			Call(main, "Main_KeyDown", main, new KeyEventArgs(Keys.Escape));
+			// A real click on the Spectrum icon, then a real Escape key, from the X server.
+			Button icon = Find<Button>((SlideMenu)Private("sm"), b => 0.Equals(b.Tag));
+			System.Drawing.Point p = icon.PointToScreen(new System.Drawing.Point(icon.Width / 2, icon.Height / 2));
+			System.Diagnostics.Process.Start("xdotool", "mousemove " + p.X + " " + p.Y + " click 1 sleep 1 key Escape").WaitForExit();
+			Pump(1000);
 			Assert.True(link.Port.ShuttingDown);
 			Assert.False(link.Port.Connected);
 		}
