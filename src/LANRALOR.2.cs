@@ -616,13 +616,16 @@ namespace ZallaRo
 		///
 		private void UpdateScanListCountRegistry(int value)
 		{
-			if ( Save.Open() == 0 )
+			lock ( Save.Sync )
 			{
-				string Name = "ScanListCount";
+				if ( Save.Open() == 0 )
+				{
+					string Name = "ScanListCount";
 
-				Save.Value(Name, value);
+					Save.Value(Name, value);
 
-				Save.Close();
+					Save.Close();
+				}
 			}
 		}
 
@@ -654,13 +657,16 @@ namespace ZallaRo
 		///
 		private void UpdateScanListRegistry(int index, uint value)
 		{
-			if ( Save.Open() == 0 )
+			lock ( Save.Sync )
 			{
-				string Name = "ScanList" + index.ToString();
+				if ( Save.Open() == 0 )
+				{
+					string Name = "ScanList" + index.ToString();
 
-				Save.Value(Name, value);
+					Save.Value(Name, value);
 				
-				Save.Close();
+					Save.Close();
+				}
 			}
 		}
 

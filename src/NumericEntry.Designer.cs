@@ -56,10 +56,13 @@ namespace ZallaRo
             int fs = 72;
             Font f = new Font(FontFamily.GenericSansSerif, fs, FontStyle.Bold, GraphicsUnit.Point);
             Size sz = TextRenderer.MeasureText(c.Text, f);
-            while (sz.Width > Value.Width)
+            // The font's line height must stay below the label's inner height too, as the text
+            // is still empty here; Mono draws nothing of a line that does not fit.
+            while (sz.Width > Value.Width || f.Height >= Value.ClientSize.Height)
             {
                 fs -= 2;
                 if (fs <= 0) { break; }
+                f.Dispose();
                 f = new Font(FontFamily.GenericSansSerif, fs, FontStyle.Bold, GraphicsUnit.Point);
                 sz = TextRenderer.MeasureText(c.Text, f);
             }

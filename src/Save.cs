@@ -7,6 +7,12 @@ namespace ZallaRo
 		static RegistryKey rk;
 
 		/// <summary>
+		/// Open, the Value() calls and Close share rk, so each such sequence runs under this lock:
+		/// the link's receive thread saves settings while the screens do.
+		/// </summary>
+		static public readonly object Sync = new object();
+
+		/// <summary>
 		/// Open key in registry - needed for Value calls
 		/// </summary>
 		/// <remarks>
@@ -94,51 +100,66 @@ namespace ZallaRo
 			{
 			// Every Write() shares the one static key field with the Value() calls, so a Write()
 			// in the middle of an Open()/Close() sequence leaves rk closed.
-			if (Open()==0)
+			lock (Sync)
 				{
-				Value(name,value);
-				Close();
-				return 0;
+				if (Open()==0)
+					{
+					Value(name,value);
+					Close();
+					return 0;
+					}
 				}
 			return -1;
 			}
 		static public short Write(string name,ushort value)
 			{
-			if (Open()==0)
+			lock (Sync)
 				{
-				Value(name,value);
-				Close();
-				return 0;
+				if (Open()==0)
+					{
+					Value(name,value);
+					Close();
+					return 0;
+					}
 				}
 			return -1;
 			}
 		static public short Write(string name,uint value)
 			{
-			if (Open()==0)
+			lock (Sync)
 				{
-				Value(name,value);
-				Close();
-				return 0;
+				if (Open()==0)
+					{
+					Value(name,value);
+					Close();
+					return 0;
+					}
 				}
 			return -1;
 			}
 		static public short Write(string name,int value)
 			{
-			if (Open()==0)
+			lock (Sync)
 				{
-				Value(name,value);
-				Close();
-				return 0;
+				if (Open()==0)
+					{
+					Value(name,value);
+					Close();
+					return 0;
+					}
 				}
 			return -1;
 			}
 		static public short Write(string name,string value)
 			{
-			if (Open()==0)
+			lock (Sync)
 				{
-				Value(name,value);
-				Close();
-				return 0;
+				if (Open()==0)
+					{
+					Value(name,value);
+					Close();
+					return 0;
+					}
 				}
 			return -1;
 			}

@@ -237,9 +237,10 @@ namespace ZallaRo
                 case 201:
                     // The span is saved before zooming so that LAST SPAN can return to it.
                     Settings.LastSpanHz = Settings.SpanHz;
-                    // When the span cannot be halved any further, it is left unchanged and only a
-                    // message is shown.
-                    if (Settings.SpanHz / 2 > 0)
+                    // Halving stops at 0.2 MHz, four 0.05 MHz bins: the instrument's span is cut to
+                    // whole bins on each side of the centre, so narrower spans can come to 0 bins.
+                    // Then the span is left unchanged and only a message is shown.
+                    if (Settings.SpanHz / 2 >= 200000)
                     {
                         Settings.SpanHz /= 2;
                         SpecPortal.SetSpan(Settings.SpanHz / 1e+06);
@@ -248,6 +249,7 @@ namespace ZallaRo
                     {
                         MessageBox.Show("Minimum Zoom Span Reached");
                     }
+                    SetStartStop();
                     Update1Needed = true;
                     break;
                 case 202:
@@ -256,12 +258,14 @@ namespace ZallaRo
                     Settings.LastSpanHz = Settings.SpanHz;
                     Settings.SpanHz = Settings.FullSpanHz;
                     SpecPortal.SetSpan(Settings.SpanHz / 1e+06);
+                    SetStartStop();
                     Update1Needed = true;
                     break;
                 case 203:
                     Settings.SpanHz = Settings.LastSpanHz;
                     Settings.FullSpanHz = Settings.SpanHz;
                     SpecPortal.SetSpan(Settings.SpanHz / 1e+06);
+                    SetStartStop();
                     Update1Needed = true;
                     break;
 
@@ -508,6 +512,17 @@ namespace ZallaRo
             Enabled = false;
         }
 
+        /// <summary>
+        /// Start and stop come from centre and span. For example, centre 49 MHz and span 2 MHz
+        /// give 48 MHz to 50 MHz. The span buttons set them at once, as a sweep of the span they
+        /// sent may already match Settings.SpanHz.
+        /// </summary>
+        private void SetStartStop()
+        {
+            Settings.StartHz = Settings.CenterHz - (Settings.SpanHz / 2);
+            Settings.StopHz  = Settings.CenterHz + (Settings.SpanHz / 2);
+        }
+
         private void NewSpectrumData(object sender, SpectrumData sd)
         {
             // Segments that start before the sweep's first bin are dropped. The slot index below
@@ -563,12 +578,9 @@ namespace ZallaRo
                     Update1Needed = true;
                 }
 
-                // Start and stop come from centre and span. For example, centre 49 MHz and span 2
-                // MHz give 48 MHz to 50 MHz.
                 if (Update1Needed == true)
                 {
-                    Settings.StartHz = Settings.CenterHz - (Settings.SpanHz / 2);
-                    Settings.StopHz  = Settings.CenterHz + (Settings.SpanHz / 2);
+                    SetStartStop();
                     Update2Needed = true;
                 }
 

@@ -1,5 +1,7 @@
+using System;
 using System.Drawing;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 using static ZallaRo.Tests.Records;
@@ -68,6 +70,28 @@ namespace ZallaRo.Tests
 		}
 
 		[Fact]
+		public void SettingsSavedFromTheLinkThreadAndTheScreenAtOnceAllArrive()
+		{
+			Exception error = null;
+			Thread link = new Thread(() =>
+			{
+				try
+				{
+					for (int i = 1; i <= 100; i++) Settings.SpanHz = i * 1e6;   // as NewSpectrumData does
+				}
+				catch (Exception e)
+				{
+					error = e;
+				}
+			});
+			link.Start();
+			for (int i = 0; i < 100; i++) l.SetScanData();
+			link.Join();
+			Assert.Null(error);
+			Assert.Equal(100000000u, Restore.Read("SpanHz", 0u));
+		}
+
+		[Fact]
 		public void CentreFromTheKeypadReachesTheInstrumentAndExitCancels()
 		{
 			NumericEntry ne = new NumericEntry(screen);
@@ -77,6 +101,8 @@ namespace ZallaRo.Tests
 			sp.Hibernate();
 			ne.Restore();
 			Pump(50);
+			Label value = Find<Label>(ne);
+			Assert.True(value.Font.Height < value.ClientSize.Height);
 			foreach (int key in new[] { 12, 1, 1, 13, 31 }) Press(ne, key);  // 2 4 4 0 MHz
 			ne.Hibernate();
 			sp.Restore();
@@ -95,16 +121,24 @@ namespace ZallaRo.Tests
 		}
 
 		[Fact]
-		public void SpanZoomHalvesAndLastSpanReturns()
+		public void SpanZoomHalvesDownToItsFloorAndLastSpanReturns()
 		{
 			l.SetCenterFrequency(2442);
 			Sweep(48240, -45);
 			Menu(1, 1);
 			Assert.Equal(42e6, Settings.SpanHz);
 			Assert.Equal(840, BE(Sent(l).Last(), 14, 4));
+			Assert.Equal(2421e6, Settings.StartHz);
+			Assert.Equal(2463e6, Settings.StopHz);
 			Menu(3);
 			Assert.Equal(84.0, Settings.SpanHz / 1e6, 3);
 			Assert.Equal(1680, BE(Sent(l).Last(), 14, 4));
+			Assert.Equal(2400e6, Settings.StartHz);
+
+			for (int i = 0; i < 8; i++) Menu(1);              // 84 MHz / 256
+			Answer(() => Menu(1), Ok);                          // Minimum Zoom Span Reached
+			Assert.Equal(84e6 / 256, Settings.SpanHz);
+			Assert.DoesNotContain(Sent(l), c => c[0] == 6 && BE(c, 14, 4) == 0);
 		}
 
 		[Fact]
