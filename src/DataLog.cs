@@ -84,6 +84,7 @@ namespace ZallaRo
             LogFile.Text = Path.GetFileName(Log.FileName);
             Bytes.Text = Log.FileSize.ToString();
             Status.Text = Log.GetStatusString();
+            Mode.Text = Log.WriteMode == 0 ? "APPEND" : "OVERWRITE";
         }
         private void bm_Return(object sender, ReturnEventArgs e)
         {

@@ -126,8 +126,9 @@ namespace ZallaRo
 
         /// <summary>
         /// Reads logFile (u8 id, u16 length, payload records) and writes textFile. The latest clock,
-        /// GPS fix, logged frequency and noise go with each WiFi packet or spectrum record.
-        /// progress gets the percentage of the log read. Returns the number of data lines.
+        /// GPS fix and logged frequency go with each WiFi packet or spectrum record, and a packet's
+        /// S/N uses the noise logged for its channel. progress gets the percentage of the log read.
+        /// Returns the number of data lines.
         /// </summary>
         public static int Run(string logFile, string textFile, Action<int> progress)
         {
@@ -137,7 +138,11 @@ namespace ZallaRo
             GPSData gps = null;
             double mhz = 0.0;
             int channel = 0;
-            short noise = -130;
+            // Noise per channel, as the link files it under the tuned channel.
+            Dictionary<int, short> noise = new Dictionary<int, short>();
+            // One instance for all sweeps, as the link keeps one: its peak search runs over a
+            // sweep's segments.
+            SpectrumData sd = new SpectrumData();
             int lines = 0;
             byte[] log = File.ReadAllBytes(logFile);
 
@@ -172,7 +177,7 @@ namespace ZallaRo
                             channel = FlStorage.FrequencyToChannel(mhz);
                             break;
                         case LANRALOR.rspSNRData:
-                            noise = (short)(BitConverter.ToInt16(p, 0) / 16);
+                            noise[channel] = (short)(BitConverter.ToInt16(p, 0) / 16);
                             break;
                         case LANRALOR.rspPacketData:
                         case LANRALOR.rspSingleMacData:
@@ -193,7 +198,7 @@ namespace ZallaRo
                             if (SK_WiFiRssi) wl.Add(wd.Power.ToString());
                             if (SK_WiFiType) wl.Add(wd.ModulationType == WiFiData.DEMOD_TYPE_DSSS ? "DSSS" : "OFDM");
                             if (SK_WiFiMan) wl.Add(wd.Manufacturer);
-                            if (SK_WiFiSnr) wl.Add(noise != -130 ? (wd.Power - noise).ToString() : "");
+                            if (SK_WiFiSnr) wl.Add(noise.ContainsKey(channel) ? (wd.Power - noise[channel]).ToString() : "");
                             if (SK_WiFiPrivacy) wl.Add(wd.Wep ? "Enabled" : "Disabled");
                             if (WiFiDataType == 1)
                             {
@@ -204,7 +209,6 @@ namespace ZallaRo
                             break;
                         case LANRALOR.rspSpectrumData:
                             if (DataType != DT_SPECTRUM) break;
-                            SpectrumData sd = new SpectrumData();
                             sd.Load(p, (uint)len);
                             List<string> sl = Common(rtc, gps, english);
                             if (SK_SpecCenter) sl.Add(Num(sd.Center(), "F3"));

@@ -237,6 +237,10 @@ namespace ZallaRo
 
 						// Count information elements
 						byte elementCount = data[pos++];
+
+						// This frame's elements alone say what HT and RSN data the station has.
+						HTData.Reset();
+						RSN.Valid = false;
 					
 						// Pull out remaining Elements
 						for(int i=1;i<=elementCount;i++)

@@ -110,10 +110,12 @@ namespace ZallaRo.Tests
 			Feed(l, LANRALOR.rspGetSerialNumber, Encoding.ASCII.GetBytes("SN0001"));
 			string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".lanralor");
 			Log.SetReference(l);
+			Log.WriteMode = Log.WM_APPEND;
 			DataLog dl = new DataLog(screen);
 			dl.Return += (s, e) => { };
 			dl.Restore();
 			Pump(50);
+			Assert.Equal("APPEND", Find<Label>(dl, x => x.Name == "Mode").Text);
 			ButtonMenu bm = Find<ButtonMenu>(dl);
 			byte[] battery = Checked(LANRALOR.rspGetBatteryLevel, Join(new byte[] { 4 }, U16(80), U16(3900), U16(180)));
 

@@ -38,7 +38,10 @@ namespace ZallaRo.Tests
 			Log.Write((byte)id, p, (uint)p.Length);
 		}
 
-		/// <summary>A log as the program writes one: clock, GPS, frequency, noise, two beacons, a sweep.</summary>
+		/// <summary>
+		/// A log as the program writes one: clock, GPS, frequency, noise, two beacons, another
+		/// channel's noise, a third beacon back on the first channel, a sweep in two segments.
+		/// </summary>
 		string MakeLog()
 		{
 			string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".lanralor");
@@ -52,7 +55,12 @@ namespace ZallaRo.Tests
 			Write(LANRALOR.rspSNRData, Join(U16(-95 * 16), U32(1000)));
 			Write(LANRALOR.rspPacketData, Packet(-60, new byte[] { 0x00, 0x1B, 0x63, 0, 0, 1 }, 0x0001, Ssid("Office")));
 			Write(LANRALOR.rspPacketData, Packet(-70, new byte[] { 0x00, 0x1B, 0x63, 0, 0, 2 }, 0x0011, Ssid("Lab"), Element(3, new byte[] { 11 })));
-			Write(LANRALOR.rspSpectrumData, Sweep(48200, 4, -90, -50, -85, -92));
+			Write(LANRALOR.rspSetWiFiFrequency, U32(2462 * 5));
+			Write(LANRALOR.rspSNRData, Join(U16(-85 * 16), U32(1000)));
+			Write(LANRALOR.rspSetWiFiFrequency, U32(2437 * 5));
+			Write(LANRALOR.rspPacketData, Packet(-62, new byte[] { 0x00, 0x1B, 0x63, 0, 0, 1 }, 0x0001, Ssid("Office")));
+			Write(LANRALOR.rspSpectrumData, Sweep(48200, 8, -90, -50, -85, -92));
+			Write(LANRALOR.rspSpectrumData, Segment(48200, 8, 48204, -95, -95, -40, -95));
 			Log.Close();
 			return file;
 		}
@@ -76,20 +84,25 @@ namespace ZallaRo.Tests
 			PostProcess.DelimiterType = (int)FileDelimiter.COMMA;
 			PostProcess.UnitType = (int)UnitType.ENGLISH;
 			PostProcess.HeaderNeeded = true;
-			Assert.Equal(2, PostProcess.Run(log, text, null));
+			Assert.Equal(3, PostProcess.Run(log, text, null));
 			Assert.Equal(new[]
 			{
 				"Date,Time,Latitude,Altitude (ft),Lock,MAC,Frequency (MHz),Channel,SSID,RSSI (dBm),SNR (dB),Privacy",
 				"12/13/2026,10:30:15,-45.000000,329.7,3D,00-1B-63-00-00-01,2437.0,6,Office,-60,35,Disabled",
 				"12/13/2026,10:30:15,-45.000000,329.7,3D,00-1B-63-00-00-02,2462.0,11,Lab,-70,25,Enabled",
+				"12/13/2026,10:30:15,-45.000000,329.7,3D,00-1B-63-00-00-01,2437.0,6,Office,-62,33,Disabled",
 			}, File.ReadAllLines(text));
 
 			PostProcess.DataType = 2;
 			PostProcess.DelimiterType = (int)FileDelimiter.SEMICOLON;
 			PostProcess.UnitType = (int)UnitType.METRIC;
 			PostProcess.HeaderNeeded = false;
-			Assert.Equal(1, PostProcess.Run(log, text, null));
-			Assert.Equal(new[] { "12/13/2026;10:30:15;-45.000000;100.5;3D;2410.100;-50;-90;-50;-85;-92" }, File.ReadAllLines(text));
+			Assert.Equal(2, PostProcess.Run(log, text, null));
+			Assert.Equal(new[]
+			{
+				"12/13/2026;10:30:15;-45.000000;100.5;3D;2410.200;-50;-90;-50;-85;-92",
+				"12/13/2026;10:30:15;-45.000000;100.5;3D;2410.200;-40;-95;-95;-40;-95",
+			}, File.ReadAllLines(text));
 		}
 
 		[Fact]
@@ -107,7 +120,7 @@ namespace ZallaRo.Tests
 			ButtonMenu bm = Find<ButtonMenu>(dp);
 			Answer(() => Press(bm, 0), FileName(log));
 			Answer(() => Press(bm, 3), FileName(text));
-			Assert.Equal(new[] { "Office", "Lab" }, File.ReadAllLines(text));
+			Assert.Equal(new[] { "Office", "Lab", "Office" }, File.ReadAllLines(text));
 			Assert.Equal((ushort)100, Find<ProgressBarPlus>(dp).Value);
 			Assert.Contains(dp.Controls.OfType<Label>(), x => x.Text == "Options:   TAB, ENGLISH, NO HEADER");
 			Press(bm, 1);

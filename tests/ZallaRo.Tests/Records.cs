@@ -78,8 +78,14 @@ namespace ZallaRo.Tests
 		/// <summary>A spectrum segment that starts the sweep at startBin, with levels in dBm.</summary>
 		public static byte[] Sweep(uint startBin, uint totalBins, params short[] dbm)
 		{
+			return Segment(startBin, totalBins, startBin, dbm);
+		}
+
+		/// <summary>A segment of the sweep at startBin whose levels start at firstBin.</summary>
+		public static byte[] Segment(uint startBin, uint totalBins, uint firstBin, params short[] dbm)
+		{
 			return Join(new byte[] { 0 }, U32(startBin), U32(totalBins), U16(1), U16(800), U16(-80 * 16), U16(0),
-				U16(-40), U16(0), U32(startBin), U16(dbm.Length), dbm.SelectMany(d => U16(d * 16)).ToArray());
+				U16(-40), U16(0), U32(firstBin), U16(dbm.Length), dbm.SelectMany(d => U16(d * 16)).ToArray());
 		}
 	}
 }

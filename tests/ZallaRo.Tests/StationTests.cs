@@ -154,6 +154,13 @@ namespace ZallaRo.Tests
 			Assert.Contains("Short GI 20 MHz = YES", items);
 			Assert.Contains("Short GI 40 MHz = NO", items);
 			Assert.Contains("Primary Channel = 6", items);
+
+			// A station without HT elements shows none of the first one's.
+			Hear(new byte[] { 0x00, 0x24, 0xA5, 0x10, 0x20, 0x04 }, -60, false, Ssid("Open"));
+			Call(ht, "timer1_Tick", null, EventArgs.Empty);
+			items = Find<ListBox>(ht).Items.Cast<string>().ToArray();
+			Assert.Contains("(No Data Available)", items);
+			Assert.DoesNotContain("Primary Channel = 6", items);
 			Menu(ht, 3);
 			Assert.Equal(State.WIFI_SINGLE_MAC, returned);
 		}
@@ -171,6 +178,12 @@ namespace ZallaRo.Tests
 			Assert.Contains("Group Cipher Suite: CCMP", items);
 			Assert.Contains("Pairwise Cipher Suite:    CCMP", items);
 			Assert.Contains("AKM Suite:    PSK", items);
+
+			// A station with the privacy bit and no RSN element shows no RSN lines.
+			Hear(new byte[] { 0x00, 0x0C, 0x41, 0x10, 0x20, 0x05 }, -60, false, Ssid("LegacyWEP"));
+			Call(sec, "timer1_Tick", null, EventArgs.Empty);
+			items = Find<ListBox>(sec).Items.Cast<string>().ToArray();
+			Assert.Equal(new[] { "Security Information", "-----------------------------------", "Privacy: Enabled " }, items);
 			ButtonMenu bm = Find<ButtonMenu>(sec);
 			Press(bm, "BACK");
 			Assert.Equal(State.WIFI_SINGLE_MAC, returned);
