@@ -46,6 +46,10 @@ namespace ZallaRo
             // The InitializeComponent() call is required for Windows Forms designer support.
             //
             InitializeComponent();
+            foreach (Control x in Controls)
+            {
+                if (x is CheckBox) ((CheckBox)x).CheckedChanged += Toolbox.ShowChecked;
+            }
 
             // The parent is set after InitializeComponent, so the designer-built children exist
             // when the control joins its parent.
@@ -884,6 +888,8 @@ namespace ZallaRo
             // btnSelectAll
             // 
             this.btnSelectAll.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.btnSelectAll.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.btnSelectAll.ForeColor = System.Drawing.Color.White;
             this.btnSelectAll.Location = new System.Drawing.Point(492, 466);
             this.btnSelectAll.Name = "btnSelectAll";
             this.btnSelectAll.Size = new System.Drawing.Size(150, 77);
@@ -895,6 +901,8 @@ namespace ZallaRo
             // btnClearAll
             // 
             this.btnClearAll.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.btnClearAll.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.btnClearAll.ForeColor = System.Drawing.Color.White;
             this.btnClearAll.Location = new System.Drawing.Point(648, 466);
             this.btnClearAll.Name = "btnClearAll";
             this.btnClearAll.Size = new System.Drawing.Size(156, 77);
@@ -1076,6 +1084,8 @@ namespace ZallaRo
             // ULow
             // 
             this.ULow.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.ULow.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.ULow.ForeColor = System.Drawing.Color.White;
             this.ULow.Location = new System.Drawing.Point(55, 466);
             this.ULow.Name = "ULow";
             this.ULow.Size = new System.Drawing.Size(119, 77);
@@ -1087,6 +1097,8 @@ namespace ZallaRo
             // UMid
             // 
             this.UMid.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.UMid.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.UMid.ForeColor = System.Drawing.Color.White;
             this.UMid.Location = new System.Drawing.Point(187, 466);
             this.UMid.Name = "UMid";
             this.UMid.Size = new System.Drawing.Size(113, 77);
@@ -1098,6 +1110,8 @@ namespace ZallaRo
             // UHi
             // 
             this.UHi.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.UHi.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.UHi.ForeColor = System.Drawing.Color.White;
             this.UHi.Location = new System.Drawing.Point(312, 466);
             this.UHi.Name = "UHi";
             this.UHi.Size = new System.Drawing.Size(113, 77);

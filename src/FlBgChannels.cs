@@ -47,9 +47,14 @@ namespace ZallaRo
                 cb[ch].Text = ch.ToString();
                 cb[ch].TextAlign = ContentAlignment.MiddleCenter;
                 cb[ch].Resize += new EventHandler(b_Resize);
+                cb[ch].CheckedChanged += Toolbox.ShowChecked;
             }
-            btnSelectAll.Parent = this;
-            btnClearAll.Parent = this;
+            foreach (Button b in new[] { btnSelectAll, btnClearAll })
+            {
+                b.Parent = this;
+                b.ForeColor = Color.White;
+                b.FlatStyle = FlatStyle.Flat;
+            }
             btnSelectAll.Text = "Select All";
             btnSelectAll.Click += (s, e) => SetAll(true);
             btnClearAll.Text = "Clear All";

@@ -83,11 +83,16 @@ namespace ZallaRo
 			this.Enabled = true;
 			// Returning from ADD appends the new value without reloading, so unsaved edits stay.
 			// Settings.NewValue is divided by 1,000,000 and shown with two decimals: 751000000
-			// gives "751.00".
+			// gives "751.00". EXIT on the keypad cancels the add, and the cancel is cleared as
+			// Spectrum clears it.
 			if (WaitingOnAdd)
 			{
-                System.Double freq = Settings.NewValue / 1000000.0;
-				this.lbFrequencies.Items.Add(freq.ToString("F02"));
+				if (!Settings.Cancelled)
+				{
+					System.Double freq = Settings.NewValue / 1000000.0;
+					this.lbFrequencies.Items.Add(freq.ToString("F02"));
+				}
+				Settings.Cancelled = false;
 				WaitingOnAdd = false;
 			}
 			else

@@ -77,6 +77,8 @@ namespace ZallaRo
             // 
             // Delete
             // 
+            this.Delete.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.Delete.ForeColor = System.Drawing.Color.White;
             this.Delete.Location = new System.Drawing.Point(361, 386);
             this.Delete.Name = "Delete";
             this.Delete.Size = new System.Drawing.Size(112, 91);
@@ -87,6 +89,8 @@ namespace ZallaRo
             // 
             // ClearAuth
             // 
+            this.ClearAuth.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.ClearAuth.ForeColor = System.Drawing.Color.White;
             this.ClearAuth.Location = new System.Drawing.Point(361, 253);
             this.ClearAuth.Name = "ClearAuth";
             this.ClearAuth.Size = new System.Drawing.Size(112, 91);
@@ -97,6 +101,8 @@ namespace ZallaRo
             // 
             // ClearUnauth
             // 
+            this.ClearUnauth.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.ClearUnauth.ForeColor = System.Drawing.Color.White;
             this.ClearUnauth.Location = new System.Drawing.Point(772, 253);
             this.ClearUnauth.Name = "ClearUnauth";
             this.ClearUnauth.Size = new System.Drawing.Size(112, 91);
@@ -107,6 +113,8 @@ namespace ZallaRo
             // 
             // Authorize
             // 
+            this.Authorize.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.Authorize.ForeColor = System.Drawing.Color.White;
             this.Authorize.Location = new System.Drawing.Point(772, 386);
             this.Authorize.Name = "Authorize";
             this.Authorize.Size = new System.Drawing.Size(112, 91);

@@ -135,8 +135,9 @@ namespace ZallaRo
         {
             Control c = (Control)sender;
             // The font is refit on every size change, within the 8 to 72 bounds passed here, so
-            // text scales with the panel.
-            c.Font = Toolbox.MaxFont(8, 72, c.Size, c.Text + " ", c.Font);
+            // text scales with the panel. A button's text fits three quarters of its height: Mono
+            // draws no button text that comes close to the full height, and OK would stay blank.
+            c.Font = Toolbox.MaxFont(8, 72, new Size(c.Width, c is Button ? c.Height * 3 / 4 : c.Height), c.Text + " ", c.Font);
         }
 
         void TextEntry_Load(object sender, EventArgs e)

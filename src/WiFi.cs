@@ -157,6 +157,7 @@ namespace ZallaRo
                             Insert = false;
                             witem.Power = wd.Power;
                             witem.SigNoise = wd.SigNoise;
+                            witem.Time = wd.Time;
                             // Once an entry has a verified channel, later records no longer
                             // overwrite its channel or frequency fields.
                             if (witem.ChannelVerified == false)
@@ -347,8 +348,13 @@ namespace ZallaRo
         {
             // The channel menu shows ten frequencies per page, e.g. page 2 button 3 selects
             // frequency 23.
-            Settings.SingleFrequency = FlStorage.GetFrequency(ChannelPage * 10 + index);
+            int pos = ChannelPage * 10 + index;
+            Settings.SingleFrequency = FlStorage.GetFrequency(pos);
             FlStorage.CurrentMHz = Settings.SingleFrequency;
+            // As the scan step does, so the frequency acknowledgement makes this entry current.
+            FlStorage.PendingChannel = FlStorage.GetChannel(pos);
+            FlStorage.PendingMHz = Settings.SingleFrequency;
+            FlStorage.PendingCustom = FlStorage.IsCustom(pos);
 
             // track the one we are analyzing.
             OnReturn(new ReturnEventArgs((int)State.WIFI_SINGLE_FREQUENCY));

@@ -123,6 +123,7 @@ namespace ZallaRo
 							NotFound = false;
 							Cwd.Power = wd.Power;
 							Cwd.SigNoise = wd.SigNoise;
+							Cwd.Time = wd.Time;
 
 							// Once a channel is verified, later reports no longer overwrite the
 							// channel fields.

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
@@ -39,6 +40,16 @@ namespace Evrafen
 				}
 			}
 			return new Font(font.FontFamily, best, font.Style, GraphicsUnit.Point);
+		}
+
+		/// <summary>
+		/// CheckedChanged handler of a flat, button-style CheckBox. Mono does not repaint
+		/// FlatAppearance.CheckedBackColor when Checked changes, so the back colour shows the state.
+		/// </summary>
+		public static void ShowChecked(object sender, EventArgs e)
+		{
+			CheckBox cb = (CheckBox)sender;
+			cb.BackColor = cb.Checked ? cb.FlatAppearance.CheckedBackColor : Color.Empty;
 		}
 
 		/// <summary>

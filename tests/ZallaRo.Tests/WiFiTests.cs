@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -102,6 +103,7 @@ namespace ZallaRo.Tests
 		[Fact]
 		public void FrequencyTapOpensTheSingleFrequencyListInPacketMode()
 		{
+			Pump(900);                                        // the scan steps on to 2437 MHz, channel 6
 			WiFi_CHANNEL wific = Show(new WiFi_CHANNEL(screen, portal));
 			Press(Find<ButtonMenu>(wifi, b => b.Left < wifi.Width / 2), 0);
 			Assert.Equal(State.WIFI_SINGLE_FREQUENCY, returned);
@@ -110,12 +112,20 @@ namespace ZallaRo.Tests
 			Sent(l);
 			Go(wifi, wific);
 			Assert.Equal(new[] { "3 01", "4 00002F1C" }, Sent(l).Select(x => x[0] + " " + LinkTests.Hex(x.Skip(1).ToArray())));
+			Feed(l, LANRALOR.rspSetWiFiFrequency, U32(2412 * 5));
 			Hear(1, -60, "Office", 1);
 			Hear(2, -70, "Cafe", 1);
-			Assert.Equal(2, WiFiList.MacList.Count);
+			Feed(l, LANRALOR.rspPacketData, Packet(-65, Mac(4), 0x0001, Ssid("NoChannel")));
+			Assert.Equal(3, WiFiList.MacList.Count);
+			Assert.Equal(1, WiFiList.MacList.First(w => w.SSID == "NoChannel").Channel);
+
+			// Heard again, a station's time starts over.
+			WiFiList.MacList.First(w => w.SSID == "Office").Time = DateTime.Now.AddSeconds(-31);
+			Hear(1, -60, "Office", 1);
+			Assert.True(DateTime.Now - WiFiList.MacList.First(w => w.SSID == "Office").Time < TimeSpan.FromSeconds(5));
 			wific.Hibernate();
 			Hear(3, -70, "Hall", 1);
-			Assert.Equal(2, WiFiList.MacList.Count);
+			Assert.Equal(3, WiFiList.MacList.Count);
 		}
 
 		[Fact]
@@ -206,6 +216,8 @@ namespace ZallaRo.Tests
 			Hear(2, -60, "b", 6);
 			Hear(3, -60, "c", 6);
 			WiFiList.MacList.First(w => w.SSID == "a").Time = DateTime.Now.AddSeconds(-31);
+			WiFiList.MacList.First(w => w.SSID == "c").Time = DateTime.Now.AddSeconds(-31);
+			Hear(3, -60, "c", 6);                             // heard again: no longer stale
 			WiFiList.MacList.First(w => w.SSID == "b").Power = -125;
 			Assert.True(wifi.WatchDog(30));
 			Assert.Equal(new[] { "c" }, WiFiList.MacList.Select(w => w.SSID));
@@ -253,6 +265,42 @@ namespace ZallaRo.Tests
 			Assert.Equal(new[] { "00-1B-63-00-00-01" }, WiFiList.AuthList.Select(w => w.Address[1].ToString()));
 		}
 
+		/// <summary>Whether any bright pixel is drawn inside the control's border: a white label on black.</summary>
+		static bool LabelDrawn(Control c)
+		{
+			using (Bitmap bmp = new Bitmap(c.Width, c.Height))
+			{
+				c.DrawToBitmap(bmp, new Rectangle(0, 0, c.Width, c.Height));
+				for (int x = 5; x < c.Width - 5; x++)
+					for (int y = 5; y < c.Height - 5; y++)
+						if (bmp.GetPixel(x, y).GetBrightness() > 0.5) return true;
+			}
+			return false;
+		}
+
+		[Fact]
+		public void SideButtonsOfTheChannelSecurityAndTextScreensDrawTheirLabels()
+		{
+			Control[] screens = { Show(new FlBgChannels(screen)), Show(new FlAhChannels(screen)), Show(new SecurityList(screen)), Show(new TextEntry(screen)) };
+			string[] labels = { "Select All", "Clear All", "U-NII Low", "U-NII Mid", "U-NII Hi", "DELETE SELECTED", "AUTHORIZE SELECTED MAC",
+				"CLEAR AUTHORIZED LIST", "CLEAR UNAUTHORIZED LIST", "OK" };
+			int seen = 0;
+			screen.FindForm().ClientSize = new Size(986, 513);   // Main's screen panel on a 1024 x 768 display
+			wifi.Hibernate();
+			foreach (Control s in screens)
+			{
+				s.GetType().GetMethod("Restore").Invoke(s, null);
+				Pump(50);
+				foreach (Button b in s.Controls.OfType<Button>().Where(b => labels.Contains(b.Text)))
+				{
+					Assert.True(LabelDrawn(b), b.Text);
+					seen++;
+				}
+				s.GetType().GetMethod("Hibernate").Invoke(s, null);
+			}
+			Assert.Equal(labels.Length + 2, seen);            // Select All and Clear All on both pickers
+		}
+
 		[Fact]
 		public void ChannelListsMakeTheScanFrequenciesAndRoundTripThroughAFile()
 		{
@@ -267,16 +315,22 @@ namespace ZallaRo.Tests
 			Press(Find<ButtonMenu>(fl), 1);
 			Assert.Equal(State.FREQUENCY_LIST_BG, returned);
 			Go(fl, bg);
+			CheckBox one = Find<CheckBox>(bg, x => x.Text == "1");
+			Assert.Equal(one.FlatAppearance.CheckedBackColor, one.BackColor);     // stored: shown as chosen
 			Press(bg, "Clear All");
-			Find<CheckBox>(bg, x => x.Text == "11").Checked = true;
-			Find<CheckBox>(bg, x => x.Text == "14").Checked = true;
+			Assert.NotEqual(one.FlatAppearance.CheckedBackColor, one.BackColor);
+			Press(bg, Find<CheckBox>(bg, x => x.Text == "11"));
+			Press(bg, Find<CheckBox>(bg, x => x.Text == "14"));
+			Assert.Equal(one.FlatAppearance.CheckedBackColor, Find<CheckBox>(bg, x => x.Text == "11").BackColor);
 			Press(Find<ButtonMenu>(bg), 3);
 			Assert.Equal(-2, returned);
 			Assert.Equal(1, Restore.Read("Fl_11", 0));
 			Go(bg, fl);
 			Press(Find<ButtonMenu>(fl), 0);
 			Go(fl, ah);
-			Find<CheckBox>(ah, x => x.Text == "36").Checked = true;
+			CheckBox c36 = Find<CheckBox>(ah, x => x.Text == "36");
+			Press(ah, c36);
+			Assert.Equal(c36.FlatAppearance.CheckedBackColor, c36.BackColor);
 			Press(Find<ButtonMenu>(ah), 3);
 			Go(ah, fl);
 			Press(Find<ButtonMenu>(fl), 2);
@@ -286,6 +340,11 @@ namespace ZallaRo.Tests
 			Assert.Equal(State.NUMERIC_ENTRY, returned);
 			Go(custom, ne);
 			foreach (int key in new[] { 12, 1, 11, 13, 31 }) Press(ne, key);  // 2 4 5 0 MHz
+			Go(ne, custom);
+			Press(Find<ButtonMenu>(custom), 0);               // ADD, then EXIT on the keypad: nothing is added
+			Go(custom, ne);
+			Press(ne, 12);
+			Press(ne, 23);
 			Go(ne, custom);
 			Press(Find<ButtonMenu>(custom), 5);
 			Assert.Equal(State.FREQUENCY_LIST, returned);
