@@ -515,12 +515,13 @@ namespace ZallaRo
         /// <summary>
         /// Start and stop come from centre and span. For example, centre 49 MHz and span 2 MHz
         /// give 48 MHz to 50 MHz. The span buttons set them at once, as a sweep of the span they
-        /// sent may already match Settings.SpanHz.
+        /// sent may already match Settings.SpanHz, so the START/STOP list is flagged for redraw here.
         /// </summary>
         private void SetStartStop()
         {
             Settings.StartHz = Settings.CenterHz - (Settings.SpanHz / 2);
             Settings.StopHz  = Settings.CenterHz + (Settings.SpanHz / 2);
+            Update2Needed = true;
         }
 
         private void NewSpectrumData(object sender, SpectrumData sd)
@@ -581,7 +582,6 @@ namespace ZallaRo
                 if (Update1Needed == true)
                 {
                     SetStartStop();
-                    Update2Needed = true;
                 }
 
                 // for resBW

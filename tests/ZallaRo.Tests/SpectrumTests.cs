@@ -125,11 +125,14 @@ namespace ZallaRo.Tests
 		{
 			l.SetCenterFrequency(2442);
 			Sweep(48240, -45);
+			Pump(1100);
 			Menu(1, 1);
 			Assert.Equal(42e6, Settings.SpanHz);
 			Assert.Equal(840, BE(Sent(l).Last(), 14, 4));
 			Assert.Equal(2421e6, Settings.StartHz);
 			Assert.Equal(2463e6, Settings.StopHz);
+			Pump(1100);                                         // no sweep comes: the button redraws START and STOP
+			Assert.Equal(new[] { "START : 2421.0000 MHz", "STOP  : 2463.0000 MHz" }, Find<ListBox>(sp, x => x.Name == "lbSpectrumInfo2").Items.Cast<string>().Take(2));
 			Menu(3);
 			Assert.Equal(84.0, Settings.SpanHz / 1e6, 3);
 			Assert.Equal(1680, BE(Sent(l).Last(), 14, 4));
