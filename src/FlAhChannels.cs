@@ -640,7 +640,6 @@ namespace ZallaRo
             // 
             this.cb56.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb56.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb56.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb56.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb56.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb56.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -659,7 +658,6 @@ namespace ZallaRo
             this.cb60.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb60.BackColor = System.Drawing.Color.Black;
             this.cb60.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb60.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb60.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb60.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb60.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -677,7 +675,6 @@ namespace ZallaRo
             // 
             this.cb48.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb48.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb48.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb48.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb48.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb48.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -695,7 +692,6 @@ namespace ZallaRo
             // 
             this.cb100.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb100.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb100.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb100.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb100.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb100.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -713,7 +709,6 @@ namespace ZallaRo
             // 
             this.cb40.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb40.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb40.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb40.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb40.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb40.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -731,7 +726,6 @@ namespace ZallaRo
             // 
             this.cb36.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb36.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb36.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb36.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb36.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb36.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -749,7 +743,6 @@ namespace ZallaRo
             // 
             this.cb44.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb44.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb44.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb44.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb44.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb44.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -767,7 +760,6 @@ namespace ZallaRo
             // 
             this.cb104.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb104.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb104.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb104.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb104.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb104.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -785,7 +777,6 @@ namespace ZallaRo
             // 
             this.cb52.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb52.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb52.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb52.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb52.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb52.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -803,7 +794,6 @@ namespace ZallaRo
             // 
             this.cb108.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb108.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb108.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb108.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb108.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb108.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -821,7 +811,6 @@ namespace ZallaRo
             // 
             this.cb64.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb64.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb64.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb64.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb64.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb64.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -838,7 +827,6 @@ namespace ZallaRo
             // 
             this.cb112.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb112.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb112.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb112.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb112.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb112.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -855,7 +843,6 @@ namespace ZallaRo
             // 
             this.cb120.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb120.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb120.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb120.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb120.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb120.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -872,7 +859,6 @@ namespace ZallaRo
             // 
             this.cb116.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb116.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb116.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb116.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb116.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb116.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -915,7 +901,6 @@ namespace ZallaRo
             // 
             this.cb128.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb128.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb128.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb128.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb128.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb128.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -932,7 +917,6 @@ namespace ZallaRo
             // 
             this.cb124.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb124.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb124.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb124.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb124.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb124.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -949,7 +933,6 @@ namespace ZallaRo
             // 
             this.cb132.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb132.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb132.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb132.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb132.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb132.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -966,7 +949,6 @@ namespace ZallaRo
             // 
             this.cb136.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb136.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb136.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb136.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb136.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb136.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -983,7 +965,6 @@ namespace ZallaRo
             // 
             this.cb140.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb140.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb140.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb140.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb140.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb140.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -1000,7 +981,6 @@ namespace ZallaRo
             // 
             this.cb149.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb149.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb149.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb149.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb149.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb149.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -1017,7 +997,6 @@ namespace ZallaRo
             // 
             this.cb153.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb153.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb153.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb153.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb153.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb153.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -1034,7 +1013,6 @@ namespace ZallaRo
             // 
             this.cb157.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb157.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb157.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb157.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb157.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb157.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -1051,7 +1029,6 @@ namespace ZallaRo
             // 
             this.cb161.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb161.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb161.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb161.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb161.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb161.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -1068,7 +1045,6 @@ namespace ZallaRo
             // 
             this.cb165.Appearance = System.Windows.Forms.Appearance.Button;
             this.cb165.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.cb165.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb165.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(128)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
             this.cb165.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.cb165.Font = new System.Drawing.Font("Microsoft Sans Serif", 20.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));

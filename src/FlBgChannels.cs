@@ -42,7 +42,6 @@ namespace ZallaRo
                 cb[ch].Appearance = Appearance.Button;
                 cb[ch].FlatStyle = FlatStyle.Flat;
                 cb[ch].FlatAppearance.BorderColor = Color.White;
-                cb[ch].FlatAppearance.CheckedBackColor = Color.FromArgb(128, 64, 0);
                 cb[ch].ForeColor = Color.Yellow;
                 cb[ch].Text = ch.ToString();
                 cb[ch].TextAlign = ContentAlignment.MiddleCenter;

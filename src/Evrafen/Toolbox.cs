@@ -43,13 +43,14 @@ namespace Evrafen
 		}
 
 		/// <summary>
-		/// CheckedChanged handler of a flat, button-style CheckBox. Mono does not repaint
-		/// FlatAppearance.CheckedBackColor when Checked changes, so the back colour shows the state.
+		/// CheckedChanged handler of a flat, button-style CheckBox: the back colour alone shows the
+		/// state, brown when checked. Such a box sets no FlatAppearance.CheckedBackColor, since Mono
+		/// paints that colour on the focused box once the pointer is off it, checked or not.
 		/// </summary>
 		public static void ShowChecked(object sender, EventArgs e)
 		{
 			CheckBox cb = (CheckBox)sender;
-			cb.BackColor = cb.Checked ? cb.FlatAppearance.CheckedBackColor : Color.Empty;
+			cb.BackColor = cb.Checked ? Color.FromArgb(128, 64, 0) : Color.Empty;
 		}
 
 		/// <summary>

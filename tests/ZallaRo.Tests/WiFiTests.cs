@@ -301,6 +301,18 @@ namespace ZallaRo.Tests
 			Assert.Equal(labels.Length + 2, seen);            // Select All and Clear All on both pickers
 		}
 
+		static readonly int Chosen = Color.FromArgb(128, 64, 0).ToArgb(), NotChosen = Color.Black.ToArgb();
+
+		/// <summary>The colour drawn beside a channel's number, inside its border.</summary>
+		static int Drawn(Control c)
+		{
+			using (Bitmap bmp = new Bitmap(c.Width, c.Height))
+			{
+				c.DrawToBitmap(bmp, new Rectangle(0, 0, c.Width, c.Height));
+				return bmp.GetPixel(5, c.Height / 2).ToArgb();
+			}
+		}
+
 		[Fact]
 		public void ChannelListsMakeTheScanFrequenciesAndRoundTripThroughAFile()
 		{
@@ -316,12 +328,15 @@ namespace ZallaRo.Tests
 			Assert.Equal(State.FREQUENCY_LIST_BG, returned);
 			Go(fl, bg);
 			CheckBox one = Find<CheckBox>(bg, x => x.Text == "1");
-			Assert.Equal(one.FlatAppearance.CheckedBackColor, one.BackColor);     // stored: shown as chosen
+			Assert.Equal(Chosen, Drawn(one));                 // stored: shown as chosen
+			one.Focus();
+			Press(bg, one);                                   // tapped off, it keeps the focus
+			Assert.Equal(NotChosen, Drawn(one));
 			Press(bg, "Clear All");
-			Assert.NotEqual(one.FlatAppearance.CheckedBackColor, one.BackColor);
+			Assert.Equal(NotChosen, Drawn(Find<CheckBox>(bg, x => x.Text == "6")));
 			Press(bg, Find<CheckBox>(bg, x => x.Text == "11"));
 			Press(bg, Find<CheckBox>(bg, x => x.Text == "14"));
-			Assert.Equal(one.FlatAppearance.CheckedBackColor, Find<CheckBox>(bg, x => x.Text == "11").BackColor);
+			Assert.Equal(Chosen, Drawn(Find<CheckBox>(bg, x => x.Text == "11")));
 			Press(Find<ButtonMenu>(bg), 3);
 			Assert.Equal(-2, returned);
 			Assert.Equal(1, Restore.Read("Fl_11", 0));
@@ -329,8 +344,12 @@ namespace ZallaRo.Tests
 			Press(Find<ButtonMenu>(fl), 0);
 			Go(fl, ah);
 			CheckBox c36 = Find<CheckBox>(ah, x => x.Text == "36");
+			c36.Focus();
 			Press(ah, c36);
-			Assert.Equal(c36.FlatAppearance.CheckedBackColor, c36.BackColor);
+			Press(ah, c36);
+			Assert.Equal(NotChosen, Drawn(c36));
+			Press(ah, c36);
+			Assert.Equal(Chosen, Drawn(c36));
 			Press(Find<ButtonMenu>(ah), 3);
 			Go(ah, fl);
 			Press(Find<ButtonMenu>(fl), 2);
