@@ -122,7 +122,7 @@ namespace ZallaRo
                     if (rssi[j] > PeakRSSI)
                     {
                         PeakRSSI = rssi[j];
-                        PeakFrequency = (FirstBin + j - 1) * 0.05;
+                        PeakFrequency = (FirstBin + Stride * j) * 0.05;
                     }
                     i += 2;
                 }

@@ -79,7 +79,7 @@ namespace ZallaRo.Tests
 			string log = MakeLog();
 			string text = Path.ChangeExtension(log, ".txt");
 			Choose("RTCDate", "RTCTime", "GpsLatitude", "GpsAltitude", "GpsLock", "WiFiMac", "WiFiFrequency", "WiFiChannel", "WiFiSsid", "WiFiRssi", "WiFiSnr", "WiFiPrivacy",
-				"SpecCenter", "SpecPeakLevel", "SpecLevels");
+				"SpecCenter", "SpecPeakFrequency", "SpecPeakLevel", "SpecLevels");
 			PostProcess.DataType = 0;
 			PostProcess.DelimiterType = (int)FileDelimiter.COMMA;
 			PostProcess.UnitType = (int)UnitType.ENGLISH;
@@ -100,8 +100,8 @@ namespace ZallaRo.Tests
 			Assert.Equal(2, PostProcess.Run(log, text, null));
 			Assert.Equal(new[]
 			{
-				"12/13/2026;10:30:15;-45.000000;100.5;3D;2410.200;-50;-90;-50;-85;-92",
-				"12/13/2026;10:30:15;-45.000000;100.5;3D;2410.200;-40;-95;-95;-40;-95",
+				"12/13/2026;10:30:15;-45.000000;100.5;3D;2410.200;2410.050;-50;-90;-50;-85;-92",
+				"12/13/2026;10:30:15;-45.000000;100.5;3D;2410.200;2410.300;-40;-95;-95;-40;-95",
 			}, File.ReadAllLines(text));
 		}
 
