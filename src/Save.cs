@@ -98,8 +98,8 @@ namespace ZallaRo
 		/// </remarks>
 		static public short Write(string name,short value)
 			{
-			// Every Write() shares the one static key field with the Value() calls, so a Write()
-			// in the middle of an Open()/Close() sequence leaves rk closed.
+			// Every Write() shares the one static key field with the Value() calls, so it takes
+			// Sync and never runs in the middle of an Open()/Close() sequence.
 			lock (Sync)
 				{
 				if (Open()==0)
