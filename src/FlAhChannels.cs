@@ -48,7 +48,7 @@ namespace ZallaRo
             InitializeComponent();
             foreach (Control x in Controls)
             {
-                if (x is CheckBox) ((CheckBox)x).CheckedChanged += Toolbox.ShowChecked;
+                if (x is CheckBox) ((CheckBox)x).CheckedChanged += Toolbox.ShowChecked(Color.FromArgb(128, 64, 0));
             }
 
             // The parent is set after InitializeComponent, so the designer-built children exist

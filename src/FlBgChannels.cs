@@ -46,7 +46,7 @@ namespace ZallaRo
                 cb[ch].Text = ch.ToString();
                 cb[ch].TextAlign = ContentAlignment.MiddleCenter;
                 cb[ch].Resize += new EventHandler(b_Resize);
-                cb[ch].CheckedChanged += Toolbox.ShowChecked;
+                cb[ch].CheckedChanged += Toolbox.ShowChecked(Color.FromArgb(128, 64, 0));
             }
             foreach (Button b in new[] { btnSelectAll, btnClearAll })
             {

@@ -32,7 +32,7 @@ namespace ZallaRo {
                 b.Appearance = Appearance.Button;
                 b.FlatStyle = FlatStyle.Flat;
                 b.FlatAppearance.BorderColor = Color.White;
-                b.FlatAppearance.CheckedBackColor = Color.FromArgb(128, 64, 64);
+                b.CheckedChanged += Evrafen.Toolbox.ShowChecked(Color.FromArgb(128, 64, 64));
                 b.ForeColor = Color.FromArgb(255, 128, 128);
                 b.Text = captions[i];
                 b.TextAlign = ContentAlignment.MiddleCenter;

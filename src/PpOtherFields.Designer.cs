@@ -33,7 +33,7 @@ namespace ZallaRo {
             // 
             this.Time.Appearance = System.Windows.Forms.Appearance.Button;
             this.Time.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.Time.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int) (((byte) (128)))), ((int) (((byte) (64)))), ((int) (((byte) (64)))));
+            this.Time.CheckedChanged += Evrafen.Toolbox.ShowChecked(System.Drawing.Color.FromArgb(((int) (((byte) (128)))), ((int) (((byte) (64)))), ((int) (((byte) (64))))));
             this.Time.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int) (((byte) (128)))), ((int) (((byte) (64)))), ((int) (((byte) (64)))));
             this.Time.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.Time.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte) (0)));
@@ -51,7 +51,7 @@ namespace ZallaRo {
             // 
             this.Date.Appearance = System.Windows.Forms.Appearance.Button;
             this.Date.FlatAppearance.BorderColor = System.Drawing.Color.White;
-            this.Date.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int) (((byte) (128)))), ((int) (((byte) (64)))), ((int) (((byte) (64)))));
+            this.Date.CheckedChanged += Evrafen.Toolbox.ShowChecked(System.Drawing.Color.FromArgb(((int) (((byte) (128)))), ((int) (((byte) (64)))), ((int) (((byte) (64))))));
             this.Date.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int) (((byte) (128)))), ((int) (((byte) (64)))), ((int) (((byte) (64)))));
             this.Date.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.Date.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte) (0)));

@@ -44,7 +44,7 @@ private void InitializeComponent()
         // 
         this.Mac.Appearance = System.Windows.Forms.Appearance.Button;
         this.Mac.FlatAppearance.BorderColor = System.Drawing.Color.White;
-        this.Mac.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
+        this.Mac.CheckedChanged += Evrafen.Toolbox.ShowChecked(System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0))))));
         this.Mac.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
         this.Mac.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
         this.Mac.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -62,7 +62,7 @@ private void InitializeComponent()
         // 
         this.Rssi.Appearance = System.Windows.Forms.Appearance.Button;
         this.Rssi.FlatAppearance.BorderColor = System.Drawing.Color.White;
-        this.Rssi.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
+        this.Rssi.CheckedChanged += Evrafen.Toolbox.ShowChecked(System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0))))));
         this.Rssi.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
         this.Rssi.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
         this.Rssi.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -80,7 +80,7 @@ private void InitializeComponent()
         // 
         this.Channel.Appearance = System.Windows.Forms.Appearance.Button;
         this.Channel.FlatAppearance.BorderColor = System.Drawing.Color.White;
-        this.Channel.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
+        this.Channel.CheckedChanged += Evrafen.Toolbox.ShowChecked(System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0))))));
         this.Channel.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
         this.Channel.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
         this.Channel.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -98,7 +98,7 @@ private void InitializeComponent()
         // 
         this.SSID.Appearance = System.Windows.Forms.Appearance.Button;
         this.SSID.FlatAppearance.BorderColor = System.Drawing.Color.White;
-        this.SSID.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
+        this.SSID.CheckedChanged += Evrafen.Toolbox.ShowChecked(System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0))))));
         this.SSID.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
         this.SSID.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
         this.SSID.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -116,7 +116,7 @@ private void InitializeComponent()
         // 
         this.Frequency.Appearance = System.Windows.Forms.Appearance.Button;
         this.Frequency.FlatAppearance.BorderColor = System.Drawing.Color.White;
-        this.Frequency.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
+        this.Frequency.CheckedChanged += Evrafen.Toolbox.ShowChecked(System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0))))));
         this.Frequency.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
         this.Frequency.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
         this.Frequency.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -172,7 +172,7 @@ private void InitializeComponent()
         // 
         this.Manufacturer.Appearance = System.Windows.Forms.Appearance.Button;
         this.Manufacturer.FlatAppearance.BorderColor = System.Drawing.Color.White;
-        this.Manufacturer.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
+        this.Manufacturer.CheckedChanged += Evrafen.Toolbox.ShowChecked(System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0))))));
         this.Manufacturer.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
         this.Manufacturer.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
         this.Manufacturer.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -190,7 +190,7 @@ private void InitializeComponent()
         // 
         this.Snr.Appearance = System.Windows.Forms.Appearance.Button;
         this.Snr.FlatAppearance.BorderColor = System.Drawing.Color.White;
-        this.Snr.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
+        this.Snr.CheckedChanged += Evrafen.Toolbox.ShowChecked(System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0))))));
         this.Snr.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
         this.Snr.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
         this.Snr.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -208,7 +208,7 @@ private void InitializeComponent()
         // 
         this.Privacy.Appearance = System.Windows.Forms.Appearance.Button;
         this.Privacy.FlatAppearance.BorderColor = System.Drawing.Color.White;
-        this.Privacy.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
+        this.Privacy.CheckedChanged += Evrafen.Toolbox.ShowChecked(System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0))))));
         this.Privacy.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
         this.Privacy.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
         this.Privacy.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
@@ -226,7 +226,7 @@ private void InitializeComponent()
         // 
         this.Type.Appearance = System.Windows.Forms.Appearance.Button;
         this.Type.FlatAppearance.BorderColor = System.Drawing.Color.White;
-        this.Type.FlatAppearance.CheckedBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
+        this.Type.CheckedChanged += Evrafen.Toolbox.ShowChecked(System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0))))));
         this.Type.FlatAppearance.MouseDownBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(64)))), ((int)(((byte)(0)))));
         this.Type.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
         this.Type.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));

@@ -43,14 +43,17 @@ namespace Evrafen
 		}
 
 		/// <summary>
-		/// CheckedChanged handler of a flat, button-style CheckBox: the back colour alone shows the
-		/// state, brown when checked. Such a box sets no FlatAppearance.CheckedBackColor, since Mono
-		/// paints that colour on the focused box once the pointer is off it, checked or not.
+		/// Makes the CheckedChanged handler of a flat, button-style CheckBox: the back colour alone
+		/// shows the state, checkedColor when checked. Such a box sets no FlatAppearance.CheckedBackColor,
+		/// since Mono paints that colour on the focused box once the pointer is off it, checked or not.
 		/// </summary>
-		public static void ShowChecked(object sender, EventArgs e)
+		public static EventHandler ShowChecked(Color checkedColor)
 		{
-			CheckBox cb = (CheckBox)sender;
-			cb.BackColor = cb.Checked ? Color.FromArgb(128, 64, 0) : Color.Empty;
+			return delegate(object sender, EventArgs e)
+			{
+				CheckBox cb = (CheckBox)sender;
+				cb.BackColor = cb.Checked ? checkedColor : Color.Empty;
+			};
 		}
 
 		/// <summary>

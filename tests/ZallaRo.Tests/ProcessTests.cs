@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -164,6 +165,18 @@ namespace ZallaRo.Tests
 			Assert.Equal((int)FileDelimiter.SEMICOLON, PostProcess.DelimiterType);
 			Assert.Equal((int)UnitType.METRIC, PostProcess.UnitType);
 			Assert.True(PostProcess.HeaderNeeded);
+
+			Color[] chosen = { Color.FromArgb(128, 64, 64), Color.FromArgb(128, 64, 64), Color.FromArgb(0, 64, 0), Color.FromArgb(128, 64, 64) };
+			for (int i = 0; i < screens.Length; i++)
+			{
+				screens[i].GetType().GetMethod("Hibernate").Invoke(screens[i], null);
+				Control again = Open((Control)Activator.CreateInstance(screens[i].GetType(), screen));
+				CheckBox field = Find<CheckBox>(again, x => x.Text == captions[i]);
+				Assert.Equal(chosen[i].ToArgb(), Drawn(field));   // stored: shown as chosen
+				field.Focus();
+				Press(again, field);                              // tapped off, it keeps the focus
+				Assert.Equal(Color.Black.ToArgb(), Drawn(field));
+			}
 		}
 	}
 }

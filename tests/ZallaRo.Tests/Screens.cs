@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -127,6 +128,16 @@ namespace ZallaRo.Tests
 			Control b = key as Control ?? Find<Button>(screen, x => key is string ? x.Text == (string)key : key.Equals(x.Tag));
 			typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(b, new object[] { EventArgs.Empty });
 			Pump(10);
+		}
+
+		/// <summary>The colour drawn beside a check button's text, inside its border.</summary>
+		public static int Drawn(Control c)
+		{
+			using (Bitmap bmp = new Bitmap(c.Width, c.Height))
+			{
+				c.DrawToBitmap(bmp, new Rectangle(0, 0, c.Width, c.Height));
+				return bmp.GetPixel(5, c.Height / 2).ToArgb();
+			}
 		}
 
 		/// <summary>Calls o's method of that name, public or not.</summary>

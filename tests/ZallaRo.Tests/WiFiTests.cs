@@ -303,16 +303,6 @@ namespace ZallaRo.Tests
 
 		static readonly int Chosen = Color.FromArgb(128, 64, 0).ToArgb(), NotChosen = Color.Black.ToArgb();
 
-		/// <summary>The colour drawn beside a channel's number, inside its border.</summary>
-		static int Drawn(Control c)
-		{
-			using (Bitmap bmp = new Bitmap(c.Width, c.Height))
-			{
-				c.DrawToBitmap(bmp, new Rectangle(0, 0, c.Width, c.Height));
-				return bmp.GetPixel(5, c.Height / 2).ToArgb();
-			}
-		}
-
 		[Fact]
 		public void ChannelListsMakeTheScanFrequenciesAndRoundTripThroughAFile()
 		{
