@@ -514,8 +514,9 @@ namespace ZallaRo
 
         /// <summary>
         /// Start and stop come from centre and span. For example, centre 49 MHz and span 2 MHz
-        /// give 48 MHz to 50 MHz. The span buttons set them at once, as a sweep of the span they
-        /// sent may already match Settings.SpanHz, so the START/STOP list is flagged for redraw here.
+        /// give 48 MHz to 50 MHz. The span buttons and a keypad CENTER or SPAN set them at once, as
+        /// a sweep of what they sent may already match Settings.CenterHz and Settings.SpanHz, so
+        /// the START/STOP list is flagged for redraw here.
         /// </summary>
         private void SetStartStop()
         {
@@ -832,6 +833,7 @@ namespace ZallaRo
                     case DT_CENTER:
                         Settings.CenterHz = Settings.NewValue;
                         SpecPortal.SetCenter(Settings.CenterHz / 1e+06);
+                        SetStartStop();
                         break;
                     case DT_SPAN:
                         // Entering a span by hand saves the old one for LAST SPAN and also makes
@@ -840,6 +842,7 @@ namespace ZallaRo
                         Settings.SpanHz = Settings.NewValue;
                         Settings.FullSpanHz = Settings.SpanHz;
                         SpecPortal.SetSpan(Settings.SpanHz / 1e+06);
+                        SetStartStop();
                         break;
                     case DT_START:
                         Settings.StartHz = Settings.NewValue;

@@ -110,6 +110,8 @@ namespace ZallaRo.Tests
 			Assert.Equal(6, c[0]);
 			Assert.Equal(2440.0, (BE(c, 10, 4) + BE(c, 14, 4) / 2) * 0.05, 1);
 			Assert.Equal(BE(c, 10, 4), Restore.Read("ScanData_StartBin", 0));
+			Pump(1100);                                         // no sweep comes: the entry redraws START and STOP
+			Assert.Equal(new[] { "START : 2390.0000 MHz", "STOP  : 2490.0000 MHz" }, Find<ListBox>(sp, x => x.Name == "lbSpectrumInfo2").Items.Cast<string>().Take(2));
 
 			Menu(0);
 			sp.Hibernate();
