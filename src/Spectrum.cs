@@ -240,10 +240,12 @@ namespace ZallaRo
                     // Halving stops at 0.2 MHz, four 0.05 MHz bins: the instrument's span is cut to
                     // whole bins on each side of the centre, so narrower spans can come to 0 bins.
                     // Then the span is left unchanged and only a message is shown.
-                    if (Settings.SpanHz / 2 >= 200000)
+                    // The instrument is handed the span computed here, not Settings.SpanHz read back,
+                    // which the receive thread may reset from the sweep still running.
+                    if (Settings.LastSpanHz / 2 >= 200000)
                     {
-                        Settings.SpanHz /= 2;
-                        SpecPortal.SetSpan(Settings.SpanHz / 1e+06);
+                        Settings.SpanHz = Settings.LastSpanHz / 2;
+                        SpecPortal.SetSpan(Settings.LastSpanHz / 2 / 1e+06);
                     }
                     else
                     {
@@ -257,14 +259,14 @@ namespace ZallaRo
                     // restore it.
                     Settings.LastSpanHz = Settings.SpanHz;
                     Settings.SpanHz = Settings.FullSpanHz;
-                    SpecPortal.SetSpan(Settings.SpanHz / 1e+06);
+                    SpecPortal.SetSpan(Settings.FullSpanHz / 1e+06);
                     SetStartStop();
                     Update1Needed = true;
                     break;
                 case 203:
                     Settings.SpanHz = Settings.LastSpanHz;
-                    Settings.FullSpanHz = Settings.SpanHz;
-                    SpecPortal.SetSpan(Settings.SpanHz / 1e+06);
+                    Settings.FullSpanHz = Settings.LastSpanHz;
+                    SpecPortal.SetSpan(Settings.LastSpanHz / 1e+06);
                     SetStartStop();
                     Update1Needed = true;
                     break;
@@ -732,7 +734,8 @@ namespace ZallaRo
                 MessageBox.Show(e.ToString());
             }
             // This sits outside the try, so the grid repaints even after an error in the segment.
-            g.Invalidate();
+            // The handler runs on the receive thread, so the repaint is handed to the UI thread.
+            g.BeginInvoke(new MethodInvoker(g.Invalidate));
         }
 
         private void ResetScrAvgMemory(uint range)
@@ -832,7 +835,7 @@ namespace ZallaRo
                 {
                     case DT_CENTER:
                         Settings.CenterHz = Settings.NewValue;
-                        SpecPortal.SetCenter(Settings.CenterHz / 1e+06);
+                        SpecPortal.SetCenter(Settings.NewValue / 1e+06);
                         SetStartStop();
                         break;
                     case DT_SPAN:
@@ -840,8 +843,8 @@ namespace ZallaRo
                         // the new one the full span.
                         Settings.LastSpanHz = Settings.SpanHz;
                         Settings.SpanHz = Settings.NewValue;
-                        Settings.FullSpanHz = Settings.SpanHz;
-                        SpecPortal.SetSpan(Settings.SpanHz / 1e+06);
+                        Settings.FullSpanHz = Settings.NewValue;
+                        SpecPortal.SetSpan(Settings.NewValue / 1e+06);
                         SetStartStop();
                         break;
                     case DT_START:
