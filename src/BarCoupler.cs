@@ -86,6 +86,9 @@ namespace ZallaRo
 			//
 			InitializeComponent();
 
+			Bar[0] = new BarProps();
+			Bar[0].Color = bar_color;
+			Bar[1] = new BarProps();
 			Init(c, bar_color, back_color);
 		}
 
@@ -169,9 +172,10 @@ namespace ZallaRo
 
 			// background.
 
-			g.FillRectangle(
-				new SolidBrush(this.BackColor),
-				new Rectangle(0, 0, this.Width, this.Height));
+			using (SolidBrush back = new SolidBrush(this.BackColor))
+				g.FillRectangle(
+					back,
+					new Rectangle(0, 0, this.Width, this.Height));
 
 			// draw the graduations.
 
@@ -209,8 +213,9 @@ namespace ZallaRo
 
 			// StartTrace picks the fill colour and must be 0 or 1. The bar's position and height
 			// always come from Bar[0].
-			g.FillRectangle(new SolidBrush(Bar[StartTrace].Color), 
-				GetBarRect());
+			using (SolidBrush bar = new SolidBrush(Bar[StartTrace].Color))
+				g.FillRectangle(bar, 
+					GetBarRect());
 
 			// draw the overlay:
 			g.DrawRectangle(
@@ -224,6 +229,7 @@ namespace ZallaRo
 			// fit text turned 90 degrees.
 			Draw.BoxRotatedText(g, _LeftLegendStr, 90,Font12, WhiteBrush, 
 				new RectangleF(0, 4 * this.Height / 5, 3 * this.Height / 5, 2 * this.Width / 10));
+			f.Dispose();
 		}
 
 		private Rectangle GetBarRect()

@@ -114,7 +114,7 @@ namespace ZallaRo
         public static void AddZeroes(ref Complex[] co, Complex[] ci, int coNum, int ciNum)
         {
             // The first loop copies ci's lower half (below mid) and zeroes the rest of co's first
-            // half.
+            // half; the second puts ci's upper half at the end of co.
             int mid = ciNum / 2;
             int coMid = coNum / 2;
             for (int i = 0; i < coMid; i++)
@@ -134,8 +134,8 @@ namespace ZallaRo
             {
                 if (i > (coNum - mid))
                 {
-                    co[i].re = ci[i - mid].re;
-                    co[i].im = ci[i - mid].im;
+                    co[i].re = ci[i - coNum + ciNum].re;
+                    co[i].im = ci[i - coNum + ciNum].im;
                 }
                 else
                 {

@@ -273,22 +273,23 @@ namespace ZallaRo {
         } // SecondaryChannelOffsetText
 
         /// <summary>
-        /// This switches on HT_Cap.TBC_MG and returns the secondary channel offset wording, not
-        /// HT_Info.ServiceIntervalGranularity.
+        /// HT_Info.ServiceIntervalGranularity holds 5 + 5 x code ms; codes 6 and 7 are reserved.
         /// </summary>
         public static string ServiceIntervalGranularityText() {
-            switch (HT_Cap.TBC_MG) {
-                case 0:
-                    return "None";
-                case 1:
-                    return "Above Primary";
-                case 2:
+            switch (HT_Info.ServiceIntervalGranularity) {
+                case 5:
+                case 10:
+                case 15:
+                case 20:
+                case 25:
+                case 30:
+                    return HT_Info.ServiceIntervalGranularity + " ms";
+                case 35:
+                case 40:
                     return "Reserved";
-                case 3:
-                    return "Below Primary";
                 default:
                     return "----------";
-            } // switch (HT_Cap.TBC_MG)
+            } // switch (HT_Info.ServiceIntervalGranularity)
         } // ServiceIntervalGranularityText
     } // HTData
 } // ZallaRo

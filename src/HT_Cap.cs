@@ -38,11 +38,11 @@ namespace ZallaRo {
 
                 HT_Delayed_Block_Ack = ((uint)_HT_Capabilities_Info).ReturnBool(0x0400);
 
-                // When bit 11 is set, the length is 3839; when it is clear, the length is 7935.
+                // When bit 11 is set, the length is 7935; when it is clear, the length is 3839.
                 if ((_HT_Capabilities_Info & 0x0800) != 0)
-                    Max_A_MSDU_Len = 3839;
-                else
                     Max_A_MSDU_Len = 7935;
+                else
+                    Max_A_MSDU_Len = 3839;
 
                 DSSS_CCK_Mode_In_40MHz = ((uint)_HT_Capabilities_Info).ReturnBool(0x1000);
 

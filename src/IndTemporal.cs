@@ -98,7 +98,7 @@ namespace ZallaRo
         private void IndSpec_Paint(object sender, PaintEventArgs e)
         {
             Graphics g = e.Graphics;
-            Toolbox.DrawRoundRect(g, new Pen(Color.Aquamarine, 5), 20, 20, (int)this.Width - 40, (int)this.Height - 40, 20);
+            using (Pen pen = new Pen(Color.Aquamarine, 5)) Toolbox.DrawRoundRect(g, pen, 20, 20, (int)this.Width - 40, (int)this.Height - 40, 20);
         }
         private void IndSpec_Load(object sender, EventArgs e)
         {

@@ -68,6 +68,8 @@ namespace ZallaRo
         public MultipathGrid()
         {
             InitializeComponent();
+            DataRangeX = (DataRight - DataLeft);
+            DataRangeY = (DataTop - DataBottom);
 
             sfv = new StringFormat(StringFormatFlags.DirectionVertical)
                       {
@@ -304,7 +306,7 @@ namespace ZallaRo
             var sfLeft = new StringFormat();
             var r = new RectangleF {X = 0, Width = Width/10, Height = Height/20};
             Graphics g = Graphics.FromImage(MemBmp);
-            g.FillRectangle(new SolidBrush(Color.Black), ClientRectangle);
+            g.FillRectangle(BlackBrush, ClientRectangle);
             sfLeft.Alignment = StringAlignment.Center;
             sfLeft.LineAlignment = StringAlignment.Center;
             g.DrawString(TopLegendStr, TopLegendFont, LimeBrush, TopLegendRect, sfLeft);
@@ -387,6 +389,7 @@ namespace ZallaRo
             }
             e.Graphics.DrawImage(MemBmp, 0, 0);
             g.Dispose();
+            sfLeft.Dispose();
         }
 
         private void Grid_MouseDown(object sender, MouseEventArgs e)
@@ -404,6 +407,7 @@ namespace ZallaRo
             if (Width > 0 && Height > 0)
             {
                 Size size;
+                MemBmp.Dispose();
                 MemBmp = new Bitmap(Width, Height);
                 GridTop = 15*Height/100;
                 GridBottom = 85*Height/100;
@@ -413,7 +417,7 @@ namespace ZallaRo
                 GridHeight = GridBottom - GridTop;
                 GridRangeX = (GridRight - GridLeft);
                 DrawTop = 25;
-                DrawBottom = Bottom - 30;
+                DrawBottom = Height - 30;
                 for (int n = 0; n < 3; n++)
                     InitializePointsX(n);
                 size = new Size(Width/10, Height/20);
@@ -498,6 +502,7 @@ namespace ZallaRo
             {
                 components.Dispose();
             }
+            if (disposing) MemBmp.Dispose();
             base.Dispose(disposing);
         }
 

@@ -62,7 +62,7 @@ namespace ZallaRo
             PairwiseCipherSuiteCount = BitConverter.ToUInt16(src, LoadIndex);
             LoadIndex += 2;
             // The count is capped at 8 because the list arrays hold only 8 entries. Any further
-            // entries are not read.
+            // entries are skipped.
             for (ushort i = 0; i < Math.Min(PairwiseCipherSuiteCount, (ushort)8); i++)
             {
                 ThisIndex = i;
@@ -76,6 +76,7 @@ namespace ZallaRo
                 }
 
             }
+            if (PairwiseCipherSuiteCount > 8) LoadIndex += (ushort)(4 * (PairwiseCipherSuiteCount - 8));
             // Strings are built for up to min(count, 8) entries. This happens even if the loop
             // stopped early.
             UpdatePairwiseStrings();
@@ -103,6 +104,7 @@ namespace ZallaRo
                     break;
                 }
             }
+            if (AKMSuiteCount > 8) LoadIndex += (ushort)(4 * (AKMSuiteCount - 8));
             UpdateAKMStrings();
 
 

@@ -125,11 +125,12 @@ namespace ZallaRo {
         // set the trace and data value
         public int SetPoint(int trace, short y) {
             // Scrolls only the Y values of trace 0 one place left; X positions stay fixed and the
-            // newest sample lands at index 159, so the array is taken to hold 160 points.
-            for (int i = 0; i < 159; i++) {
+            // newest sample lands at the last index.
+            int last = pts[0].Length - 1;
+            for (int i = 0; i < last; i++) {
                 pts[0][i].Y = pts[0][i + 1].Y;
             }
-            pts[0][159].Y = NormalizeY(y);
+            pts[0][last].Y = NormalizeY(y);
             return 0;
         }
 

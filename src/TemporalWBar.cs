@@ -142,12 +142,9 @@ namespace ZallaRo
 				OnSlide(new SlideEventArgs(-1));
 			}
 		}
-		/// <summary>
-		/// Slide is invoked without a null check, so a handler must be attached before any swipe.
-		/// </summary>
 		protected virtual void OnSlide(SlideEventArgs e)
 		{
-			this.Slide(this, e);
+			if (this.Slide != null) this.Slide(this, e);
 		}
 
 		private void RPMTemporal_Resize(Object sender, EventArgs e)

@@ -339,6 +339,9 @@ namespace ZallaRo
 			}
 			catch(Exception )
 			{
+				// A packet that runs past its data is not passed on as a good one.
+				GoodPacket = false;
+				return -1;
 			}
 			return 0;
 		}

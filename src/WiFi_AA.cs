@@ -153,8 +153,8 @@ namespace ZallaRo
         private void WiFi_MAC_Paint(object sender, PaintEventArgs e)
         {
             Graphics g = e.Graphics;
-            Evrafen.Toolbox.DrawRoundRect(g, new Pen(Color.Khaki, 5),
-                                          20, 20, Width - 40, Height - 40, 20);
+            using (Pen pen = new Pen(Color.Khaki, 5))
+                Evrafen.Toolbox.DrawRoundRect(g, pen, 20, 20, Width - 40, Height - 40, 20);
         }
 
         private void WiFi_AA_Load(object sender, EventArgs e)

@@ -93,10 +93,10 @@ namespace ZallaRo {
             curR.im = wd.Mp[(int)(mpl - 1)].im;
             double lastAngle = curR.Arg;
             // The phase difference between the last and first samples is treated as a linear ramp
-            // and removed below. Only values above pi are wrapped: first -3.0 and last 3.0 give
-            // 6.0 - 2*pi = -0.28.
+            // and removed below, wrapped into -pi..pi: first -3.0 and last 3.0 give 6.0 - 2*pi = -0.28.
             double cumulativePhaseChange = lastAngle - firstAngle;
             if (cumulativePhaseChange > Math.PI) cumulativePhaseChange -= 2 * Math.PI;
+            if (cumulativePhaseChange < -Math.PI) cumulativePhaseChange += 2 * Math.PI;
 
             for (i = 0; i < mpl; i++) {
                 r[i] = 0;

@@ -839,7 +839,7 @@ namespace ZallaRo
         {
             Graphics            g = e.Graphics;
 
-            Toolbox.DrawRoundRect(g, new Pen(Color.Khaki, 5), 20, 20, Width - 40, Height - 40, 20);
+            using (Pen pen = new Pen(Color.Khaki, 5)) Toolbox.DrawRoundRect(g, pen, 20, 20, Width - 40, Height - 40, 20);
         }
         #endregion
     }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 using static ZallaRo.Tests.Records;
 
@@ -33,6 +34,12 @@ namespace ZallaRo.Tests
 			Assert.Equal("PSK", RSN.AKMSuiteStrings[0]);
 			Assert.True(HT_Cap.ShortGI_20MHz);
 			Assert.False(HT_Cap.ShortGI_40MHz);
+
+			// A packet whose element runs past its data is not passed on.
+			got = null;
+			byte[] cut = Packet(-60, new byte[] { 0x00, 0x22, 0x72, 1, 2, 3 }, 0x0011, Ssid("Cut"));
+			Feed(l, LANRALOR.rspPacketData, cut.Take(cut.Length - 2).ToArray());
+			Assert.Null(got);
 		}
 
 		[Fact]

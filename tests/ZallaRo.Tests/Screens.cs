@@ -130,13 +130,13 @@ namespace ZallaRo.Tests
 			Pump(10);
 		}
 
-		/// <summary>The colour drawn beside a check button's text, inside its border.</summary>
-		public static int Drawn(Control c)
+		/// <summary>The colour drawn at x, y, by default beside a check button's text, inside its border.</summary>
+		public static int Drawn(Control c, int x = 5, int y = -1)
 		{
 			using (Bitmap bmp = new Bitmap(c.Width, c.Height))
 			{
 				c.DrawToBitmap(bmp, new Rectangle(0, 0, c.Width, c.Height));
-				return bmp.GetPixel(5, c.Height / 2).ToArgb();
+				return bmp.GetPixel(x, y < 0 ? c.Height / 2 : y).ToArgb();
 			}
 		}
 
