@@ -53,13 +53,15 @@ namespace ZallaRo
 		private List<Button> BtnList = new List<Button>();
         public void AddButtons(Int32 count)
         {
+            foreach (Button b in this.BtnList)
+                b.Dispose();
             this.BtnList.Clear();
             for (Int32 i = 0; (i < count); i++)
             {
                 this.AddButton("");
             }
-            this.ArrangeModes();
             this.ActiveButtons = this.BtnList.Count;
+            this.ArrangeModes();
         }
 		private Color fore_color = Color.Yellow;
 		private Color back_color = Color.Black;
@@ -130,7 +132,7 @@ namespace ZallaRo
 			b.Enabled = false;
 			b.TextAlign = ContentAlignment.MiddleCenter;
 			b.FlatAppearance.BorderSize = 3;
-			b.FlatAppearance.BorderColor = fore_color;
+			b.FlatAppearance.BorderColor = border_color;
 			b.FlatStyle = FlatStyle.Flat;
 			b.Font = f;
 			b.Text = s;

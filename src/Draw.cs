@@ -36,14 +36,16 @@ namespace ZallaRo
 			base_ellipse.AddLine(l, 10, l, -10);
 
 			g.FillPath(sb, base_ellipse);
-			g.FillEllipse(new SolidBrush(Color.Gray), l - 3, -10, 6, 20);
+			g.FillEllipse(Brushes.Gray, l - 3, -10, 6, 20);
 			g.DrawEllipse(p, l - 3, -10, 6, 20);
 
 			g.DrawLine(p, 0, 0, l , 0);
 
 			g.RotateTransform(deg);
 			g.TranslateTransform(- ctr.X, -1 * ctr.Y);
-
+			p.Dispose();
+			sb.Dispose();
+			base_ellipse.Dispose();
 		}
 		public static void RotatedText(Graphics g, String s, int angle, Font f, SolidBrush b, float x, float y)
 		{			//Y and X represent the top left point of output!

@@ -63,7 +63,8 @@ namespace ZallaRo
         public Portal() 
         {
             ShuttingDown = false;
-            WriteQ = new Queue();
+            // The caller's thread enqueues and the Send thread dequeues, so the queue is synchronized.
+            WriteQ = Queue.Synchronized(new Queue());
             WriteQ.Clear();
 
             ReadQ = new Queue();
@@ -94,7 +95,8 @@ namespace ZallaRo
 
         /// <summary>
         /// Returns true at once if already linked. Connected is set before the threads start
-        /// because both loops skip their work while it is false.
+        /// because both loops skip their work while it is false. Threads of an earlier link, lost
+        /// or closed, end before the new link starts its own.
         /// </summary>
         public bool Connect()
         {
@@ -102,16 +104,20 @@ namespace ZallaRo
             {
                 try
                 {
+                    ShuttingDown = true;
+                    if (ReceiveThread != null) ReceiveThread.Join();
+                    if (SendThread != null) SendThread.Join();
+                    ShuttingDown = false;
                     device = new USB();
                     if (device.Connect())
                     {
                         Connected = true;
                         StatusString = "Connected to LTE.";
                         // Threads are created per successful connect and run until ShuttingDown is
-                        // set.
-                        ReceiveThread = new Thread(new ThreadStart(Receive));
+                        // set; as background threads they do not keep the program alive.
+                        ReceiveThread = new Thread(new ThreadStart(Receive)) { IsBackground = true };
                         ReceiveThread.Start();
-                        SendThread = new Thread(new ThreadStart(Send));
+                        SendThread = new Thread(new ThreadStart(Send)) { IsBackground = true };
                         SendThread.Start();
                         BytesTransmitted = 0;
                         BytesReceived = 0;
@@ -240,7 +246,9 @@ namespace ZallaRo
 
         protected virtual void OnNewRecord(RecordEventArgs e)
         {
-            NewRecord(this, e);
+            RecordEventHandler handler = NewRecord;
+            if (handler != null)
+                handler(this, e);
         }
 
     }

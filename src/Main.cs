@@ -1150,6 +1150,8 @@ namespace ZallaRo
         now.Second.ToString("D02");
 
       g.DrawString(Text, f, Brushes.Black, rect, sf);
+      f.Dispose();
+      sf.Dispose();
     }
 
     private void Main_Resize(object sender, EventArgs e)
@@ -1292,6 +1294,8 @@ namespace ZallaRo
       FullText += CurrentScreenStr;
 
       g.DrawString(FullText, f, Brushes.Black, rect, sf);
+      f.Dispose();
+      sf.Dispose();
     }
   }
 }

@@ -40,11 +40,12 @@ private void InitializeComponent()
     protected override void Dispose(bool disposing)
     { if (disposing && (components != null))
         { components.Dispose(); }
+        if (disposing) { batpath.Dispose(); plugpath.Dispose(); f.Dispose(); sf.Dispose(); }
         base.Dispose(disposing);
     }
     private System.Windows.Forms.Timer StatusTimer;
     /// <summary>
-    /// Both paths stay empty until the first Resize builds them.
+    /// Both paths are built by the constructor and rebuilt on each Resize.
     /// </summary>
     System.Drawing.Drawing2D.GraphicsPath batpath = new GraphicsPath();
     System.Drawing.Drawing2D.GraphicsPath plugpath = new GraphicsPath();
@@ -54,6 +55,7 @@ private void InitializeComponent()
     public Power()
     {
         InitializeComponent();
+        Power_Resize(this, EventArgs.Empty);
         sf = new StringFormat();
         sf.LineAlignment = StringAlignment.Center;
         sf.Alignment = StringAlignment.Center;

@@ -41,6 +41,8 @@ namespace ZallaRo
             UInt16 i;
             Bands = BitConverter.ToUInt16(data, 0);
             Band = new BandCls[Bands];
+            for (i = 0; i < Bands; i++)
+                Band[i] = new BandCls();
             CBand = new BandCls[10];
             for (i = 0; i < 10; i++)
             {
@@ -99,10 +101,12 @@ namespace ZallaRo
                 if (!Combined)
                 {
                     CBands++;
-                    // The count is incremented before this check, so the loop ends with CBands
-                    // equal to 10 and the tenth slot unfilled.
+                    // A tenth separate band is not kept: the count goes back to nine.
                     if (CBands >= 10)
+                    {
+                        CBands--;
                         break;
+                    }
                     CBand[CBands - 1].Start = Band[i].Start;
                     CBand[CBands - 1].Stop = Band[i].Stop;
                 }
@@ -111,8 +115,9 @@ namespace ZallaRo
 
         public UInt32 StepCount(double frequency)
         {
-            // One step is 0.05 MHz. The cast truncates, so 146.52 MHz gives 2930 steps.
-            return (UInt32)(frequency / 0.05);
+            // One step is 0.05 MHz. The cast truncates, so 146.52 MHz gives 2930 steps; the small
+            // offset keeps a frequency on a step, such as 2437, from falling one step short.
+            return (UInt32)(frequency / 0.05 + 1e-6);
         }
         public double MHz(UInt32 step_count)
         {

@@ -157,7 +157,7 @@ namespace ZallaRo {
 
         private void SysInfo_Paint(object sender, PaintEventArgs e) {
             Graphics g = e.Graphics;
-            Evrafen.Toolbox.DrawRoundRect(g, new System.Drawing.Pen(Color.Yellow, 5), 20, 20, this.Width - 40, this.Height - 40, 20);
+            using (Pen pen = new Pen(Color.Yellow, 5)) Evrafen.Toolbox.DrawRoundRect(g, pen, 20, 20, this.Width - 40, this.Height - 40, 20);
         }
 
         /// <summary>

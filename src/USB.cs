@@ -39,24 +39,29 @@ namespace ZallaRo
                         // up port.
                         if (ClrRts() == false)
                         {
+                            Close();
                             return false;
                         }
                         // 57600 baud, then 8 data bits with the 0,0 stop and parity codes, and no
                         // flow control; the instrument is expected to use the same framing.
                         if (SetBaudRate(57600) == false)
                         {
+                            Close();
                             return false;
                         }
                         if (SetDataParms() == false)
                         {
+                            Close();
                             return false;
                         }
                         if (SetFlowControl() == false)
                         {
+                            Close();
                             return false;
                         }
                         if (SetRts() == false)
                         {
+                            Close();
                             return false;
                         }
                         // A failed Open is not returned here; the loop moves on to the next

@@ -61,6 +61,32 @@ namespace ZallaRo.Tests
 		}
 
 		[Fact]
+		public void PortalLinksAgainAfterCloseAndNeedsNoRecordHandler()
+		{
+			string log = UseScenario("reply 1 " + Hex(System.Text.Encoding.ASCII.GetBytes("7.1.0b")));
+			Portal p = new Portal();
+			Assert.True(p.Connect());
+			p.Close();
+			try
+			{
+				Assert.True(p.Connect());
+				p.Write(new byte[] { LANRALOR.cmdGetFirmwareVersion }, 1);
+				Assert.True(WaitFor(() => File.Exists(log) && File.ReadAllLines(log).Contains("1 ")));
+				Thread.Sleep(300);
+				// The reply met no handler; the next one reaches the handler attached since.
+				int replies = 0;
+				p.NewRecord += (s, e) => replies++;
+				p.Write(new byte[] { LANRALOR.cmdGetFirmwareVersion }, 1);
+				Assert.True(WaitFor(() => replies > 0));
+				Assert.True(p.Connected);
+			}
+			finally
+			{
+				p.Close();
+			}
+		}
+
+		[Fact]
 		public void WithoutScenarioNoDeviceConnects()
 		{
 			Environment.SetEnvironmentVariable("FTD2XX_SCENARIO", null);

@@ -72,6 +72,15 @@ namespace ZallaRo.Tests
 			Assert.Equal(116500u, l.Rf.CBand[1].Stop);
 			Assert.Equal("( 2400 - 2484 MHz5150 - 5825 MHz )", l.ToBandString());
 			Assert.Same(l.Rf, l.SpecParms.Rf);
+
+			// Bands the record ends before are zero (the link's buffer runs on past the record);
+			// of ten separate bands nine are kept.
+			byte[] cut = Checked(LANRALOR.rspGetBandData, Join(U16(3), U32(12000), U32(12420)));
+			l.ProcessRecord(LANRALOR.rspGetBandData, Join(cut, new byte[16]), (uint)cut.Length);
+			Assert.Equal(49680u, l.Rf.CBand[0].Stop);
+			Feed(l, LANRALOR.rspGetBandData, Join(U16(10), Join(Enumerable.Range(1, 10).Select(k => Join(U32((uint)k * 1000), U32((uint)k * 1000 + 100))).ToArray())));
+			Assert.Equal(9, l.Rf.CBands);
+			Assert.False(l.Rf.InMargins(1, 1, 1));
 		}
 
 		[Fact]

@@ -21,6 +21,8 @@ namespace ZallaRo.Tests
 		{
 			Registry.CurrentUser.DeleteSubKeyTree("BVSYJTBK", false);
 			Settings.Init();
+			// The pointer, which an earlier test may leave anywhere, hovers over no screen.
+			Process.Start("xdotool", "mousemove 0 0").WaitForExit();
 			Form f = new Form { Width = 845, Height = 500 };
 			Panel p = new Panel { Dock = DockStyle.Fill };
 			f.Controls.Add(p);

@@ -109,6 +109,17 @@ namespace ZallaRo.Tests
 		}
 
 		[Fact]
+		public void ButtonMenuShowsTheButtonsOfItsLastAddButtonsAtOnce()
+		{
+			ButtonMenu bm = new ButtonMenu(screen) { BorderColor = Color.Khaki };
+			bm.AddButtons(2);
+			bm.AddButtons(3);
+			Button[] buttons = bm.Controls.OfType<Button>().ToArray();
+			Assert.Equal(3, buttons.Length);
+			Assert.All(buttons, b => Assert.True(b.Visible && b.FlatAppearance.BorderColor == Color.Khaki));
+		}
+
+		[Fact]
 		public void MultipathPlotsTheBlockWithThePeakAFifthIn()
 		{
 			WiFi_Multipath mp = Open(new WiFi_Multipath(screen, portal));
