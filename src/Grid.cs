@@ -218,7 +218,7 @@ namespace ZallaRo
 
 			// Clear Memory Bitmap
 			ThisPen = BrightWhite;
-			g.FillRectangle(new SolidBrush(Color.Black), ClientRectangle);
+			g.FillRectangle(Brushes.Black, ClientRectangle);
 			if (RoundBorder)
 			{
 				{ Evrafen.Toolbox.DrawRoundRect(g, GridPen5, 10, 10, Width-20, Height-20, 20); }
@@ -412,6 +412,8 @@ namespace ZallaRo
 			{
 				// The bitmap tracks the control size so the single copy in Grid_Paint covers the
 				// whole control.
+				int oldTop = GridTop, oldHeight = GridBottom - GridTop;
+				MemBmp.Dispose();
 				MemBmp = new Bitmap(Width, Height);
 				// The grid spans 10% to 90% of the height and 10% to 95% of the width. A 542 × 356
 				// control gives top 35, bottom 320, left 54 and right 514.
@@ -423,12 +425,13 @@ namespace ZallaRo
 				GridRangeX = GridRight - GridLeft;
 
 				DrawTop = 0;
-				// Bottom is in parent coordinates, so this equals Height - 30 only when the
-				// control's Top is 0.
-				DrawBottom = Bottom - 30;
+				DrawBottom = Height - 30;
 
-				// Only X is recomputed; the Y pixels already stored are kept.
+				// X is recomputed, and the Y pixels already stored move onto the new grid.
 				for (int a=0; a<MAX_TRACES; a++) { InitializePointsX(a); }
+				for (int a=0; a<MAX_TRACES && oldHeight > 0; a++)
+					for (int n=0; pts[a] != null && n<pts[a].Length; n++)
+						pts[a][n].Y = GridTop + (pts[a][n].Y - oldTop) * (GridBottom - GridTop) / oldHeight;
 
 
 				TopLegendRect.X = (int)GridLeft;

@@ -75,9 +75,9 @@ namespace ZallaRo
 
 			int i, j;
 
-			for (i=0;i<2;i++)
+			for (i=0;i<3;i++)
 				{
-				for (j=0;j<2;j++)
+				for (j=0;j<5;j++)
 			   		{
 			   		AddButton(i,j);
 			   		}
@@ -162,6 +162,7 @@ namespace ZallaRo
 				{
 				font_size -= 2;
 				if(font_size <= 0) break;
+				ThisFont.Dispose();
 				ThisFont = new Font(FontFamily.GenericSansSerif, font_size, FontStyle.Bold, GraphicsUnit.Point);
 				s = TextRenderer.MeasureText("XXXXX", ThisFont);
 				}

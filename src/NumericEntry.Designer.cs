@@ -95,7 +95,8 @@ namespace ZallaRo
                 case UT_MHZ:
                 case UT_KHZ:
                     double v;
-                    double.TryParse(Value.Text, out v);
+                    // An entry that is not a number (empty, or two points) stays on the keypad.
+                    if (!double.TryParse(Value.Text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v)) break;
                     Settings.NewValue = ToHz((int)c.Tag, v);
                     r = new ReturnEventArgs(-2);
                     OnReturn(r);
@@ -124,6 +125,7 @@ namespace ZallaRo
             {
                 fs -= 2;
                 if (fs <= 0) { break; }
+                f.Dispose();
                 f = new Font(FontFamily.GenericSansSerif, fs, FontStyle.Bold, GraphicsUnit.Point);
                 sz = TextRenderer.MeasureText("XXXXX", f);
             }

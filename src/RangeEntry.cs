@@ -264,7 +264,7 @@ namespace ZallaRo
             Graphics g = e.Graphics;
 
             // Rounded border inset 20 pixels on every side, drawn on each paint.
-            Toolbox.DrawRoundRect(g, new Pen(Color.White, 5), 20, 20, Width - 40, Height - 40, 20);
+            using (Pen pen = new Pen(Color.White, 5)) Toolbox.DrawRoundRect(g, pen, 20, 20, Width - 40, Height - 40, 20);
         }
         protected override void Dispose(bool disposing)
         {

@@ -265,7 +265,6 @@ namespace ZallaRo
                     break;
                 case 203:
                     Settings.SpanHz = Settings.LastSpanHz;
-                    Settings.FullSpanHz = Settings.LastSpanHz;
                     SpecPortal.SetSpan(Settings.LastSpanHz / 1e+06);
                     SetStartStop();
                     Update1Needed = true;

@@ -177,8 +177,8 @@ namespace ZallaRo
 			Span = AdjustSpan(Center, RequestedSpan);
 			CS = Rf.StepCount(Center);
 
-			NumberOfBins = Rf.StepCount(Span);
-			StartBin = CS - (NumberOfBins/2);
+			NumberOfBins = Rf.StepCount(Span) / Stride;
+			StartBin = CS - ((NumberOfBins/2)*Stride);
 		}
 
 		public void SetStart(double RequestedStart)

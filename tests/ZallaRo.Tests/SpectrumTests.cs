@@ -120,11 +120,20 @@ namespace ZallaRo.Tests
 			Press(ne, 23);   // EXIT
 			sp.Restore();
 			Assert.DoesNotContain(Sent(l), x => x[0] == 6);
+
+			// Two points make no number: MHz leaves the keypad open and the value unset.
+			returned = int.MinValue;
+			Settings.NewValue = 1;
+			ne.Restore();
+			foreach (int key in new[] { 33, 12, 3, 3, 31 }) Press(ne, key);  // CLR 2 . . MHz
+			Assert.Equal(int.MinValue, returned);
+			Assert.Equal(1, Settings.NewValue);
 		}
 
 		[Fact]
 		public void SpanZoomHalvesDownToItsFloorAndLastSpanReturns()
 		{
+			double full = Settings.FullSpanHz;
 			l.SetCenterFrequency(2442);
 			Sweep(48240, -45);
 			Pump(1100);
@@ -144,6 +153,8 @@ namespace ZallaRo.Tests
 			Answer(() => Menu(1), Ok);                          // Minimum Zoom Span Reached
 			Assert.Equal(84e6 / 256, Settings.SpanHz);
 			Assert.DoesNotContain(Sent(l), c => c[0] == 6 && BE(c, 14, 4) == 0);
+			Menu(3, 2);                                         // LAST SPAN, then FULL SPAN
+			Assert.Equal(full, Settings.SpanHz);
 		}
 
 		[Fact]
@@ -197,8 +208,18 @@ namespace ZallaRo.Tests
 			Pump(50);
 			Sweep(48240, -45);
 			Sweep(48240, -80);
-			Point[][] pts = (Point[][])Field(Find<Grid>(sp), "pts");
+			Grid g = Find<Grid>(sp);
+			Point[][] pts = (Point[][])Field(g, "pts");
 			Assert.True(pts[1][240].Y < pts[0][240].Y);
+			// A resized grid draws the traces at their levels on the new scale.
+			g.Height -= 60;
+			Assert.InRange(pts[1][240].Y, (short)Call(g, "DataToGridY", -45) - 1, (short)Call(g, "DataToGridY", -45) + 1);
+			Assert.InRange(pts[0][240].Y, (short)Call(g, "DataToGridY", -80) - 1, (short)Call(g, "DataToGridY", -80) + 1);
+
+			// The older trace panel has a button for each trace and mode, and OK.
+			Marker m = new Marker(screen);
+			Pump(50);
+			Assert.Equal(16, m.Controls.OfType<Button>().Count());
 		}
 
 		[Fact]
