@@ -98,8 +98,8 @@ namespace ZallaRo
   				rwl.AcquireWriterLock(1000);
 				try
 					{
-					// IndexMatch reads this static field, which every BarChart instance shares, so
-					// it must be set right before FindIndex while the lock is held.
+					// IndexMatch reads this field, so it must be set right before FindIndex while
+					// the lock is held.
 					IndexToMatch = index;
 					int match_index = DataPoints.FindIndex(IndexMatch);
 					if(match_index >= 0)
@@ -177,7 +177,7 @@ namespace ZallaRo
 //***************************************************************************************************************
 //	Find index match
 //***************************************************************************************************************
-		private static bool IndexMatch(DataPoint dp)
+		private bool IndexMatch(DataPoint dp)
 		   	{
 		   	// The channel index is stored as the X of the point, so X alone identifies a bar.
 		   	if( IndexToMatch == dp.p.X )
@@ -375,10 +375,11 @@ namespace ZallaRo
 					g.FillRectangle(Brushes.Black, r);
 					color_pen = new Pen(Brushes.Lime, 2);
 					g.DrawRectangle(color_pen, r);
-					ThisFont = new Font(FontFamily.GenericMonospace, 4*r.Height/10, FontStyle.Regular, GraphicsUnit.Pixel);
+					using (Font fit = new Font(FontFamily.GenericMonospace, 4*r.Height/10, FontStyle.Regular, GraphicsUnit.Pixel))
+						ThisFont = Toolbox.MaxFont(4, 14, r.Size, "XXXXX", fit);
 					s = dp.p.X.ToString();
-					ThisFont = Toolbox.MaxFont(4, 14, r.Size, "XXXXX", ThisFont);
 					g.DrawString(s, ThisFont, Brushes.Lime, r, sf);
+					color_brush.Dispose(); color_pen.Dispose(); ThisFont.Dispose();
 					}
 				}
 			catch(Exception e)
@@ -505,7 +506,7 @@ namespace ZallaRo
  		public int DataTop = -30;
  		public int DataRangeY;
  		public int DataBottom = -120;
- 		private static int IndexToMatch;
+ 		private int IndexToMatch;
  		public uint DataRangeX;
  		public uint DataRight = 200;
  		public uint DataLeft;
@@ -545,6 +546,7 @@ namespace ZallaRo
 				{
      			// For example, a 726 by 520 control gives GridTop 52, GridBottom 468, GridLeft 72,
      			// GridRight 716, GridRangeY -416 and GridRangeX 644.
+     			MemBmp.Dispose();
      			MemBmp = new Bitmap(Width,Height);
      			GridTop = Height/10;
      			GridBottom = 9*Height/10;

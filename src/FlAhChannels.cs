@@ -372,7 +372,8 @@ namespace ZallaRo
             Graphics g = e.Graphics;
             Pen p = new Pen(Brushes.White, 5);
 
-            Toolbox.DrawRoundRect(g, new Pen(Color.White, 5), 20, 20, this.Width - 40, this.Height - 40, 20);
+            Toolbox.DrawRoundRect(g, p, 20, 20, this.Width - 40, this.Height - 40, 20);
+            p.Dispose();
 
         }
 
@@ -822,6 +823,7 @@ namespace ZallaRo
             this.cb64.Text = "64";
             this.cb64.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.cb64.UseVisualStyleBackColor = true;
+            this.cb64.Resize += new System.EventHandler(this.b_Resize);
             // 
             // cb112
             // 
@@ -838,6 +840,7 @@ namespace ZallaRo
             this.cb112.Text = "112";
             this.cb112.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.cb112.UseVisualStyleBackColor = true;
+            this.cb112.Resize += new System.EventHandler(this.b_Resize);
             // 
             // cb120
             // 
@@ -854,6 +857,7 @@ namespace ZallaRo
             this.cb120.Text = "120";
             this.cb120.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.cb120.UseVisualStyleBackColor = true;
+            this.cb120.Resize += new System.EventHandler(this.b_Resize);
             // 
             // cb116
             // 
@@ -870,6 +874,7 @@ namespace ZallaRo
             this.cb116.Text = "116";
             this.cb116.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.cb116.UseVisualStyleBackColor = true;
+            this.cb116.Resize += new System.EventHandler(this.b_Resize);
             // 
             // btnSelectAll
             // 
@@ -912,6 +917,7 @@ namespace ZallaRo
             this.cb128.Text = "128";
             this.cb128.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.cb128.UseVisualStyleBackColor = true;
+            this.cb128.Resize += new System.EventHandler(this.b_Resize);
             // 
             // cb124
             // 
@@ -928,6 +934,7 @@ namespace ZallaRo
             this.cb124.Text = "124";
             this.cb124.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.cb124.UseVisualStyleBackColor = true;
+            this.cb124.Resize += new System.EventHandler(this.b_Resize);
             // 
             // cb132
             // 
@@ -944,6 +951,7 @@ namespace ZallaRo
             this.cb132.Text = "132";
             this.cb132.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.cb132.UseVisualStyleBackColor = true;
+            this.cb132.Resize += new System.EventHandler(this.b_Resize);
             // 
             // cb136
             // 
@@ -960,6 +968,7 @@ namespace ZallaRo
             this.cb136.Text = "136";
             this.cb136.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.cb136.UseVisualStyleBackColor = true;
+            this.cb136.Resize += new System.EventHandler(this.b_Resize);
             // 
             // cb140
             // 
@@ -976,6 +985,7 @@ namespace ZallaRo
             this.cb140.Text = "140";
             this.cb140.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.cb140.UseVisualStyleBackColor = true;
+            this.cb140.Resize += new System.EventHandler(this.b_Resize);
             // 
             // cb149
             // 
@@ -992,6 +1002,7 @@ namespace ZallaRo
             this.cb149.Text = "149";
             this.cb149.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.cb149.UseVisualStyleBackColor = true;
+            this.cb149.Resize += new System.EventHandler(this.b_Resize);
             // 
             // cb153
             // 
@@ -1008,6 +1019,7 @@ namespace ZallaRo
             this.cb153.Text = "153";
             this.cb153.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.cb153.UseVisualStyleBackColor = true;
+            this.cb153.Resize += new System.EventHandler(this.b_Resize);
             // 
             // cb157
             // 
@@ -1024,6 +1036,7 @@ namespace ZallaRo
             this.cb157.Text = "157";
             this.cb157.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.cb157.UseVisualStyleBackColor = true;
+            this.cb157.Resize += new System.EventHandler(this.b_Resize);
             // 
             // cb161
             // 
@@ -1040,6 +1053,7 @@ namespace ZallaRo
             this.cb161.Text = "161";
             this.cb161.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.cb161.UseVisualStyleBackColor = true;
+            this.cb161.Resize += new System.EventHandler(this.b_Resize);
             // 
             // cb165
             // 
@@ -1056,6 +1070,7 @@ namespace ZallaRo
             this.cb165.Text = "165";
             this.cb165.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.cb165.UseVisualStyleBackColor = true;
+            this.cb165.Resize += new System.EventHandler(this.b_Resize);
             // 
             // ULow
             // 

@@ -191,14 +191,17 @@ namespace ZallaRo
 					{
 						using (StreamReader sr = new StreamReader(fn))
 						{
-							// The list is cleared before parsing, so a bad count line leaves it
-							// empty. The header is skipped unread, and the count must fit UInt16.
-							this.lbFrequencies.Items.Clear();
+							// The header is skipped unread, and the count must fit UInt16; a bad count
+							// line leaves the list as it was, and a list cut short ends with its file.
 							sr.ReadLine();
-							UInt16 c = UInt16.Parse(sr.ReadLine());
+							UInt16 c;
+							if (!UInt16.TryParse(sr.ReadLine(), out c)) break;
+							this.lbFrequencies.Items.Clear();
 							for (Int32 i = 0; (i < c); i++)
 							{
-								this.lbFrequencies.Items.Add(sr.ReadLine());
+								string line = sr.ReadLine();
+								if (line == null) break;
+								this.lbFrequencies.Items.Add(line);
 							}
 						}
 					}
@@ -257,7 +260,7 @@ namespace ZallaRo
 		{
             Graphics g = e.Graphics;
             // Rounded frame inset 20 px with a 5 px black pen.
-            Evrafen.Toolbox.DrawRoundRect(g, new Pen(Color.Black, 5), 20, 20, this.Width - 40, this.Height - 40, 20);
+            using (Pen pen = new Pen(Color.Black, 5)) Evrafen.Toolbox.DrawRoundRect(g, pen, 20, 20, this.Width - 40, this.Height - 40, 20);
         }
 	}
 }

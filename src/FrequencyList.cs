@@ -182,11 +182,12 @@ namespace ZallaRo {
                     if (Utilities.RestoreFile("Open Frequency List", "Frequency List Files", "flf", out filename)) {
                         using (System.IO.StreamReader sr = new System.IO.StreamReader(filename)) {
                             double frequency = 0.0;
-                            // The list is cleared before the file is parsed, so a count line that
-                            // UInt16.Parse rejects throws with storage already empty.
-                            FlStorage.ClearAll();
                             sr.ReadLine();  // skip file header
-                            UInt16 tmp = UInt16.Parse(sr.ReadLine());
+                            UInt16 tmp;
+                            // A file whose count line is missing or not a number is no frequency
+                            // list: the current list stays.
+                            if (!UInt16.TryParse(sr.ReadLine(), out tmp)) break;
+                            FlStorage.ClearAll();
                             for (int i = 0; i < tmp; i++) {
                                 // A line that fails to parse, or is missing at end of file, adds
                                 // 0.0 because TryParse sets the out value to zero.
@@ -251,7 +252,7 @@ namespace ZallaRo {
         private void FrequencyList_Paint(object sender, PaintEventArgs e) {
             System.Drawing.Graphics g = e.Graphics;
             // Border is inset 20 px on each side, hence the 40 px taken from width and height.
-            Evrafen.Toolbox.DrawRoundRect(g, new System.Drawing.Pen(System.Drawing.Color.Khaki, 5), 20, 20, this.Width - 40, this.Height - 40, 20);
+            using (System.Drawing.Pen pen = new System.Drawing.Pen(System.Drawing.Color.Khaki, 5)) Evrafen.Toolbox.DrawRoundRect(g, pen, 20, 20, this.Width - 40, this.Height - 40, 20);
         }
     }
 }

@@ -326,7 +326,7 @@ namespace ZallaRo
         {
             Graphics    G               = e.Graphics;
 
-            Toolbox.DrawRoundRect(G, new Pen(Color.White, 5), 20, 20, Width - 40, Height - 40, 20);
+            using (Pen pen = new Pen(Color.White, 5)) Toolbox.DrawRoundRect(G, pen, 20, 20, Width - 40, Height - 40, 20);
         }
 
         /// <summary>

@@ -333,15 +333,21 @@ namespace ZallaRo
             {
                 System.IO.FileStream s = new System.IO.FileStream(ofd.FileName, System.IO.FileMode.Open);
                 System.IO.TextReader tr = new System.IO.StreamReader(s);
+                // A file whose first count is not a number is not a saved list: both lists stay
+                // as they were. A list cut short ends where its file does.
+                if (!int.TryParse(tr.ReadLine(), out AuthCount))
+                {
+                    tr.Close();
+                    s.Close();
+                    return;
+                }
                 lbAuth.Items.Clear();
                 WiFiList.AuthList.Clear();
 
-                // The authorized list is cleared before parsing. If the count is not a number,
-                // int.Parse throws and leaves that list empty.
-                AuthCount = int.Parse(tr.ReadLine());
                 for (i = 0; i < AuthCount; i++)
                 {
                     string line = tr.ReadLine();
+                    if (line == null) break;
                     WiFiData Data = new WiFiData();
 
                     lbAuth.Items.Add(line);
@@ -349,13 +355,14 @@ namespace ZallaRo
                     WiFiList.AuthList.Add(Data);
                 }
 
-                UnAuthCount = int.Parse(tr.ReadLine());
+                int.TryParse(tr.ReadLine(), out UnAuthCount);
                 lbUnauth.Items.Clear();
                 WiFiList.UnauthList.Clear();
 
                 for (i = 0; i < UnAuthCount; i++)
                 {
                     string line = tr.ReadLine();
+                    if (line == null) break;
                     WiFiData Data = new WiFiData();
 
                     lbUnauth.Items.Add(line);

@@ -258,6 +258,11 @@ namespace ZallaRo.Tests
 			Assert.Empty(WiFiList.AuthList);
 			Answer(() => Press(Find<ButtonMenu>(sl), 2), FileName(file), Ok);
 			Assert.Equal(new[] { "00-1B-63-00-00-01", "00-1B-63-00-00-02" }, WiFiList.AuthList.Select(w => w.Address[1].ToString()));
+			// A file that is no saved list changes neither list.
+			string other = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
+			File.WriteAllText(other, "Shopping list\n");
+			Answer(() => Press(Find<ButtonMenu>(sl), 2), FileName(other));
+			Assert.Equal(2, WiFiList.AuthList.Count);
 
 			Find<ListBox>(sl, x => x.Name == "lbAuth").SelectedIndex = 0;
 			Press(sl, "DELETE SELECTED");
@@ -366,6 +371,10 @@ namespace ZallaRo.Tests
 			Assert.Equal(0, FlStorage.GetFrequencyCount());
 			Answer(() => Press(Find<ButtonMenu>(fl), 4), FileName(file));
 			Assert.Equal(new[] { 2462.0, 2484.0, 5180.0, 2450.0 }, Enumerable.Range(0, FlStorage.GetFrequencyCount()).Select(FlStorage.GetFrequency));
+			// A file with no count line is no frequency list: the list stays.
+			File.WriteAllText(file, "EVRAFEN YellowJacket Dormenex Frequency List\n");
+			Answer(() => Press(Find<ButtonMenu>(fl), 4), FileName(file));
+			Assert.Equal(4, FlStorage.GetFrequencyCount());
 		}
 	}
 }

@@ -333,6 +333,7 @@ namespace Evrafen.Kinetic
 
             g.DrawString("<< " + ItemStart + " to " + ItemEnd + " of " + WiFiList.MacList.Count + " items >>", f, Brushes.White,
                 new Rectangle(btnPageUp.Right, 0, btnPageDown.Left - btnPageUp.Right, pnlControl.Height), sf);
+            f.Dispose();
         }
         public int CurrentPage = 0;
         private void pnlKinetic_Paint(object sender, PaintEventArgs e)
