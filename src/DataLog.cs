@@ -220,6 +220,7 @@ namespace ZallaRo
             Evrafen.Toolbox.EnclosingRoundRect(g, p, Mode);
             // Highlight screen boundaries
             Evrafen.Toolbox.DrawRoundRect(g, p, 20, 20, Width - 40, Height - 40, 20);
+            p.Dispose();
         }
 
         private void timer1_Tick(object sender, EventArgs e)

@@ -166,7 +166,7 @@ namespace ZallaRo
                 }
                 // The ddmm.mmmm format is converted to degrees. For example, 4807.038 gives 48 +
                 // 7.038/60 = 48.1173.
-                double d = double.Parse(tmp[2]);
+                double d = double.Parse(tmp[2], System.Globalization.CultureInfo.InvariantCulture);
                 int i1 = (int)(d/100.0);
                 LatDegrees = ((double)((d - (double)i1*100.0)/60.0) + (double)i1);
                 // The latitude stays positive here, and only the sign byte records south.
@@ -177,7 +177,7 @@ namespace ZallaRo
                 }
                 else
                     this.LatitudeSign = 0x01;
-                d = double.Parse(tmp[4]);
+                d = double.Parse(tmp[4], System.Globalization.CultureInfo.InvariantCulture);
                 i1 = (int)(d / 100.0);
                 LonDegrees = ((double)((d - ((double)i1 * 100.0)) / 60.0) + (double)i1);
                 if (tmp[5][0] == 'W')
@@ -195,7 +195,7 @@ namespace ZallaRo
                     Lock3D = false;
                 }
                 TrkSats = Byte.Parse(tmp[7]);
-                Altitude = Double.Parse(tmp[9]);
+                Altitude = Double.Parse(tmp[9], System.Globalization.CultureInfo.InvariantCulture);
 
             }
             catch (Exception)

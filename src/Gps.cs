@@ -158,10 +158,10 @@ namespace ZallaRo
 
 				if (!gd.NewGPS)
 				{
-					// The raw value is scaled by 2e-8; for example, a raw speed of 50,000,000
-					// shows as 1.000 km/h.
-					speed = (double)gd.Speed * 0.00000002 ;
-					bearing = (double)gd.Bearing * 0.00000002 ;
+					// Speed comes already scaled from its 8 fractional bits; the bearing has the
+					// same fixed point, so a raw 0x5A00 shows as 90.0 degrees.
+					speed = gd.Speed ;
+					bearing = (double)gd.Bearing / 256.0 ;
 					VelocityString = "Velocity          = "+speed.ToString("F03") + " km/h          "+bearing.ToString("F01")+" degrees from North";
 				}
 

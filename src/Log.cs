@@ -134,10 +134,11 @@ namespace ZallaRo
             // status still reads open.
             LogStatus = LS_OPEN;
 
-            if (WriteMode == WM_OVERWRITE)
+            if (WriteMode == WM_OVERWRITE || !File.Exists(FileName))
             {
-                // Create truncates any existing file, so the device header is written only in this
-                // mode; append mode relies on the header already being in the file.
+                // Create truncates any existing file, so the device header is written in this
+                // mode and to a new file; append mode relies on the header already being in an
+                // existing file.
                 fs = new FileStream(FileName, FileMode.Create);
                 LogFile = new BinaryWriter(fs);
 

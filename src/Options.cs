@@ -476,19 +476,19 @@ namespace ZallaRo
         private void Options_Paint(object sender, PaintEventArgs e)
         {
             Graphics g = e.Graphics;
-            Evrafen.Toolbox.DrawRoundRect(g, new Pen(Color.White, 5), 20, 20, this.Width - 40, this.Height - 40, 20);
+            using (Pen pen = new Pen(Color.White, 5)) Evrafen.Toolbox.DrawRoundRect(g, pen, 20, 20, this.Width - 40, this.Height - 40, 20);
         }
 
         private void DelimiterPanel_Paint(object sender, PaintEventArgs e)
         {
             Graphics g = e.Graphics;
-            Evrafen.Toolbox.DrawRoundRect(g, new Pen(Color.Lime, 5), 20, 20, DelimiterPanel.Width - 40, DelimiterPanel.Height - 40, 20);
+            using (Pen pen = new Pen(Color.Lime, 5)) Evrafen.Toolbox.DrawRoundRect(g, pen, 20, 20, DelimiterPanel.Width - 40, DelimiterPanel.Height - 40, 20);
         }
 
         private void HeaderPanel_Paint(object sender, PaintEventArgs e)
         {
             Graphics g = e.Graphics;
-            Evrafen.Toolbox.DrawRoundRect(g, new Pen(Color.DarkGoldenrod, 5), 20, 20, HeaderPanel.Width - 40, HeaderPanel.Height - 40, 20);
+            using (Pen pen = new Pen(Color.DarkGoldenrod, 5)) Evrafen.Toolbox.DrawRoundRect(g, pen, 20, 20, HeaderPanel.Width - 40, HeaderPanel.Height - 40, 20);
 
         }
 
@@ -496,7 +496,7 @@ namespace ZallaRo
         {
             Graphics g = e.Graphics;
           
-            Evrafen.Toolbox.DrawRoundRect(g, new Pen(Color.Aqua, 5), 20, 20, UnitsPanel.Width - 40, UnitsPanel.Height - 40, 20);
+            using (Pen pen = new Pen(Color.Aqua, 5)) Evrafen.Toolbox.DrawRoundRect(g, pen, 20, 20, UnitsPanel.Width - 40, UnitsPanel.Height - 40, 20);
         }
 
         private void DelimiterPanel_Resize(object sender, EventArgs e)

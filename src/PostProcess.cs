@@ -245,8 +245,8 @@ namespace ZallaRo
             if (SK_GpsLongitude) l.Add(gps == null ? "" : Num(gps.LonDegrees, "F6"));
             if (SK_GpsAltitude) l.Add(gps == null ? "" : Num(english ? gps.Altitude / 0.3048 : gps.Altitude, "F1"));
             // Velocity and bearing are scaled as the GPS screen shows them (km/h, degrees).
-            if (SK_GpsVelocity) l.Add(gps == null || gps.NewGPS ? "" : Num(english ? gps.Speed * 0.00000002 / 1.609344 : gps.Speed * 0.00000002, "F3"));
-            if (SK_GpsBearing) l.Add(gps == null || gps.NewGPS ? "" : Num(gps.Bearing * 0.00000002, "F1"));
+            if (SK_GpsVelocity) l.Add(gps == null || gps.NewGPS ? "" : Num(english ? gps.Speed / 1.609344 : gps.Speed, "F3"));
+            if (SK_GpsBearing) l.Add(gps == null || gps.NewGPS ? "" : Num(gps.Bearing / 256.0, "F1"));
             if (SK_GpsSatellites) l.Add(gps == null ? "" : gps.TrkSats.ToString());
             if (SK_GpsLock) l.Add(gps == null ? "" : gps.Lock3D ? "3D" : gps.Lock2D ? "2D" : "None");
             return l;

@@ -195,8 +195,8 @@ namespace ZallaRo
         private void Fields_Paint(object sender, PaintEventArgs e)
         {
             Graphics g = e.Graphics;
-            Evrafen.Toolbox.DrawRoundRect(g, new Pen(Color.White, 5),
-                       20, 20, Width - 40, Height - 40, 20);
+            using (Pen pen = new Pen(Color.White, 5))
+                Evrafen.Toolbox.DrawRoundRect(g, pen, 20, 20, Width - 40, Height - 40, 20);
         }
 
         private void SaveFieldSettings()

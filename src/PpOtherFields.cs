@@ -93,7 +93,7 @@ namespace ZallaRo {
         private void PpRtcFields_Paint(object sender, PaintEventArgs e) {
             Graphics g = e.Graphics;
 
-            Evrafen.Toolbox.DrawRoundRect(g, new Pen(Color.FromArgb(255, 128, 128)), 20.0F, 20.0F, Width - 40, Height - 40, 20.0F);
+            using (Pen pen = new Pen(Color.FromArgb(255, 128, 128))) Evrafen.Toolbox.DrawRoundRect(g, pen, 20.0F, 20.0F, Width - 40, Height - 40, 20.0F);
         }
 
         private void PpRtcFields_Resize(object sender, EventArgs e) {

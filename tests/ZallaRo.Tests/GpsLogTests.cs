@@ -47,13 +47,18 @@ namespace ZallaRo.Tests
 			Assert.Equal("Time              = 01:00:00", lines[8]);
 			Assert.Equal("Satellites        = 7 tracked     9 visible", lines[9]);
 			Assert.Equal("Status            = 3D Lock", lines[11]);
+			Assert.Contains("Velocity          = 10.000 km/h          90.0 degrees from North", lines);
 
+			// Where the comma separates decimals, the sentence is read all the same and shown so.
+			System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 			Feed(l, LANRALOR.rspNewGPSData, Encoding.ASCII.GetBytes("$GPGGA,123519,4807.038,N,01131.000,E,1,08,0.9,545.4,M,46.9,M,,"));
 			lines = GpsLines(gps);
+			System.Threading.Thread.CurrentThread.CurrentCulture = culture;
 			Assert.Equal("GPS Record Number = 2", lines[0]);
-			Assert.Equal("Latitude          =  48.117300 degrees", lines[1]);
-			Assert.Equal("Longitude         =  11.516667 degrees", lines[2]);
-			Assert.Equal("Altitude          = 545.400 meters", lines[3]);
+			Assert.Equal("Latitude          =  48,117300 degrees", lines[1]);
+			Assert.Equal("Longitude         =  11,516667 degrees", lines[2]);
+			Assert.Equal("Altitude          = 545,400 meters", lines[3]);
 			Assert.Equal("Time              = 12:35:19", lines[8]);
 			Assert.Equal("Satellites        = 8 tracked     ", lines[9]);
 
@@ -151,6 +156,13 @@ namespace ZallaRo.Tests
 			Press(bm, 2);
 			Assert.Equal(new byte[] { 0, 5, 10, 160, 5, 10 }, Packets(file).Select(x => x.id).Take(6));
 			Assert.Equal(Log.LS_CLOSED, Log.LogStatus);
+
+			// A new file in append mode starts with the header too.
+			string fresh = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".lanralor");
+			Answer(() => Press(bm, 0), FileName(fresh));
+			Press(bm, 1);
+			Press(bm, 2);
+			Assert.Equal(new byte[] { 0, 5 }, Packets(fresh).Select(x => x.id).Take(2));
 		}
 	}
 }

@@ -79,7 +79,7 @@ namespace ZallaRo.Tests
 		{
 			string log = MakeLog();
 			string text = Path.ChangeExtension(log, ".txt");
-			Choose("RTCDate", "RTCTime", "GpsLatitude", "GpsAltitude", "GpsLock", "WiFiMac", "WiFiFrequency", "WiFiChannel", "WiFiSsid", "WiFiRssi", "WiFiSnr", "WiFiPrivacy",
+			Choose("RTCDate", "RTCTime", "GpsLatitude", "GpsAltitude", "GpsVelocity", "GpsBearing", "GpsLock", "WiFiMac", "WiFiFrequency", "WiFiChannel", "WiFiSsid", "WiFiRssi", "WiFiSnr", "WiFiPrivacy",
 				"SpecCenter", "SpecPeakFrequency", "SpecPeakLevel", "SpecLevels");
 			PostProcess.DataType = 0;
 			PostProcess.DelimiterType = (int)FileDelimiter.COMMA;
@@ -88,10 +88,10 @@ namespace ZallaRo.Tests
 			Assert.Equal(3, PostProcess.Run(log, text, null));
 			Assert.Equal(new[]
 			{
-				"Date,Time,Latitude,Altitude (ft),Lock,MAC,Frequency (MHz),Channel,SSID,RSSI (dBm),SNR (dB),Privacy",
-				"12/13/2026,10:30:15,-45.000000,329.7,3D,00-1B-63-00-00-01,2437.0,6,Office,-60,35,Disabled",
-				"12/13/2026,10:30:15,-45.000000,329.7,3D,00-1B-63-00-00-02,2462.0,11,Lab,-70,25,Enabled",
-				"12/13/2026,10:30:15,-45.000000,329.7,3D,00-1B-63-00-00-01,2437.0,6,Office,-62,33,Disabled",
+				"Date,Time,Latitude,Altitude (ft),Velocity (mph),Bearing,Lock,MAC,Frequency (MHz),Channel,SSID,RSSI (dBm),SNR (dB),Privacy",
+				"12/13/2026,10:30:15,-45.000000,329.7,6.214,90.0,3D,00-1B-63-00-00-01,2437.0,6,Office,-60,35,Disabled",
+				"12/13/2026,10:30:15,-45.000000,329.7,6.214,90.0,3D,00-1B-63-00-00-02,2462.0,11,Lab,-70,25,Enabled",
+				"12/13/2026,10:30:15,-45.000000,329.7,6.214,90.0,3D,00-1B-63-00-00-01,2437.0,6,Office,-62,33,Disabled",
 			}, File.ReadAllLines(text));
 
 			PostProcess.DataType = 2;
@@ -101,8 +101,8 @@ namespace ZallaRo.Tests
 			Assert.Equal(2, PostProcess.Run(log, text, null));
 			Assert.Equal(new[]
 			{
-				"12/13/2026;10:30:15;-45.000000;100.5;3D;2410.200;2410.050;-50;-90;-50;-85;-92",
-				"12/13/2026;10:30:15;-45.000000;100.5;3D;2410.200;2410.300;-40;-95;-95;-40;-95",
+				"12/13/2026;10:30:15;-45.000000;100.5;10.000;90.0;3D;2410.200;2410.050;-50;-90;-50;-85;-92",
+				"12/13/2026;10:30:15;-45.000000;100.5;10.000;90.0;3D;2410.200;2410.300;-40;-95;-95;-40;-95",
 			}, File.ReadAllLines(text));
 		}
 

@@ -61,11 +61,11 @@ namespace ZallaRo.Tests
 			return Element(48, Join(U16(1), ccmp, U16(1), ccmp, U16(1), new byte[] { 0x00, 0x0F, 0xAC, 0x02 }, U16(0)));
 		}
 
-		/// <summary>A binary GPS fix, big-endian: 45 deg S, 90 deg W, 100.5 m, 3D lock.</summary>
+		/// <summary>A binary GPS fix, big-endian: 45 deg S, 90 deg W, 100.5 m, 10 km/h to the east, 3D lock.</summary>
 		public static byte[] GpsFix()
 		{
 			return Join(new byte[4], new byte[] { 1 }, BE(0x40000000, 4), BE(unchecked((uint)-0x40000000), 4), new byte[] { 0 },
-				BE(100 * 256 + 128, 4), new byte[5], BE(10 * 256, 3), BE(90, 3), BE(1000, 2), BE(3600000, 4),
+				BE(100 * 256 + 128, 4), new byte[5], BE(10 * 256, 3), BE(90 * 256, 3), BE(1000, 2), BE(3600000, 4),
 				new byte[4], new byte[] { 9, 7 }, U16(12), new byte[4], BE(0x80, 2));
 		}
 
