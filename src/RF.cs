@@ -52,7 +52,6 @@ namespace ZallaRo
             i = 2;
             for (UInt16 Band_no = 0; Band_no < Bands; Band_no++)
             {
-                Band[Band_no] = new BandCls();
                 // Stored values are multiplied by four, so the file holds quarter-resolution step
                 // counts. If the buffer ends early, the remaining bands keep zero start and stop
                 // values.

@@ -52,9 +52,15 @@ namespace ZallaRo.Tests
 			// Where the comma separates decimals, the sentence is read all the same and shown so.
 			System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
 			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-			Feed(l, LANRALOR.rspNewGPSData, Encoding.ASCII.GetBytes("$GPGGA,123519,4807.038,N,01131.000,E,1,08,0.9,545.4,M,46.9,M,,"));
-			lines = GpsLines(gps);
-			System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+			try
+			{
+				Feed(l, LANRALOR.rspNewGPSData, Encoding.ASCII.GetBytes("$GPGGA,123519,4807.038,N,01131.000,E,1,08,0.9,545.4,M,46.9,M,,"));
+				lines = GpsLines(gps);
+			}
+			finally
+			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+			}
 			Assert.Equal("GPS Record Number = 2", lines[0]);
 			Assert.Equal("Latitude          =  48,117300 degrees", lines[1]);
 			Assert.Equal("Longitude         =  11,516667 degrees", lines[2]);
