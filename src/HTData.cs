@@ -53,7 +53,7 @@ namespace ZallaRo {
             ValidCapFlag = true;
             // BlockCopy throws when src holds fewer than index plus the copy length bytes; the
             // flag has already been set to true by that point.
-            System.Buffer.BlockCopy(src, index, CapBlock, 0, (int)System.Math.Min(CAP_BLOCK_SIZE, len));
+            System.Buffer.BlockCopy(src, index, CapBlock, 0, System.Math.Min(CAP_BLOCK_SIZE, len));
 
             // HT capabilities info field
             HT_Cap.HT_Capabilities_Info = System.BitConverter.ToUInt16(CapBlock, 0);
@@ -87,7 +87,7 @@ namespace ZallaRo {
             ValidInfoFlag = true;
             // A short len leaves the earlier bytes in the tail of InfoBlock, and those are decoded
             // as if they were new.
-            System.Buffer.BlockCopy(src, index, InfoBlock, 0, (int)System.Math.Min(INFO_BLOCK_SIZE, len));
+            System.Buffer.BlockCopy(src, index, InfoBlock, 0, System.Math.Min(INFO_BLOCK_SIZE, len));
 
             // primary channel
             HT_Info.PrimaryChannel = InfoBlock[0];
@@ -99,43 +99,43 @@ namespace ZallaRo {
             HT_Info.StaChannelWidth = (byte)(InfoBlock[1] & 0x04);
 
             // RIFS mode
-            HT_Info.RIFS_Mode = InfoBlock [1].ReturnBool ((byte)0x08);
+            HT_Info.RIFS_Mode = InfoBlock [1].ReturnBool (0x08);
 
             // PSMP STAs only
-            HT_Info.PSMP_STAS_Only = InfoBlock [1].ReturnBool ((byte)0x10);
+            HT_Info.PSMP_STAS_Only = InfoBlock [1].ReturnBool (0x10);
 
             // service interval granularity
-            HT_Info.ServiceIntervalGranularity = InfoBlock [1].BitsToUInt16 ((ushort)0x05, (ushort)0x03);
+            HT_Info.ServiceIntervalGranularity = InfoBlock [1].BitsToUInt16 (0x05, 0x03);
 
             // operating mode
-            HT_Info.OperatingMode = InfoBlock [2].BitsToUInt16 ((ushort)0x00, (ushort)0x02);
+            HT_Info.OperatingMode = InfoBlock [2].BitsToUInt16 (0x00, 0x02);
 
             // non-greenfield STAs present
-            HT_Info.NonGreenfieldStasPresent = InfoBlock [2].ReturnBool ((byte)0x04);
+            HT_Info.NonGreenfieldStasPresent = InfoBlock [2].ReturnBool (0x04);
 
             // transmit burst limit
-            HT_Info.XmitBurstLimit = InfoBlock [2].ReturnBool ((byte)0x08);
+            HT_Info.XmitBurstLimit = InfoBlock [2].ReturnBool (0x08);
 
             // OBSS non-HT STAs present
-            HT_Info.OBSS_NonHT_STAS_Present = InfoBlock [2].ReturnBool ((byte)0x10);
+            HT_Info.OBSS_NonHT_STAS_Present = InfoBlock [2].ReturnBool (0x10);
 
             // dual beacon
-            HT_Info.DualBeacon = InfoBlock [4].ReturnBool ((byte)0x40);
+            HT_Info.DualBeacon = InfoBlock [4].ReturnBool (0x40);
 
             // dual CTS protection
-            HT_Info.DualCTSProtection = InfoBlock [4].ReturnBool ((byte)0x80);
+            HT_Info.DualCTSProtection = InfoBlock [4].ReturnBool (0x80);
 
             // secondary beacon
-            HT_Info.SecondaryBeacon = InfoBlock [5].ReturnBool ((byte)0x01);
+            HT_Info.SecondaryBeacon = InfoBlock [5].ReturnBool (0x01);
 
             // L-SIG TXOP protection full support
-            HT_Info.L_SIG_TXOP_Protection_Full_Support = InfoBlock [5].ReturnBool ((byte)0x02);
+            HT_Info.L_SIG_TXOP_Protection_Full_Support = InfoBlock [5].ReturnBool (0x02);
 
             // PCO active
-            HT_Info.PCO_Active = InfoBlock [5].ReturnBool ((byte)0x04);
+            HT_Info.PCO_Active = InfoBlock [5].ReturnBool (0x04);
 
             // PCO phase
-            HT_Info.PCO_Phase = InfoBlock [5].ReturnBool ((byte)0x08);
+            HT_Info.PCO_Phase = InfoBlock [5].ReturnBool (0x08);
         } // LoadInfoBlock
 
         /// <summary>

@@ -67,9 +67,9 @@ namespace ZallaRo
             BackColor = Color.Blue;
             Name = "TemporalWBar";
             Size = new System.Drawing.Size(510, 303);
-            MouseDown += new MouseEventHandler(RPMTemporal_MouseDown);
-            Resize += new EventHandler(RPMTemporal_Resize);
-            MouseUp += new MouseEventHandler(RPMTemporal_MouseUp);
+            MouseDown += new MouseEventHandler(TemporalWBar_MouseDown);
+            Resize += new EventHandler(TemporalWBar_Resize);
+            MouseUp += new MouseEventHandler(TemporalWBar_MouseUp);
             ResumeLayout(false);
         }
 
@@ -122,12 +122,12 @@ namespace ZallaRo
 			OnSlide(new SlideEventArgs(e.Direction));
 		}
 
-		private void RPMTemporal_MouseDown(Object sender, MouseEventArgs e)
+		private void TemporalWBar_MouseDown(Object sender, MouseEventArgs e)
 		{
 			this.x1 = e.X;
             this.y1 = e.Y;
 		}
-		private void RPMTemporal_MouseUp(Object sender, MouseEventArgs e)
+		private void TemporalWBar_MouseUp(Object sender, MouseEventArgs e)
 		{
 			this.x2 = e.X;
             this.y2 = e.Y;
@@ -147,7 +147,7 @@ namespace ZallaRo
 			if (this.Slide != null) this.Slide(this, e);
 		}
 
-		private void RPMTemporal_Resize(Object sender, EventArgs e)
+		private void TemporalWBar_Resize(Object sender, EventArgs e)
 		{
 			// Resize already fires while InitializeComponent sets Size, before t and b exist.
 			if ((this.t != null))

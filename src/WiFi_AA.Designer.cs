@@ -44,8 +44,8 @@ namespace ZallaRo
             this.Name = "WiFi_AA";
             this.Size = new System.Drawing.Size(649, 462);
             this.Load += new System.EventHandler(this.WiFi_AA_Load);
-            this.Paint += new System.Windows.Forms.PaintEventHandler(this.WiFi_MAC_Paint);
-            this.Resize += new System.EventHandler(this.WiFi_MAC_Resize);
+            this.Paint += new System.Windows.Forms.PaintEventHandler(this.WiFi_AA_Paint);
+            this.Resize += new System.EventHandler(this.WiFi_AA_Resize);
             this.ResumeLayout(false);
 
         }

@@ -44,9 +44,9 @@ namespace ZallaRo
         {
             // Mode, frequency and MAC are set before Attach, so delivered data reflects the
             // current Settings.
-            WiFiPortal.SetMode(5);
+            WiFiPortal.SetMode(LANRALOR.PART_SINGLE_MAC_MODE);
             WiFiPortal.SetFrequency(Settings.SingleFrequency);
-            WiFiPortal.SetSingleMacParms(Settings.SingleMAC, 1);
+            WiFiPortal.SetSingleMacParms(Settings.SingleMAC, SingleParms.FLAG_MULTIPATH);
 
             WiFiPortal.Attach(NewWiFiData);                    // attach to the WiFi data
             Dock = DockStyle.Fill;
@@ -95,7 +95,7 @@ namespace ZallaRo
                     break;
 
                 case 3:		
-                    OnReturn(new ReturnEventArgs(14));   // exit
+                    OnReturn(new ReturnEventArgs(State.WIFI_SINGLE_MAC));   // exit
                     break;
 
                 case 1:
@@ -103,7 +103,7 @@ namespace ZallaRo
                     break;
 
                 case 4:
-                    OnReturn(new ReturnEventArgs(-1));   // exit
+                    OnReturn(new ReturnEventArgs(State.MAIN_MENU));   // exit
                     break;
 
             }
@@ -113,7 +113,7 @@ namespace ZallaRo
         {
             // index must lie within Settings.Frequencies.
             Settings.SingleFrequency = Settings.Frequencies[index];
-            OnReturn(new ReturnEventArgs(13));   // tell the parent the frequency changed
+            OnReturn(new ReturnEventArgs(State.WIFI_SINGLE_FREQUENCY));   // tell the parent the frequency changed
         }
 
         private void LoadButtons(int page)
@@ -131,7 +131,7 @@ namespace ZallaRo
         /// Needs bm and t from Load. For width 649: bm.Left = 538, bm.Width = 97, t.Left = 32,
         /// t.Width = 486.
         /// </summary>
-        private void WiFi_MAC_Resize(object sender, EventArgs e)
+        private void WiFi_AA_Resize(object sender, EventArgs e)
         {
             // Under Mono the font scaling in InitializeComponent resizes the screen before Load.
             if (bm == null) return;
@@ -150,7 +150,7 @@ namespace ZallaRo
             t.Height = Height - WHITE_SPACE * 2;
         }
 
-        private void WiFi_MAC_Paint(object sender, PaintEventArgs e)
+        private void WiFi_AA_Paint(object sender, PaintEventArgs e)
         {
             Graphics g = e.Graphics;
             using (Pen pen = new Pen(Color.Khaki, 5))

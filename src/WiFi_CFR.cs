@@ -140,10 +140,10 @@ namespace ZallaRo {
                 // Each bin is a share of the total, so k is at most 0; a bin at one hundredth of
                 // the total gives -20. Values are then clamped to [-60, 0].
                 k = (short)(10.0 * Math.Log10(r[idx] / mg));
-                spx = (short)(Math.Max(Math.Min((short)(0), k), (short)(-60)));
+                spx = Math.Max(Math.Min((short)0, k), (short)-60);
                 cg.SetPoint(0, (ushort)i, 0, spx);
                 idx++;
-                if (idx > (int)(mpl - 1)) idx = 0;
+                if (idx > mpl - 1) idx = 0;
             }
         }
 
@@ -163,21 +163,25 @@ namespace ZallaRo {
         }
 
         private void ProcessButtonPress(int index) {
-            // Only page 0 is loaded, so pb equals the button index. Slot 3 (BACK) returns 14, slot
-            // 4 (MAIN) returns -1, and the blank slots do nothing.
-            int pb = CurrentPage * 100 + index;
-            switch(pb)
-            { default:
-                return;
-            case 4: OnReturn(new ReturnEventArgs(-1)); return;
-            case 3: {   OnReturn(new ReturnEventArgs(14));               return; }
+            // Only page 0 is loaded, so key equals the button index. Slot 3 (BACK) returns to the
+            // single-MAC screen, slot 4 (MAIN) to the main menu, and the blank slots do nothing.
+            int key = CurrentPage * 100 + index;
+            switch (key)
+            {
+                default:
+                    return;
+                case 4:
+                    OnReturn(new ReturnEventArgs(State.MAIN_MENU));
+                    return;
+                case 3:
+                    OnReturn(new ReturnEventArgs(State.WIFI_SINGLE_MAC));
+                    return;
             }
-            
         }
 
         private void ProcessFrequencyPress(int index) {
             Settings.SingleFrequency = Settings.Frequencies[index];
-            OnReturn(new ReturnEventArgs(13));
+            OnReturn(new ReturnEventArgs(State.WIFI_SINGLE_FREQUENCY));
         }
 
         private void LoadButtons(int page) {
@@ -207,7 +211,7 @@ namespace ZallaRo {
             bm.Left = 86 * Width / 100; bm.Top = 10; bm.Width = 13 * Width / 100; bm.Height = Height - 20;
             bm.AddButtons(5);
             bm.BorderColor = Color.Khaki; bm.ForeColor = Color.Khaki;
-            LoadButtons(0);
+            LoadButtons(PAGE_MAIN);
             bm.Return += new ReturnEventHandler(bm_Return);
 
             cg = new Grid(this);

@@ -15,8 +15,7 @@ namespace ZallaRo
     public partial class WiFi_HT : UserControl
     {
         /// <summary>
-        /// PAGE_NONE means no button page has been loaded yet. It is also sent as the Return mode
-        /// when MAIN is pressed.
+        /// PAGE_NONE means no button page has been loaded yet.
         /// </summary>
         private const int PAGE_NONE             = -1;
         private const int PAGE_MAIN             = 0;
@@ -69,15 +68,15 @@ namespace ZallaRo
         }
         /// <summary>
         /// The portal is set to mode, frequency and single-MAC parameters before the handler is
-        /// attached and before the control is shown. The values 2 and 1 are passed as they stand.
+        /// attached and before the control is shown.
         /// </summary>
         public void Restore()
         {
-            WiFiPortal.SetMode(2);
+            WiFiPortal.SetMode(LANRALOR.SINGLE_MAC_MODE);
             // Uses the frequency stored by ProcessFrequencyPress, so a frequency chosen there
             // takes effect on the next Restore.
             WiFiPortal.SetFrequency(Settings.SingleFrequency);
-            WiFiPortal.SetSingleMacParms(Settings.SingleMAC,1);
+            WiFiPortal.SetSingleMacParms(Settings.SingleMAC, SingleParms.FLAG_MULTIPATH);
             WiFiPortal.Attach(new WiFiDataHandler(NewWiFiData));
 
             Dock    = DockStyle.Fill;
@@ -126,17 +125,16 @@ namespace ZallaRo
         /// </summary>
         private void ProcessButtonPress(int index)
         {
-            int i = CurrentPage * 100 + index;
+            int key = CurrentPage * 100 + index;
 
-            switch (i)
+            switch (key)
             {
                 case 3:
-                    OnReturn(new ReturnEventArgs(14));
+                    OnReturn(new ReturnEventArgs(State.WIFI_SINGLE_MAC));
                     break;
 
-                // MAIN passes PAGE_NONE (-1) as the return mode, while BACK passes 14.
                 case 4:
-                    OnReturn(new ReturnEventArgs(PAGE_NONE));
+                    OnReturn(new ReturnEventArgs(State.MAIN_MENU));
                     break;
             }
         }
@@ -146,7 +144,7 @@ namespace ZallaRo
             // here.
             Settings.SingleFrequency = Settings.Frequencies[index];
 
-            OnReturn(new ReturnEventArgs(13));
+            OnReturn(new ReturnEventArgs(State.WIFI_SINGLE_FREQUENCY));
         }
         /// <summary>
         /// page must be 0 to 49 because PageText has 50 rows, and bm must already hold five

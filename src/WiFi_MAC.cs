@@ -62,9 +62,9 @@ namespace ZallaRo
         public void Restore()
         {
             //Start WiFi in Single MAC Mode
-            WiFiPortal.SetMode(2);
+            WiFiPortal.SetMode(LANRALOR.SINGLE_MAC_MODE);
             WiFiPortal.SetFrequency(Settings.SingleFrequency);
-            WiFiPortal.SetSingleMacParms(Settings.SingleMAC, 1);
+            WiFiPortal.SetSingleMacParms(Settings.SingleMAC, SingleParms.FLAG_MULTIPATH);
             single_mac = new MacAddress(Settings.SingleMAC, 0);
 
             WiFiPortal.Attach(NewWiFiData);
@@ -109,13 +109,13 @@ namespace ZallaRo
             switch (bindex)
             {
                 case 0:
-                    OnReturn(new ReturnEventArgs(15));
+                    OnReturn(new ReturnEventArgs(State.WIFI_MULTIPATH));
                     break;
                 case 1:
-                    OnReturn(new ReturnEventArgs(18));
+                    OnReturn(new ReturnEventArgs(State.WIFI_AA));
                     break;
                 case 2:
-                    OnReturn(new ReturnEventArgs(16));
+                    OnReturn(new ReturnEventArgs(State.WIFI_CFR));
                     break;
                 case 3:
                     LoadButtons(PAGE_SCREENS_2);
@@ -124,10 +124,10 @@ namespace ZallaRo
                     OnReturn(new ReturnEventArgs(State.LastMacState));
                     break;
                 case 100:
-                    OnReturn(new ReturnEventArgs(19));
+                    OnReturn(new ReturnEventArgs(State.WIFI_HT));
                     break;
                 case 101:
-                    OnReturn(new ReturnEventArgs(20));
+                    OnReturn(new ReturnEventArgs(State.WIFI_SEC));
                     break;
                 case 104:
                     LoadButtons(PAGE_MAIN);
@@ -137,7 +137,7 @@ namespace ZallaRo
         private void ProcessFrequencyPress(int index)
         {
             Settings.SingleFrequency = Settings.Frequencies[index];
-            OnReturn(new ReturnEventArgs(13));
+            OnReturn(new ReturnEventArgs(State.WIFI_SINGLE_FREQUENCY));
         }
         private void LoadButtons(int page)
         {

@@ -47,7 +47,7 @@ namespace ZallaRo
             // frequency and MAC are in place.
             WiFiPortal.SetMode(LANRALOR.SINGLE_MAC_MODE);
             WiFiPortal.SetFrequency(Settings.SingleFrequency);
-            WiFiPortal.SetSingleMacParms(Settings.SingleMAC, 1);
+            WiFiPortal.SetSingleMacParms(Settings.SingleMAC, SingleParms.FLAG_MULTIPATH);
             WiFiPortal.Attach(new WiFiDataHandler(NewWiFiData));
             this.Dock = DockStyle.Fill;
             this.Visible = true;
@@ -78,8 +78,8 @@ namespace ZallaRo
         {
             // Packs page and button into one key, e.g. page 0 with button 3 gives 3. Page -1 gives
             // -100 to -96, which no case matches.
-            int space = CurrentPage * 100 + index ;
-            switch (space)
+            int key = CurrentPage * 100 + index;
+            switch (key)
             {
                 // Buttons 0 to 2 have blank captions and do nothing.
                 case PAGE_MAIN * 100 + 0:               
@@ -119,7 +119,7 @@ namespace ZallaRo
             Graphics g = e.Graphics;
 
             // Border inset 20 px on every side, hence 40 off each dimension.
-            Toolbox.DrawRoundRect(g, new Pen(Color.Khaki, 5), 20, 20, (int)this.Width - 40, (int)this.Height - 40, 20);
+            Toolbox.DrawRoundRect(g, new Pen(Color.Khaki, 5), 20, 20, this.Width - 40, this.Height - 40, 20);
         }
         private void WiFi_Security_Load(object sender, EventArgs e)
         {
