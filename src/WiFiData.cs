@@ -200,12 +200,12 @@ namespace ZallaRo
 				Address[1] = new MacAddress(data,(uint)pos);
                 // The first three address bytes are the manufacturer prefix, padded to four for
                 // the lookup.
-                byte[] tmp = new byte[4];
-                tmp[0] = data[pos];
-                tmp[1] = data[pos+1];
-                tmp[2] = data[pos+2];
-                tmp[3] = 0;
-                Manufacturer = mid.Lookup(tmp);
+                byte[] oui = new byte[4];
+                oui[0] = data[pos];
+                oui[1] = data[pos+1];
+                oui[2] = data[pos+2];
+                oui[3] = 0;
+                Manufacturer = mid.Lookup(oui);
                 pos += 6;
 
 				// Addr3
