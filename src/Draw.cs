@@ -28,14 +28,14 @@ namespace ZallaRo
 
 			SolidBrush sb = new SolidBrush(c);
 
-			GraphicsPath base_ellipse = new GraphicsPath();
+			GraphicsPath arrowhead = new GraphicsPath();
 			// Arrowhead triangle sits beyond the shaft: base at x = len, tip at len + 20, 20
 			// pixels tall; len 50 puts the tip at 70.
-			base_ellipse.AddLine(l, - 10, l + 20, 0);
-			base_ellipse.AddLine(l, 10, l + 20, 0);
-			base_ellipse.AddLine(l, 10, l, -10);
+			arrowhead.AddLine(l, - 10, l + 20, 0);
+			arrowhead.AddLine(l, 10, l + 20, 0);
+			arrowhead.AddLine(l, 10, l, -10);
 
-			g.FillPath(sb, base_ellipse);
+			g.FillPath(sb, arrowhead);
 			g.FillEllipse(Brushes.Gray, l - 3, -10, 6, 20);
 			g.DrawEllipse(p, l - 3, -10, 6, 20);
 
@@ -45,7 +45,7 @@ namespace ZallaRo
 			g.TranslateTransform(- ctr.X, -1 * ctr.Y);
 			p.Dispose();
 			sb.Dispose();
-			base_ellipse.Dispose();
+			arrowhead.Dispose();
 		}
 		public static void RotatedText(Graphics g, String s, int angle, Font f, SolidBrush b, float x, float y)
 		{			//Y and X represent the top left point of output!

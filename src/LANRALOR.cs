@@ -515,7 +515,7 @@ namespace ZallaRo
 		{
 			byte[] packet = new byte[1];
 
-			packet[0] = (byte)cmdGetBatteryLevel;
+			packet[0] = cmdGetBatteryLevel;
 
 			Port.Write(packet, 1);
 		}
@@ -528,7 +528,7 @@ namespace ZallaRo
 		{
 			byte[] packet = new byte[2];
 
-			packet[0] = (byte)cmdSetGPSPower;
+			packet[0] = cmdSetGPSPower;
 			packet[1] = power_on;
 			// Turning GPS off also sets Closing.
 			if ( power_on == 0 )
@@ -551,7 +551,7 @@ namespace ZallaRo
 		{
 			byte[] packet = new byte[2];
 
-			packet[0] = (byte)cmdSetMode;
+			packet[0] = cmdSetMode;
 			packet[1] = mode;
 			// PendingMode is only a request; CurrentMode follows the device reply.
 			PendingMode = mode;
@@ -602,7 +602,7 @@ namespace ZallaRo
 		{
 			byte[] packet = new byte[1];
 
-			packet[0] = (byte)cmdGetWiFiFrequency;
+			packet[0] = cmdGetWiFiFrequency;
 
 			if ( Port != null )
 			{
@@ -796,7 +796,7 @@ namespace ZallaRo
 
 			int len = SpecParms.CreatePacket(ref packet, (short)1);
 
-			packet[0] = (byte)cmdSetSpectrumData;
+			packet[0] = cmdSetSpectrumData;
 			
 			if ( Port != null )
 			{
@@ -945,7 +945,7 @@ namespace ZallaRo
 			
 			byte[] packet = new byte[5];
 
-			packet[0] = (byte)cmdSetWiFiFrequency;
+			packet[0] = cmdSetWiFiFrequency;
 
 			// Layout: command byte, then the four-byte step from offset 1.
 			Evrafen.Toolbox.ToBytes(FrequencyStep, ref packet, 1);
@@ -961,7 +961,7 @@ namespace ZallaRo
 		{
 			byte[] packet = new byte[9];
 
-			packet[0] = (byte)cmdSetSingleMac;
+			packet[0] = cmdSetSingleMac;
 
 			Evrafen.Toolbox.ToBytes(flags, ref packet, 1);
 

@@ -4,9 +4,9 @@ namespace ZallaRo
     {
         private LANRALOR gps;
 
-        public LANRALOR_GPS(LANRALOR yflte)
+        public LANRALOR_GPS(LANRALOR lanralor)
         {
-            gps = yflte;
+            gps = lanralor;
         }
 
         public void TurnGPSOn()

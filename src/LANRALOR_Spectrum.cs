@@ -4,14 +4,14 @@ namespace ZallaRo
 {
     public class LANRALOR_Spectrum : ISpectrum
     {
-        LANRALOR wifi;
+        LANRALOR spectrum;
 
         /// <summary>
         /// Wraps a LANRALOR device behind ISpectrum; every setter forwards straight to the device.
         /// </summary>
         public LANRALOR_Spectrum(LANRALOR lanralor)
         {
-            wifi = lanralor;
+            spectrum = lanralor;
         }
 
         void lte_OnSpectrumData(object sender, SpectrumData sd)
@@ -47,22 +47,22 @@ namespace ZallaRo
 
         public void SetSpan(double mhz)
         {
-            wifi.SetSpan(mhz);
+            spectrum.SetSpan(mhz);
         }
 
         public void SetCenter(double mhz)
         {
-            wifi.SetCenterFrequency(mhz);
+            spectrum.SetCenterFrequency(mhz);
         }
 
         public void SetStart(double mhz)
         {
-            wifi.SetStart(mhz);
+            spectrum.SetStart(mhz);
         }
 
         public void SetStop(double mhz)
         {
-            wifi.SetStop(mhz);
+            spectrum.SetStop(mhz);
         }
 
         /// <summary>
@@ -83,51 +83,51 @@ namespace ZallaRo
 
         public void SetResBW(ushort khz)
         {
-            wifi.SetResBW(khz);
+            spectrum.SetResBW(khz);
         }
 
         public void SetRefLvl(short dbm)
         {
-            wifi.SetRefLvl(dbm);
+            spectrum.SetRefLvl(dbm);
         }
 
         public void SetTriggerOn(short level, ushort delay)
         {
             // Level and delay are sent before the trigger is switched on, so it arms with these
             // values.
-            wifi.SetTriggerLevel(level);
-            wifi.SetTriggerDelay(delay);
-            wifi.SetTriggerOn();
+            spectrum.SetTriggerLevel(level);
+            spectrum.SetTriggerDelay(delay);
+            spectrum.SetTriggerOn();
         }
 
         public void SetTriggerOff()
         {
-            wifi.SetTriggerOff();
+            spectrum.SetTriggerOff();
         }
 
         public void InitScanData()
         {
-            wifi.InitializeScanData();
+            spectrum.InitializeScanData();
         }
 
         public void Attach(SpectrumDataHandler sdh)
         {
-            wifi.OnSpectrumData += sdh;
+            spectrum.OnSpectrumData += sdh;
         }
 
         public void Start()
         {
-            // Mode 3 is sent only when the device is not already in it, so repeated Start calls do
-            // not resend it.
-            if( wifi.CurrentMode != 3)
+            // Spectrum mode is sent only when the device is not already in it, so repeated Start
+            // calls do not resend it.
+            if( spectrum.CurrentMode != LANRALOR.SPECTRUM_MODE)
             {
-                wifi.SetMode(3);
+                spectrum.SetMode(LANRALOR.SPECTRUM_MODE);
             }
         }
 
         public void Detach(SpectrumDataHandler sdh)
         {
-            wifi.OnSpectrumData -= sdh;
+            spectrum.OnSpectrumData -= sdh;
         }
 
         #endregion

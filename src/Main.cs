@@ -669,7 +669,7 @@ namespace ZallaRo
           CurrentScreenStr = "Main Menu";
 
           // Set the Mode
-          lanralor.SetMode(0);
+          lanralor.SetMode(LANRALOR.IDLE_MODE);
 
           // Done
           break;
@@ -1046,15 +1046,15 @@ namespace ZallaRo
           switch (lanralor.CurrentMode)
           {
             // Spectrum
-            case 3:
+            case LANRALOR.SPECTRUM_MODE:
 
-              // In mode 3, a tick with no spectrum packet since the previous tick re-sends
-              // SetMode(3) and logs it. This repeats every second for as long as packets stay
+              // In spectrum mode, a tick with no spectrum packet since the previous tick re-sends
+              // the mode and logs it. This repeats every second for as long as packets stay
               // absent.
               if (!lanralor.SpectrumPktRcvd)
               {
                 // Set Mode To Spectrum
-                lanralor.SetMode(3);
+                lanralor.SetMode(LANRALOR.SPECTRUM_MODE);
 
                 // Write to Log
                 ErrorLog.Write("WATCHDOG", "No response from spectrum mode, resetting...");

@@ -42,8 +42,8 @@ namespace ZallaRo
                             Close();
                             return false;
                         }
-                        // 57600 baud, then 8 data bits with the 0,0 stop and parity codes, and no
-                        // flow control; the instrument is expected to use the same framing.
+                        // 57600 baud, then 8 data bits, one stop bit, no parity and no flow control;
+                        // the instrument is expected to use the same framing.
                         if (SetBaudRate(57600) == false)
                         {
                             Close();
@@ -88,7 +88,7 @@ namespace ZallaRo
         private bool SetDataParms()
         {
             FTD2XX.FT_STATUS ftStatus;
-            ftStatus = FTD2XX.SetDataCharacteristics(ftHandle, 8, 0, 0);
+            ftStatus = FTD2XX.SetDataCharacteristics(ftHandle, FTD2XX.FT_BITS_8, FTD2XX.FT_STOP_BITS_1, FTD2XX.FT_PARITY_NONE);
             if (ftStatus == FTD2XX.FT_STATUS.FT_OK)
             {
                 return true;
@@ -99,7 +99,7 @@ namespace ZallaRo
         private bool SetFlowControl()
         {
             FTD2XX.FT_STATUS ftStatus;
-            ftStatus = FTD2XX.SetFlowControl(ftHandle, 0, 0, 0);
+            ftStatus = FTD2XX.SetFlowControl(ftHandle, FTD2XX.FT_FLOW_NONE, 0, 0);
             if (ftStatus == FTD2XX.FT_STATUS.FT_OK)
             {
                 return true;
