@@ -224,9 +224,9 @@ namespace ZallaRo {
             cg.SetGridRangeY(2, 122);
             cg.TopLegendStr = "";
             cg.InitializePoints(0);
-            Settings.Trace[0] = 0;
-            Settings.Trace[1] = 4;
-            Settings.Trace[2] = 4;
+            Settings.Trace[0] = Settings.TT_LIVE;
+            Settings.Trace[1] = Settings.TT_OFF;
+            Settings.Trace[2] = Settings.TT_OFF;
         }
 
     }
