@@ -239,7 +239,7 @@ namespace ZallaRo
 			}
 
 			// Markers are drawn after the traces so they stay on top.
-			if (Settings.MarkerState != 0) { DrawMarker(g); }
+			if (Settings.MarkerState != Settings.MS_OFF) { DrawMarker(g); }
 			if (Settings.DeltaState  != 0) { DrawDelta(g); }
 
             

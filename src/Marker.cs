@@ -67,7 +67,7 @@ namespace ZallaRo
 //***************************************************************************************************************
 //	Trace form
 //***************************************************************************************************************
-		private void Traces_Load(object sender, System.EventArgs e)
+		private void Marker_Load(object sender, System.EventArgs e)
 			{
 			TraceColor[0] = Color.Green;
 			TraceColor[1] = Color.Blue;
@@ -96,7 +96,7 @@ namespace ZallaRo
 			Exit.Click += new System.EventHandler(Exit_Click);
 			Exit.Resize += new System.EventHandler(b_Resize);
 
-			// Traces_Resize does nothing until this is set, since resize events can arrive before
+			// Marker_Resize does nothing until this is set, since resize events can arrive before
 			// the buttons and Exit exist.
 			TracesLoaded = true;
 			}
@@ -187,7 +187,7 @@ namespace ZallaRo
 //***************************************************************************************************************
 //	Traces resized event
 //***************************************************************************************************************
-		private void Traces_Resize(object sender, System.EventArgs e)
+		private void Marker_Resize(object sender, System.EventArgs e)
 			{
 			int i, j, wide, high;
 			if(TracesLoaded == false) return;
@@ -253,8 +253,8 @@ namespace ZallaRo
 			this.BackColor = System.Drawing.Color.Black;
 			this.Name = "Traces";
 			this.Size = new System.Drawing.Size(347, 338);
-			this.Load += new System.EventHandler(this.Traces_Load);
-			this.Resize += new System.EventHandler(this.Traces_Resize);
+			this.Load += new System.EventHandler(this.Marker_Load);
+			this.Resize += new System.EventHandler(this.Marker_Resize);
 			this.ResumeLayout(false);
 
 			}

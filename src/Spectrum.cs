@@ -41,7 +41,7 @@ namespace ZallaRo
         LinkedList<short>[] ScrAvgVals;
 
         // current page
-        int CurrentPage = -1;
+        int CurrentPage = PAGE_NONE;
 
         /// <summary>
         /// Rows are page numbers and columns are the five soft keys. Rows that are never filled
@@ -205,8 +205,8 @@ namespace ZallaRo
                 case 1: LoadButtons(PAGE_SPAN_1); break;
                 case 2: LoadButtons(PAGE_AMPL_1); break;
                 case 3: LoadButtons(PAGE_MAIN_2); break;
-                // Leaving from the main page reports PAGE_NONE (-1) to the host.
-                case 4: OnReturn(new ReturnEventArgs(PAGE_NONE)); break;
+                // Leaving from the main page returns to the main menu.
+                case 4: OnReturn(new ReturnEventArgs(State.MAIN_MENU)); break;
 
                 // PAGE_FREQ_1
                 case 100:
@@ -215,24 +215,24 @@ namespace ZallaRo
                     // cancelled.
                     DataPending = true;
                     DataType = DT_CENTER;
-                    OnReturn(new ReturnEventArgs(9));
+                    OnReturn(new ReturnEventArgs(State.NUMERIC_ENTRY));
                     break;
                 case 101:
                     DataPending = true;
                     DataType = DT_START;
-                    OnReturn(new ReturnEventArgs(9));
+                    OnReturn(new ReturnEventArgs(State.NUMERIC_ENTRY));
                     break;
                 case 102:
                     DataPending = true;
                     DataType = DT_STOP;
-                    OnReturn(new ReturnEventArgs(9));
+                    OnReturn(new ReturnEventArgs(State.NUMERIC_ENTRY));
                     break;
 
                 // PAGE_SPAN_1
                 case 200:
                     DataPending = true;
                     DataType = DT_SPAN;
-                    OnReturn(new ReturnEventArgs(9));
+                    OnReturn(new ReturnEventArgs(State.NUMERIC_ENTRY));
                     break;
                 case 201:
                     // The span is saved before zooming so that LAST SPAN can return to it.
@@ -288,7 +288,7 @@ namespace ZallaRo
                     Settings.Range.EntryIndex = Settings.Range.Entry.IndexOf(Settings.ReferenceLevel.ToString());
                     DataPending = true;
                     DataType = DT_REFLVL;
-                    OnReturn(new ReturnEventArgs(10));
+                    OnReturn(new ReturnEventArgs(State.RANGE_ENTRY));
                     break;
 
                 // PAGE_MAIN_2
@@ -305,7 +305,7 @@ namespace ZallaRo
                     Settings.Range.EntryIndex = Settings.Range.Entry.IndexOf(Settings.ResBW.ToString());
                     DataPending = true;
                     DataType = DT_RESBW;
-                    OnReturn(new ReturnEventArgs(10));
+                    OnReturn(new ReturnEventArgs(State.RANGE_ENTRY));
                     break;
                 case 401:
                     Settings.Range.Units = "kHz";
@@ -334,7 +334,7 @@ namespace ZallaRo
 
                     DataPending = true;
                     DataType = DT_SMOOTH;
-                    OnReturn(new ReturnEventArgs(10));
+                    OnReturn(new ReturnEventArgs(State.RANGE_ENTRY));
                     break;
                 case 402:
                     // The list descends from 20 at index 0, so average 20 maps to index 0 and
@@ -365,7 +365,7 @@ namespace ZallaRo
                     Settings.Range.Entry.Add("1");
                     DataPending = true;
                     DataType = DT_SCRAVG;
-                    OnReturn(new ReturnEventArgs(10));
+                    OnReturn(new ReturnEventArgs(State.RANGE_ENTRY));
                     break;
                 case 403:
                     LoadButtons(PAGE_MAIN_3);
@@ -375,14 +375,14 @@ namespace ZallaRo
                 case 500:
                     DataPending = true;
                     DataType = DT_TRACES;
-                    OnReturn(new ReturnEventArgs(11));
+                    OnReturn(new ReturnEventArgs(State.TRACES));
                     break;
                 case 501:
-                    Settings.MarkerControl = 1;
+                    Settings.MarkerControl = Settings.MC_MARKER;
                     LoadButtons(PAGE_MARKER);
                     break;
                 case 502:
-                    Settings.MarkerControl = 2;
+                    Settings.MarkerControl = Settings.MC_DELTA;
                     LoadButtons(PAGE_MARKER);
                     break;
                 case 503:
@@ -393,7 +393,7 @@ namespace ZallaRo
                 case 600:
                     DataPending = true;
                     DataType = DT_TRIGGER;
-                    OnReturn(new ReturnEventArgs(40));
+                    OnReturn(new ReturnEventArgs(State.TRIGGER));
                     break;
 
                 // PAGE_MARKER
@@ -471,7 +471,7 @@ namespace ZallaRo
 
         private void UpdateMarker()
         {
-            if (Settings.MarkerControl == 1)
+            if (Settings.MarkerControl == Settings.MC_MARKER)
             {
                 g.SetMarker(Settings.MarkerBin);
                 g.SetMarkerY(Settings.MarkerRSSI);
