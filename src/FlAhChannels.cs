@@ -100,7 +100,7 @@ namespace ZallaRo
             CurrentPage = page;
         }
 
-        private void Fields_Load(object sender, EventArgs e)
+        private void FlAhChannels_Load(object sender, EventArgs e)
         {
             PageText[PAGE_MAIN, 0] = "";
             PageText[PAGE_MAIN, 1] = "";
@@ -112,7 +112,7 @@ namespace ZallaRo
             // Put it at the top right of the screen
             bm.Left = this.Width * 86 / 100;
             bm.Top = 10;
-            // Fields_Resize sets the menu position and size again with different figures (83 and
+            // FlAhChannels_Resize sets the menu position and size again with different figures (83 and
             // 15 percent). Whichever handler runs last decides where the menu sits.
             bm.Width = this.Width * (15 - 2) / 100;
             bm.Height = this.Height - 20;
@@ -158,7 +158,7 @@ namespace ZallaRo
                     break;
             }
         }
-        private void Fields_Resize(object sender, EventArgs e)
+        private void FlAhChannels_Resize(object sender, EventArgs e)
         {
             // Under Mono the font scaling in InitializeComponent resizes the screen before Load.
             if (bm == null) return;
@@ -186,7 +186,7 @@ namespace ZallaRo
             // using border: 30 points
             ULeft = 30;
             // The 30 pixel inset keeps controls inside the rounded border drawn 20 pixels in by
-            // Fields_Paint.
+            // FlAhChannels_Paint.
             UBottom = this.Height - 30;
             // The grid's right edge uses the same 83 percent as the menu's left edge, keeping a 30
             // pixel gap before the menu. Change both together.
@@ -367,7 +367,7 @@ namespace ZallaRo
             btnClearAll.Width = BWidth;
             btnClearAll.Height = BHeight;
         }
-        private void Fields_Paint(object sender, PaintEventArgs e)
+        private void FlAhChannels_Paint(object sender, PaintEventArgs e)
         {
             Graphics g = e.Graphics;
             Pen p = new Pen(Brushes.White, 5);
@@ -1148,9 +1148,9 @@ namespace ZallaRo
             this.Controls.Add(this.Title);
             this.Name = "FlAhChannels";
             this.Size = new System.Drawing.Size(1002, 600);
-            this.Load += new System.EventHandler(this.Fields_Load);
-            this.Paint += new System.Windows.Forms.PaintEventHandler(this.Fields_Paint);
-            this.Resize += new System.EventHandler(this.Fields_Resize);
+            this.Load += new System.EventHandler(this.FlAhChannels_Load);
+            this.Paint += new System.Windows.Forms.PaintEventHandler(this.FlAhChannels_Paint);
+            this.Resize += new System.EventHandler(this.FlAhChannels_Resize);
             this.ResumeLayout(false);
 
         }

@@ -68,8 +68,8 @@ namespace ZallaRo
             bm.UpdateButton(3, "BACK");
             bm.Return += bm_Return;
 
-            this.Paint += new PaintEventHandler(Fields_Paint);
-            this.Resize += new EventHandler(Fields_Resize);
+            this.Paint += new PaintEventHandler(FlBgChannels_Paint);
+            this.Resize += new EventHandler(FlBgChannels_Resize);
             this.Parent = c;
         }
         public void Hibernate()
@@ -112,7 +112,7 @@ namespace ZallaRo
                 cb[ch].Checked = on;
             }
         }
-        private void Fields_Paint(object sender, PaintEventArgs e)
+        private void FlBgChannels_Paint(object sender, PaintEventArgs e)
         {
             Toolbox.DrawRoundRect(e.Graphics, new Pen(Color.White, 5), 20, 20, this.Width - 40, this.Height - 40, 20);
         }
@@ -120,7 +120,7 @@ namespace ZallaRo
         /// Laid out like FlAhChannels: the title, then rows of six toggles, then the select and
         /// clear buttons, inside the 30 px border, left of the menu.
         /// </summary>
-        private void Fields_Resize(object sender, EventArgs e)
+        private void FlBgChannels_Resize(object sender, EventArgs e)
         {
             bm.Left = this.Width * 83 / 100;
             bm.Top = 25;

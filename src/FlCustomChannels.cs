@@ -52,9 +52,9 @@ namespace ZallaRo
 			Controls.Add(lbFrequencies);
 			Name = "FrequencyList";
 			Size = new System.Drawing.Size(709, 445);
-			Load += new EventHandler(FrequencyList_Load);
-			Paint += new PaintEventHandler(FrequencyList_Paint);
-			Resize += new EventHandler(FrequencyList_Resize);
+			Load += new EventHandler(FlCustomChannels_Load);
+			Paint += new PaintEventHandler(FlCustomChannels_Paint);
+			Resize += new EventHandler(FlCustomChannels_Resize);
 			ResumeLayout(false);
 		}
 
@@ -119,7 +119,7 @@ namespace ZallaRo
         {
             this.Return(this, e);
         }
-		private void FrequencyList_Load(object sender, EventArgs e)
+		private void FlCustomChannels_Load(object sender, EventArgs e)
 		{
 			PageText[0, 0] = "ADD";
 			PageText[0, 1] = "DELETE";
@@ -152,10 +152,10 @@ namespace ZallaRo
 			Int32 state = this.CurrentPage * 100 + index;
 			switch (state) {
 				case CH_ADD:
-					// The next Restore appends Settings.NewValue. Mode 9 asks the parent to
-					// collect it.
+					// The next Restore appends Settings.NewValue, which the numeric entry screen
+					// collects.
 					WaitingOnAdd = true;
-					OnReturn(new ReturnEventArgs(9));
+					OnReturn(new ReturnEventArgs(State.NUMERIC_ENTRY));
 					break;
 				case 1:
 					if (this.lbFrequencies.SelectedIndex >= 0)
@@ -208,13 +208,13 @@ namespace ZallaRo
 					break;
 				case 5:
 					// BACK replaces storage with the list, and every item must parse as Double.
-					// Mode 70 is raised only after all items are stored.
+					// The frequency list is returned to only after all items are stored.
 					FlStorage.ClearCustomFrequencies();
 					for (Int32 i = 0; (i < this.lbFrequencies.Items.Count); i++)
 					{
 						FlStorage.AddCustomFrequency(Double.Parse((String) this.lbFrequencies.Items[i]));
 					}
-					this.OnReturn(new ReturnEventArgs(70));
+					this.OnReturn(new ReturnEventArgs(State.FREQUENCY_LIST));
 					break;
 			}
 		}
@@ -234,7 +234,7 @@ namespace ZallaRo
 		/// <summary>
 		/// bm is created in Load, so this handler requires Load to have run.
 		/// </summary>
-		private void FrequencyList_Resize(object sender, EventArgs e)
+		private void FlCustomChannels_Resize(object sender, EventArgs e)
 		{
 			// Under Mono the font scaling in InitializeComponent resizes the screen before Load.
 			if (bm == null) return;
@@ -256,7 +256,7 @@ namespace ZallaRo
 			}
 		}
 		
-		private void FrequencyList_Paint(object sender, PaintEventArgs e)
+		private void FlCustomChannels_Paint(object sender, PaintEventArgs e)
 		{
             Graphics g = e.Graphics;
             // Rounded frame inset 20 px with a 5 px black pen.

@@ -157,13 +157,13 @@ namespace ZallaRo {
             int mode = CurrentPage * 100 + index;
             switch (mode) {
                 case 0: // A/H band(s)
-                    OnReturn(new ReturnEventArgs(71));
+                    OnReturn(new ReturnEventArgs(State.FREQUENCY_LIST_AH));
                     break;
                 case 1: // B/G band(s)
-                    OnReturn(new ReturnEventArgs(72));
+                    OnReturn(new ReturnEventArgs(State.FREQUENCY_LIST_BG));
                     break;
                 case 2: // Configure custom band(s)
-                    OnReturn(new ReturnEventArgs(73));
+                    OnReturn(new ReturnEventArgs(State.FREQUENCY_LIST_CUSTOM));
                     break;
                 case 3: // SAVE
                     if (Utilities.SaveFile("Save Frequency List", "Frequency List Files", "flf", out filename)) {
@@ -183,12 +183,12 @@ namespace ZallaRo {
                         using (System.IO.StreamReader sr = new System.IO.StreamReader(filename)) {
                             double frequency = 0.0;
                             sr.ReadLine();  // skip file header
-                            UInt16 tmp;
+                            UInt16 count;
                             // A file whose count line is missing or not a number is no frequency
                             // list: the current list stays.
-                            if (!UInt16.TryParse(sr.ReadLine(), out tmp)) break;
+                            if (!UInt16.TryParse(sr.ReadLine(), out count)) break;
                             FlStorage.ClearAll();
-                            for (int i = 0; i < tmp; i++) {
+                            for (int i = 0; i < count; i++) {
                                 // A line that fails to parse, or is missing at end of file, adds
                                 // 0.0 because TryParse sets the out value to zero.
                                 double.TryParse(sr.ReadLine(), out frequency);
@@ -204,7 +204,7 @@ namespace ZallaRo {
                     LoadFrequencyList();
                     break;
                 case 6: // BACK
-                    OnReturn(new ReturnEventArgs(1));
+                    OnReturn(new ReturnEventArgs(State.WIFI));
                     break;
             }
         }

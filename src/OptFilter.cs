@@ -111,10 +111,6 @@ namespace ZallaRo
         }
         #endregion
 
-        private void Options_Load(object sender, EventArgs e)
-        {
-        }
-
         private void OptFilter_Load(object sender, EventArgs e)
         {
             PageText[0, 0]              = "DROPOFF";
@@ -193,17 +189,17 @@ namespace ZallaRo
                     Settings.Range.Entry.Add("30");
                     Settings.Range.Entry.Add("15");
 
-                // The chosen value is applied on the next Restore. Both list editors use return
-                // mode 10.
+                // The chosen value is applied on the next Restore. Both list editors use the range
+                // entry screen.
                 DataPending                     = true;
                 DataType                        = DT_DROPOFF;
 
-                OnReturn(new ReturnEventArgs(10));
+                OnReturn(new ReturnEventArgs(State.RANGE_ENTRY));
                 break;
 
                 case 1:
                     // Security sets no pending value, so Restore leaves SecurityFilter untouched.
-                    OnReturn(new ReturnEventArgs(100));
+                    OnReturn(new ReturnEventArgs(State.SECURITY_LISTS));
                     break;
 
                 case 2:
@@ -239,7 +235,7 @@ namespace ZallaRo
                 DataPending                 = true;
                 DataType                    = DT_RSSI;
 
-                OnReturn(new ReturnEventArgs(10));
+                OnReturn(new ReturnEventArgs(State.RANGE_ENTRY));
                 break;
 
                 case 3:
@@ -251,7 +247,7 @@ namespace ZallaRo
                 DataPending                 = true;
                 DataType                    = DT_SSID;
                 
-                OnReturn(new ReturnEventArgs(90));
+                OnReturn(new ReturnEventArgs(State.TEXT_ENTRY));
                 break;
 
                 case 4:

@@ -101,7 +101,7 @@ namespace ZallaRo
                         Settings.InitString = "";
                         DataPending = true;
                         DataType = DT_MAC;
-                        OnReturn(new ReturnEventArgs(90));
+                        OnReturn(new ReturnEventArgs(State.TEXT_ENTRY));
                         break;
                     }
                 case PAGE_MAIN + 1:
@@ -125,7 +125,7 @@ namespace ZallaRo
                 case PAGE_MAIN + 4:
                     {
                         // BACK
-                        OnReturn(new ReturnEventArgs(81));
+                        OnReturn(new ReturnEventArgs(State.OPTIONS_FILTER));
                         break;
                     }
             }

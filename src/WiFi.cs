@@ -58,7 +58,7 @@ namespace ZallaRo
         {            
             // Remove closed delegates.
             this.WiFiPortal.Detach(new WiFiDataHandler(this.NewWiFiData));
-            State.LastMacState = (int)State.WIFI;
+            State.LastMacState = State.WIFI;
 
 
             // Formatting.
@@ -83,7 +83,7 @@ namespace ZallaRo
         {
 
             this.WiFiPortal.Attach(new WiFiDataHandler(this.NewWiFiData));
-            this.WiFiPortal.SetMode((int)State.WIFI);
+            this.WiFiPortal.SetMode(LANRALOR.PACKET_MODE);
             
             // Formatting.
             this.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -305,7 +305,7 @@ namespace ZallaRo
             Settings.SingleFrequency = e.MHz;
 
             // track the one we are analyzing.
-            OnReturn(new ReturnEventArgs((int)State.WIFI_SINGLE_MAC));
+            OnReturn(new ReturnEventArgs(State.WIFI_SINGLE_MAC));
         }
 
         private void bm_Return(object sender, ReturnEventArgs e)
@@ -327,19 +327,19 @@ namespace ZallaRo
             switch (ExitState)
             {
                 case 0:
-                    this.OnReturn(new ReturnEventArgs((int)State.FREQUENCY_LIST));
+                    this.OnReturn(new ReturnEventArgs(State.FREQUENCY_LIST));
                     break;
                 case 1:
-                    OnReturn(new ReturnEventArgs((int)State.OPTIONS_SORT));
+                    OnReturn(new ReturnEventArgs(State.OPTIONS_SORT));
                     break;
                 case 2:
-                    OnReturn(new ReturnEventArgs((int)State.OPTIONS_FILTER));
+                    OnReturn(new ReturnEventArgs(State.OPTIONS_FILTER));
                     break;
                 case 3:
                     this.ClearList();
                     break;
                 case 4:
-                    OnReturn(new ReturnEventArgs((int)State.MAIN_MENU));
+                    OnReturn(new ReturnEventArgs(State.MAIN_MENU));
                     break;
             }
         }
@@ -357,7 +357,7 @@ namespace ZallaRo
             FlStorage.PendingCustom = FlStorage.IsCustom(pos);
 
             // track the one we are analyzing.
-            OnReturn(new ReturnEventArgs((int)State.WIFI_SINGLE_FREQUENCY));
+            OnReturn(new ReturnEventArgs(State.WIFI_SINGLE_FREQUENCY));
         }
 
 

@@ -63,7 +63,7 @@ namespace ZallaRo
 		public void Restore()
 		{
 			WiFiPortal.Attach(new WiFiDataHandler(NewWiFiData));
-			WiFiPortal.SetMode(State.WIFI);
+			WiFiPortal.SetMode(LANRALOR.PACKET_MODE);
 			WiFiPortal.SetFrequency(Settings.SingleFrequency);
 
 			// The single cm button shows the tuned frequency with two decimals, so 2437 becomes
@@ -260,7 +260,7 @@ namespace ZallaRo
 			// e.Address must hold at least six bytes.
 			Buffer.BlockCopy(e.Address, 0, Settings.SingleMAC, 0, 6);
 			Settings.SingleFrequency = e.MHz;
-			OnReturn(new ReturnEventArgs(14));
+			OnReturn(new ReturnEventArgs(State.WIFI_SINGLE_MAC));
 		}
 
 		private void bm_Return(object sender, ReturnEventArgs e)
@@ -290,7 +290,7 @@ namespace ZallaRo
 			
 				case PAGE_MAIN * 100 + 4:	// Back to previous Screen
 				{
-					OnReturn(new ReturnEventArgs(1));
+					OnReturn(new ReturnEventArgs(State.WIFI));
 					break;
 				}
 				// Back to previous Screen
@@ -310,7 +310,7 @@ namespace ZallaRo
 				rwl.AcquireReaderLock(1000);
 				try
 				{
-					OnReturn(new ReturnEventArgs(14));
+					OnReturn(new ReturnEventArgs(State.WIFI_SINGLE_MAC));
 				}
 				finally
 				{
