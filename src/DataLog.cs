@@ -110,20 +110,19 @@ namespace ZallaRo
                     Log.Close();
                     break;
                 case PAGE_MAIN * 100 + 3:
-                    // 1 and 0 here are the values of PAGE_MAIN_2 and PAGE_MAIN.
-                    LoadButtons(1);
+                    LoadButtons(PAGE_MAIN_2);
                     break;
                 case PAGE_MAIN * 100 + 4:
-                    OnReturn(new ReturnEventArgs(PAGE_NONE));
+                    OnReturn(new ReturnEventArgs(State.MAIN_MENU));
                     break;
                 case PAGE_MAIN_2 * 100 + 0:
-                    Log.WriteMode = 0;
+                    Log.WriteMode = Log.WM_APPEND;
                     break;
                 case PAGE_MAIN_2 * 100 + 1:
-                    Log.WriteMode = 1;
+                    Log.WriteMode = Log.WM_OVERWRITE;
                     break;
                 case PAGE_MAIN_2 * 100 + 4:
-                    LoadButtons(0);
+                    LoadButtons(PAGE_MAIN);
                     break;
                 // The blank buttons on the mode page do nothing, but the labels below are still
                 // refreshed.
@@ -137,8 +136,8 @@ namespace ZallaRo
             LogFile.Text = Path.GetFileName(Log.FileName);
             Bytes.Text = Log.FileSize.ToString();
             Status.Text = Log.GetStatusString();
-            // Only 0 shows APPEND. Any other value shows OVERWRITE.
-            if (Log.WriteMode == 0)
+            // Only WM_APPEND shows APPEND. Any other value shows OVERWRITE.
+            if (Log.WriteMode == Log.WM_APPEND)
                 Mode.Text = "APPEND";
             else
                 Mode.Text = "OVERWRITE";

@@ -155,10 +155,10 @@ namespace ZallaRo
             {
                 System.Text.ASCIIEncoding encoder = new System.Text.ASCIIEncoding(); 
                 String whole = encoder.GetString(data, 0, (int)length); 
-                String[] tmp = whole.Split(new char[] {','});
-                if (tmp[1].Length >= 6)
+                String[] fields = whole.Split(new char[] {','});
+                if (fields[1].Length >= 6)
                 {
-                    String t = tmp[1].Substring(0, 6);
+                    String t = fields[1].Substring(0, 6);
                     Int32 i = Int32.Parse(t);
                     Hour = (byte)((double)i / 10000);
                     Minute = (byte)((i - ((double)Hour * (double)10000)) / 100);
@@ -166,26 +166,26 @@ namespace ZallaRo
                 }
                 // The ddmm.mmmm format is converted to degrees. For example, 4807.038 gives 48 +
                 // 7.038/60 = 48.1173.
-                double d = double.Parse(tmp[2], System.Globalization.CultureInfo.InvariantCulture);
+                double d = double.Parse(fields[2], System.Globalization.CultureInfo.InvariantCulture);
                 int i1 = (int)(d/100.0);
-                LatDegrees = ((double)((d - (double)i1*100.0)/60.0) + (double)i1);
+                LatDegrees = (d - i1 * 100.0) / 60.0 + i1;
                 // The latitude stays positive here, and only the sign byte records south.
                 // Longitude is negated instead.
-                if (tmp[3][0] == 'N')
+                if (fields[3][0] == 'N')
                 {
                     this.LatitudeSign = 0x00;
                 }
                 else
                     this.LatitudeSign = 0x01;
-                d = double.Parse(tmp[4], System.Globalization.CultureInfo.InvariantCulture);
+                d = double.Parse(fields[4], System.Globalization.CultureInfo.InvariantCulture);
                 i1 = (int)(d / 100.0);
-                LonDegrees = ((double)((d - ((double)i1 * 100.0)) / 60.0) + (double)i1);
-                if (tmp[5][0] == 'W')
+                LonDegrees = (d - i1 * 100.0) / 60.0 + i1;
+                if (fields[5][0] == 'W')
                 {
                     //West is negative
                     LonDegrees = 0.0 - LonDegrees;
                 }
-                i1 = Int32.Parse(tmp[6]);
+                i1 = Int32.Parse(fields[6]);
                 if (i1 > 0)
                 {
                     Lock3D = true;
@@ -194,8 +194,8 @@ namespace ZallaRo
                 {
                     Lock3D = false;
                 }
-                TrkSats = Byte.Parse(tmp[7]);
-                Altitude = Double.Parse(tmp[9], System.Globalization.CultureInfo.InvariantCulture);
+                TrkSats = Byte.Parse(fields[7]);
+                Altitude = Double.Parse(fields[9], System.Globalization.CultureInfo.InvariantCulture);
 
             }
             catch (Exception)

@@ -327,7 +327,7 @@ namespace ZallaRo
 			int button_press=CurrentPage*100+index;
 			switch(button_press){
 				case PAGE_MAIN*100+4:
-					OnReturn(new ReturnEventArgs(PAGE_NONE));
+					OnReturn(new ReturnEventArgs(State.MAIN_MENU));
 					break;
 			}
 		}

@@ -35,7 +35,7 @@ namespace ZallaRo
         /// </summary>
         private string[,] PageText = new string[50, 5];
         /// <summary>
-        /// Stays PAGE_NONE until Options_Load calls LoadButtons(0).
+        /// Stays PAGE_NONE until Options_Load calls LoadButtons(PAGE_MAIN).
         /// </summary>
         private int CurrentPage = PAGE_NONE;
   
@@ -393,7 +393,7 @@ namespace ZallaRo
             bm.BaseColor = Color.Black;
             bm.BorderColor = Color.White;
             bm.AddButtons(5);
-            LoadButtons(0);
+            LoadButtons(PAGE_MAIN);
 
             bm.Return += new ReturnEventHandler(this.bm_Return);
         }

@@ -113,26 +113,26 @@ namespace ZallaRo
             switch (key)
             {
                 case 0:
-                    OnReturn(new ReturnEventArgs(51));  // GPS
+                    OnReturn(new ReturnEventArgs(State.PP_GPS_FIELDS));  // GPS
                     break;
 
                 case 1:
-                    OnReturn(new ReturnEventArgs(52));  // SPECTRUM
+                    OnReturn(new ReturnEventArgs(State.PP_SPECTRUM_FIELDS));  // SPECTRUM
                     break;
         
                 case 2:
-                    OnReturn(new ReturnEventArgs(53));  // WIFI
+                    OnReturn(new ReturnEventArgs(State.PP_WIFI_FIELDS));  // WIFI
                     break;
 
                 case 3:
-                    OnReturn(new ReturnEventArgs(54));  // RTC
+                    OnReturn(new ReturnEventArgs(State.PP_OTHER_FIELDS));  // RTC
                     break;
                 
                 case 4:
                     // Save before raising Return, so the choice is stored before the parent
                     // switches screens.
                     SaveFieldSettings();
-                    OnReturn(new ReturnEventArgs(4));  // BACK
+                    OnReturn(new ReturnEventArgs(State.DATA_PROCESS));  // BACK
                     break;
             }
         }
@@ -205,11 +205,11 @@ namespace ZallaRo
             // to the registry.
             if (WiFi.Checked)
             {
-                PostProcess.DataType = 0;
+                PostProcess.DataType = PostProcess.DT_WIFI;
             }
             else if (Spectrum.Checked)
             {
-                PostProcess.DataType = 2;
+                PostProcess.DataType = PostProcess.DT_SPECTRUM;
             }
 
             PostProcess.SaveToRegistry();
@@ -217,10 +217,11 @@ namespace ZallaRo
 
         private void RestoreFieldSettings()
         {
-            // Any value other than 0 or 2 leaves the buttons as they were; WiFi starts checked.
-            if (PostProcess.DataType == 2)
+            // Any value other than DT_SPECTRUM or DT_WIFI leaves the buttons as they were; WiFi
+            // starts checked.
+            if (PostProcess.DataType == PostProcess.DT_SPECTRUM)
                 Spectrum.Checked = true;
-            else if (PostProcess.DataType == 0)
+            else if (PostProcess.DataType == PostProcess.DT_WIFI)
                 WiFi.Checked = true;
 
         }

@@ -75,9 +75,9 @@ namespace ZallaRo {
             this.Controls.Add(this.Title);
             this.Name = "PpOtherFields";
             this.Size = new System.Drawing.Size(1002, 600);
-            this.Load += new System.EventHandler(this.PpRtcFields_Load);
-            this.Paint += new System.Windows.Forms.PaintEventHandler(this.PpRtcFields_Paint);
-            this.Resize += new System.EventHandler(this.PpRtcFields_Resize);
+            this.Load += new System.EventHandler(this.PpOtherFields_Load);
+            this.Paint += new System.Windows.Forms.PaintEventHandler(this.PpOtherFields_Paint);
+            this.Resize += new System.EventHandler(this.PpOtherFields_Resize);
             this.ResumeLayout(false);
         }
 

@@ -76,7 +76,7 @@ namespace ZallaRo {
             }
         }
 
-        private void PpRtcFields_Load(object sender, EventArgs e) {
+        private void PpOtherFields_Load(object sender, EventArgs e) {
             PageText[0, 0] = "";
             PageText[0, 1] = "";
             PageText[0, 2] = "";
@@ -86,17 +86,17 @@ namespace ZallaRo {
             bm.Left = 86 * Width / 100; bm.Top = 10; bm.Width = 13 * Width / 100; bm.Height = Height - 20;
             bm.DrawColor = Color.White; bm.BaseColor = Color.Black; bm.BorderColor = Color.White;
             bm.AddButtons(4);
-            LoadButtons(0);
+            LoadButtons(PAGE_MAIN);
             bm.Return += new ReturnEventHandler(bm_Return);
         }
 
-        private void PpRtcFields_Paint(object sender, PaintEventArgs e) {
+        private void PpOtherFields_Paint(object sender, PaintEventArgs e) {
             Graphics g = e.Graphics;
 
             using (Pen pen = new Pen(Color.FromArgb(255, 128, 128))) Evrafen.Toolbox.DrawRoundRect(g, pen, 20.0F, 20.0F, Width - 40, Height - 40, 20.0F);
         }
 
-        private void PpRtcFields_Resize(object sender, EventArgs e) {
+        private void PpOtherFields_Resize(object sender, EventArgs e) {
             // Under Mono the font scaling in InitializeComponent resizes the screen before Load.
             if (bm == null) return;
 

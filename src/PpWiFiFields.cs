@@ -350,7 +350,7 @@ private void InitializeComponent()
         bm.BaseColor = Color.Black;
         bm.BorderColor = Color.White;
         bm.AddButtons(BUTTONS_PER_PAGE);
-        LoadButtons(0);
+        LoadButtons(PAGE_MAIN);
         bm.Return += new ReturnEventHandler(bm_Return);
       
     }
