@@ -13,7 +13,6 @@ namespace ZallaRo {
         private TextBox BandInfo;
 
         LANRALOR lanralor;
-        private ReturnEventHandler returnHandler;
 
         public SysInfo(Control c, LANRALOR lanralor) {
             InitializeComponent();
@@ -137,22 +136,13 @@ namespace ZallaRo {
         }
 
         // custom events
-        public event ReturnEventHandler Return {
-            // Lock-free subscribe: retries the combine until no other thread replaced the handler
-            // between the read and the swap.
-            add { ReturnEventHandler temp, temp2; do { temp = returnHandler; temp2 = (ReturnEventHandler)
-                Delegate.Combine(temp, value); } while (temp != Interlocked.CompareExchange(ref
-                    returnHandler, temp2, temp)); }
-            remove { ReturnEventHandler temp, temp2; do { temp = returnHandler; temp2 = (ReturnEventHandler)
-                Delegate.Remove(temp, value); } while (temp != Interlocked.CompareExchange(ref
-                    returnHandler, temp2, temp)); }
-        }
+        public event ReturnEventHandler Return;
         protected virtual void OnReturn(ReturnEventArgs e) {
-            returnHandler(this, e);
+            Return(this, e);
         }
 
         private void btnOk_Click(object sender, EventArgs e) {
-            OnReturn(new ReturnEventArgs(-1));
+            OnReturn(new ReturnEventArgs(State.MAIN_MENU));
         }
 
         private void SysInfo_Paint(object sender, PaintEventArgs e) {

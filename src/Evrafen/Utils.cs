@@ -7,14 +7,11 @@ namespace Evrafen
 		/// </summary>
 		public static System.Drawing.Point GetAbsolute(System.Drawing.Point p, System.Windows.Forms.Control child, System.Windows.Forms.Control parent)
 		{
-			int xx = p.X + child.Parent.Left;
-			int yy = p.Y + child.Parent.Top;
-
 			Data.md = p;
 			Data.mm = child.Location;
 			Data.mu = parent.Location;
 
-			return new System.Drawing.Point(xx, yy);
+			return new System.Drawing.Point(p.X + child.Parent.Left, p.Y + child.Parent.Top);
 		}
 	}
 }
