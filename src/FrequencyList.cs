@@ -20,7 +20,6 @@ namespace ZallaRo {
         /// mode code.
         /// </summary>
         private volatile int CurrentPage = PAGE_NONE;
-        private ReturnEventHandler returnHandler;
         private volatile bool WaitingOnAdd;
 
         public FrequencyList(Control c) {
@@ -108,16 +107,9 @@ namespace ZallaRo {
         }
 
         // custom events
-        public event ReturnEventHandler Return {
-            add { ReturnEventHandler temp, temp2; do { temp = returnHandler; temp2 = (ReturnEventHandler)
-                Delegate.Combine(temp, value); } while (temp != Interlocked.CompareExchange(ref
-                    returnHandler, temp2, temp)); }
-            remove { ReturnEventHandler temp, temp2; do { temp = returnHandler; temp2 = (ReturnEventHandler)
-                Delegate.Remove(temp, value); } while (temp != Interlocked.CompareExchange(ref
-                    returnHandler, temp2, temp)); }
-        }
+        public event ReturnEventHandler Return;
         protected virtual void OnReturn(ReturnEventArgs e) {
-            returnHandler(this, e);
+            Return(this, e);
         }
 
         private void FrequencyList_Load(object sender, EventArgs e) {
