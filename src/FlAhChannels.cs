@@ -112,8 +112,8 @@ namespace ZallaRo
             // Put it at the top right of the screen
             bm.Left = this.Width * 86 / 100;
             bm.Top = 10;
-            // FlAhChannels_Resize sets the menu position and size again with different figures (83 and
-            // 15 percent). Whichever handler runs last decides where the menu sits.
+            // FlAhChannels_Resize sets the menu position and size again with different figures (83
+            // and 15 percent). Whichever handler runs last decides where the menu sits.
             bm.Width = this.Width * (15 - 2) / 100;
             bm.Height = this.Height - 20;
             bm.DrawColor = System.Drawing.Color.White;
